@@ -1,0 +1,96 @@
+using Pelbelix.CustomEnum;
+using Pelbelix.Helpers;
+using Pelbelix.Models;
+using Pelbelix.Services.Abstract;
+using System;
+using System.Collections.ObjectModel;
+using System.Threading.Tasks;
+using System.Windows.Input;
+using Xamarin.Forms;
+using XLabs.Ioc;
+
+namespace Pelbelix.ViewModels
+{
+    /// <summary>
+    /// Lets the buyer pick one interior colour as a search filter. The pick goes to the search
+    /// screen through MessagingCenter, then this page is popped.
+    /// </summary>
+    public class FindCarByInteriorColorViewModel : BaseViewModel
+    {
+        #region Properties
+        public FindCarByInteriorColorViewModel()
+        {
+            _service = Resolver.Resolve<IFindCarService>();
+
+            Title = MessageConstant.TEXT_CONDITION_INTERIOR_COLOR;
+
+            InteriorColorItemList = new ObservableCollection<FactorItem>();
+            
+            // Loads in the background so the constructor returns without waiting on the service.
+            Task.Factory.StartNew(async () =>
+            {
+                await GetInteriorColorItemList();
+            });
+        }
+
+        private readonly IFindCarService _service;
+
+        private ObservableCollection<FactorItem> originalBrandItemList;
+        public ObservableCollection<FactorItem> InteriorColorItemList
+        {
+            get
+            {
+                return originalBrandItemList;
+            }
+            set
+            {
+                // Assigning the same instance raises no change notification.
+                if (originalBrandItemList == value)
+                    return;
+
+                originalBrandItemList = value;
+                NotifyPropertyChanged("InteriorColorItemList");
+            }
+        }
+
+        private ICommand selectedCommand;
+        public ICommand SelectedCommand
+        {
+            get
+            {
+                if (selectedCommand == null)
+                {
+                    selectedCommand = new Command(async (obj) =>
+                    {
+                        // Stops a second tap from sending the colour twice and popping two pages.
+                        if (this.IsBusy)
+                            return;
+
+                        this.IsBusy = true;
+
+                        // If the parameter is not a FactorItem, null is sent.
+                        var _brand = (obj as FactorItem);
+
+                        // Subscribers run inside Send, so the search screen has the colour before
+                        // the pop starts.
+                        MessagingCenter.Send(this, MessageConstant.MSG_ID_FINDCAR_INTERIORCOLOR, _brand);
+
+                        await Navigation.PopAsync();
+
+                        this.IsBusy = false;
+                    });
+                }
+
+                return selectedCommand;
+            }
+        }
+        #endregion
+
+        #region Methods
+        public async Task GetInteriorColorItemList()
+        {
+            var response = await _service.GetFactorItemList(QualificationEnum.INCOLOR);
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,124 @@
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using XLabs.Forms.Mvvm;
+using XLabs.Ioc;
+using XLabs.Forms.Services;
+using Xamarin.Forms;
+using Pelbelix.Services.Abstract;
+using System.Collections.ObjectModel;
+using Pelbelix.Models;
+using Pelbelix.Helpers;
+using System.Windows.Input;
+using XLabs.Forms.Controls;
+using Pelbelix.NetWork;
+
+namespace Pelbelix.ViewModels
+{
+	public class ReceiveGoodsAddressListViewModel : BaseViewModel
+	{
+		private readonly IAccountService _service;
+
+		public ReceiveGoodsAddressListViewModel()
+		{
+			Title = "收货地址";
+			_service = Resolver.Resolve<IAccountService>();
+		}
+
+		ObservableCollection<AddressItem> addressList;
+
+		public ObservableCollection<AddressItem> AddressList
+		{
+			get
+			{
+				return addressList;
+			}
+			set
+			{
+				if (addressList != value)
+				{
+					addressList = value;
+					NotifyPropertyChanged("AddressList");
+				}
+			}
+		}
+
+		AddressItem selectedAddress = new AddressItem();
+
+		public AddressItem SelectedAddress
+		{
+			get
+			{
+				return selectedAddress;
+			}
+			set
+			{
+				if (selectedAddress != value)
+				{
+					selectedAddress = value;
+					NotifyPropertyChanged("SelectedAddress");
+				}
+			}
+		}
+
+		ICommand selectedCommand;
+		public ICommand SelectedCommand
+		{
+			get
+			{
+				return selectedCommand ??
+					(selectedCommand = new Command(async (obj) =>
+					{
+						// A parameter that is not an AddressItem becomes null, and null is still
+						// sent before going back.
+						var address = obj as AddressItem;
+
+						MessagingCenter.Send<ReceiveGoodsAddressListViewModel, AddressItem>(this,
+							MessageConstant.MSG_ID_SELECTED_ADDRESS, address);
+						await this.Navigation.PopAsync();
+					}));
+			}
+		}
+
+		public async Task GetAddressList()
+		{
+			var response = new ServiceResponse<List<AddressItem>>();
+
+			response = await _service.GetAddressList();
+			if (response.IsSuccessful)
+			{
+				// The whole collection is replaced so the change notice fires; on failure the
+				// previous list stays.
+				AddressList = new ObservableCollection<AddressItem>(response.Data);
+			}
+
+		}
+
+		public ICommand AddNewAddressCommand
+		{
+			get
+			{
+				// Each read builds a new command.
+				return new Command(async (obj) =>
+				{
+					await Navigation.PushAsync<ReceiveGoodsAddressEditViewModel>((v, p) =>
+					{
+						v.EditAddressType = EnumEditAddressType.Add;
+					});
+				});
+			}
+		}
+
+		public override void OnAppearing()
+		{
+			base.OnAppearing();
+			// The load is started without being awaited, so the page shows before the list arrives
+			// and reloads on every appearance.
+			Task.Factory.StartNew(async () =>
+			{
+				await this.GetAddressList();
+			});
+		}
+
+	}
+}

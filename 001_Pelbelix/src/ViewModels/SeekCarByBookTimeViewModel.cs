@@ -1,0 +1,99 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Threading.Tasks;
+using System.Windows.Input;
+
+using XLabs.Ioc;
+using Xamarin.Forms;
+
+using Pelbelix.Helpers;
+using Pelbelix.NetWork;
+using Pelbelix.Models;
+using Pelbelix.Services.Abstract;
+
+namespace Pelbelix.ViewModels
+{
+	public class SeekCarByBookTimeViewModel : BaseViewModel
+	{
+		#region Attribute
+		readonly IFindCarService _service;
+		#endregion
+
+		#region Property
+		private ObservableCollection<FactorItem> bookTimesList;
+		public ObservableCollection<FactorItem> BookTimesList
+		{
+			get { return bookTimesList; }
+			set
+			{
+				if (bookTimesList == value)
+					return;
+
+				bookTimesList = value;
+				NotifyPropertyChanged("BookTimesList");
+			}
+		}
+		private ICommand selectedCommand;
+		public ICommand SelectedCommand
+		{
+			get
+			{
+				return selectedCommand ?? (selectedCommand = new Command(async obj =>
+				{
+					// Drops taps while a selection is still being handled, so one choice sends one
+					// message and pops one page.
+					if (IsBusy) return;
+
+					IsBusy = true;
+					var item = obj as FactorItem;
+					MessagingCenter.Send<SeekCarByBookTimeViewModel, FactorItem>(this,
+						MessageConstant.MSG_ID_SEEK_CAR_BOOK_TIME, item);
+					await Navigation.PopAsync(true);
+					IsBusy = false;
+				}));
+			}
+		}
+		#endregion
+
+		#region Constructor
+		public SeekCarByBookTimeViewModel()
+		{
+			_service = Resolver.Resolve<IFindCarService>();
+			Title = MessageConstant.TEXT_CONDITION_BOOK_TIME;
+			BookTimesList = new ObservableCollection<FactorItem>();
+
+			// Loading runs in the background, so the list stays empty until GetBookTimeList fills
+			// it.
+			Task.Factory.StartNew(async () => { await GetBookTimeList(); });
+		}
+		#endregion
+
+		#region Function
+		public async Task GetBookTimeList()
+		{
+			ServiceResponse<List<FactorItem>> dat = await _service.GetBookTimesList();
+
+			if (dat.ValidateResult())
+			{
+				// The list is refilled only on a valid result. Clearing first stops repeated loads
+				// from duplicating entries, and a failed load leaves the old list.
+				BookTimesList.Clear();
+				// A null priority sorts ahead of any number here and is stored below as 0.
+				var tempData = dat.response.Where(x => (x.FactorItemGroup == 6)).OrderBy(x => (x.FactorItemPriority));
+				foreach (var current in tempData)
+				{
+					BookTimesList.Add(new FactorItem()
+						{
+							FactorItemId = current.FactorItemId,
+							Name = current.FactorItemName,
+							Priority = current.FactorItemPriority.HasValue ? (int)current.FactorItemPriority : 0,
+							ValueOfFactor = (int)current.FactorItemValue
+						});
+				}
+			}
+		}
+		#endregion
+	}
+}

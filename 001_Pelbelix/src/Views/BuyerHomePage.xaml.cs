@@ -1,0 +1,29 @@
+using Xamarin.Forms;
+using Pelbelix.ViewModels;
+using XLabs.Forms.Controls;
+using Plugin.Settings;
+
+
+
+namespace Pelbelix.Views
+{
+	public partial class BuyerHomePage : BaseContentPage
+	{
+		public BuyerHomePage()
+		{
+			InitializeComponent ();
+
+			// Runs after InitializeComponent, which creates searchBox.
+			searchBox.IsVisible = true;
+		}
+
+		public void Scrolled (object o,Rectangle r)
+		{
+			// BindingContext must implement ICarDetailEvent, or df is null.
+			ICarDetailEvent df = BindingContext as ICarDetailEvent;
+
+			df.Scrolled ( o,  r);
+		}
+	}
+		
+}

@@ -1,0 +1,13 @@
+using Xamarin.Forms;
+
+namespace Pelbelix.Views
+{
+    public partial class EntrancePage : BaseContentPage
+    {
+        public EntrancePage()
+        {
+            // The XAML binds its buttons to GotoLoginCommand and GotoRegisterCommand.
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,26 @@
+using Pelbelix.Common.RequestProvider;
+using Pelbelix.Common.Services.Authentication;
+using Pelbelix.Modules.Common.Services.Location;
+using Pelbelix.Common.Settings;
+using Pelbelix.Common.Settings.EnviromentSetting;
+using Pelbelix.ViewModels;
+using VelreTra.Common.Rest;
+using Ioc;
+using Xamarin.Forms;
+using ImageCircle.Forms.Plugin.Abstractions;
+using Xamarin.Forms.Xaml;
+using XLabs.Ioc;
+using XLabs.Forms;
+
+namespace Pelbelix.Views
+{
+    public partial class MyCustomizePage:BaseContentPage
+    {
+        public MyCustomizePage()
+        {
+            // Builds the layout declared in this page's XAML; named elements stay null until this
+            // call runs.
+            InitializeComponent();
+        }
+    }
+}

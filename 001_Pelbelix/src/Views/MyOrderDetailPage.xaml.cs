@@ -1,0 +1,18 @@
+using Xamarin.Forms;
+
+using Pelbelix.Controllers;
+using Pelbelix.Models;
+using Pelbelix.Utilities;
+
+namespace Pelbelix.Views
+{
+    public partial class MyOrderDetailPage : BaseContentPage
+    {
+        public MyOrderDetailPage()
+        {
+            // Loads the XAML layout; named controls stay null until this runs.
+            InitializeComponent ();
+        }
+        
+    }
+}

@@ -1,0 +1,28 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using ImageCircle.Forms.Plugin.Abstractions;
+using Pelbelix.ViewModels;
+using Pelbelix.ViewModels.Command;
+using Pelbelix.Views.Login;
+using Pelbelix.Views.Setting;
+using Pelbelix.Locales;
+
+using Pelbelix.Models;
+using Pelbelix.Models.Request;
+using Pelbelix.Models.Response;
+
+namespace Pelbelix.Views
+{
+	[XamlCompilation (XamlCompilationOptions.Compile)]
+	public partial class PublishCarSourceTypePage : BaseContentPage
+	{
+        /// <summary>
+        /// Bindings such as Title and CarSourceTypeItemList resolve against BindingContext, which
+        /// this constructor does not set.
+        /// </summary>
+        public PublishCarSourceTypePage()
+		{
+			InitializeComponent ();
+		}
+	}
+}

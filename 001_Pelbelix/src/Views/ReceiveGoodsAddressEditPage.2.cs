@@ -1,0 +1,29 @@
+using System;
+using XLabs.Core;
+using XLabs.Ioc;
+using XLabs.Forms;
+using Xamarin.Forms;
+using RoundedBoxView.Forms.Plugin.Abstractions;
+using XLabs.Forms.Controls;
+using CachedImageView = FFImageLoading.Forms.CachedImage;
+using XLabs.Forms.Mvvm;
+using Pelbelix.Resx;
+using Pelbelix.ViewModels;
+using Toasts.Forms.Plugin.Abstractions;
+
+namespace Pelbelix.Views
+{
+    public partial class ReceiveGoodsAddressEditPage : BaseContentPage
+    {
+        /// <summary>
+        /// async void fits the event-handler signature, so exceptions from PushAsync never reach
+        /// the caller.
+        /// </summary>
+        public async void OnProvinceCodeClick(object obj, EventArgs e)
+        {
+
+            // Pushed onto the stack, so going back returns here.
+            await Navigation.PushAsync(ViewFactory.CreatePage<RegisterSelectProvinceViewModel, RegisterSelectProvincePage>());
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using System;
+using Pelbelix.Converters;
+using Pelbelix.Helpers;
+using Pelbelix.ViewModels;
+using ChnCharInfo;
+using Toasts.Forms.Plugin.Abstractions;
+using Xamarin.Forms;
+using XLabs.Forms.Mvvm;
+
+namespace Pelbelix.Views
+{
+	public partial class RegisterPage : BaseContentPage
+	{
+		private async void OnSelectProvinceClicked (object sender, EventArgs e)
+		{
+			// Pushing keeps the sign-up page underneath, so going back returns to it.
+			await Navigation.PushAsync(ViewFactory.CreatePage<RegisterSelectProvinceViewModel, RegisterSelectProvincePage>());
+		}
+	}
+}

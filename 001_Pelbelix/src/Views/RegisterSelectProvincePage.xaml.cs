@@ -1,0 +1,13 @@
+using Xamarin.Forms;
+
+namespace Pelbelix.Views
+{
+	public partial class RegisterSelectProvincePage : BaseContentPage
+	{
+		public RegisterSelectProvincePage()
+		{
+			// Builds the XAML tree; without it the page shows nothing.
+			InitializeComponent();
+		}
+	}
+}

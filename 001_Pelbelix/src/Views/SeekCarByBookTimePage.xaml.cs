@@ -1,0 +1,13 @@
+using Xamarin.Forms;
+
+namespace Pelbelix.Views
+{
+	public partial class SeekCarByBookTimePage : BaseContentPage
+	{
+		public SeekCarByBookTimePage ()
+		{
+			// Builds the layout declared in XAML; without it the page is empty.
+			InitializeComponent ();
+		}
+	}
+}

@@ -8,7 +8,6 @@ using Pelbelix.Helpers;
 using XLabs.Platform.Services.Geolocation;
 using XLabs.Ioc;
 using Pelbelix.NetWork;
-using Pelbelix.Views.Xpopup.Toast;
 using XLabs.Forms.Mvvm;
 using Pelbelix.Services;
 

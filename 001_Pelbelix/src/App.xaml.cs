@@ -89,29 +89,6 @@ namespace Pelbelix
             });
         }
 
-        public async Task FetchGpsLoaction()
-        {
-            // With no geolocator resolved, the stored coordinates are left untouched.
-            if (_geolocator == null) return;
-
-            // The timeout is in milliseconds, so 10000 is 10 seconds.
-            Task<Position> task = _geolocator.GetPositionAsync(10000);
-
-            await _geolocator.GetPositionAsync(10000);
-
-            // Coordinates are narrowed to float before being stored as text, which keeps only
-            // about seven significant digits.
-            Settings.LatitudeSettings = ((float) task.Result.Latitude).ToString();
-            Settings.LongitudeSettings = ((float) task.Result.Longitude).ToString();
-
-            Debug.WriteLine(task.Result.Latitude + ":" + task.Result.Longitude);
-
-            _geolocator.GetPositionAsync(timeout: 10000)
-                .ContinueWith(t =>
-                    Device.BeginInvokeOnMainThread(() =>
-                        Debug.WriteLine("Position Status: {0}", t.Result.Timestamp)));
-        }
-
         protected override void OnStart()
         {
             // The async lambda runs off the UI thread and is not awaited, so OnStart returns at

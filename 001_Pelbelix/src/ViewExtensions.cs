@@ -1,7 +1,6 @@
 using Pelbelix.CustomControls;
 using FFImageLoading.Cache;
 using FFImageLoading.Forms;
-using FFImageLoading.Transformations;
 using ImageCircle.Forms.Plugin.Abstractions;
 using Xamarin.Forms;
 

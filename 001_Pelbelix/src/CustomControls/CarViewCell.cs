@@ -21,7 +21,7 @@ namespace Pelbelix.CustomControls
 			Grid infoView = new Grid {
 				RowSpacing = 0,
 				ColumnSpacing=15,
-				HeightRequest=SizeConstant.PRODUCT_LIST_HEIGHT,
+				HeightRequest=SizeConstant.PRODUCT_IMAGE_LIST_HEIGHT,
 				BackgroundColor=Color.White,
 				HorizontalOptions = LayoutOptions.FillAndExpand,
 				VerticalOptions=LayoutOptions.Center,

@@ -3,10 +3,7 @@ using Xamarin.Forms;
 using FFImageLoading.Forms;
 using ImageCircle.Forms.Plugin.Abstractions;
 using Pelbelix.Helpers;
-using Pelbelix.Network;
 using Pelbelix.Models;
-using ChnCharInfo;
-using Toasts.Forms.Plugin.Abstractions;
 using Pelbelix.Converters;
 
 namespace Pelbelix.CustomControls

@@ -23,7 +23,7 @@ namespace Pelbelix.CustomControls
 			_title = new Label
 			{
 				TextColor = Color.Black,
-				FontSize = Device.OnPlatform ((int)ConstantSize.INDIR_CELL_TEXT_FONTSIZE_IOS, (int)ConstantSize.INDIR_CELL_TEXT_FONTSIZE_ANDROID, (int)ConstantSize.INDIR_CELL_TEXT_FONTSIZE_WP),
+				FontSize = Device.OnPlatform ((int)SizeConstant.INDIR_CELL_TEXT_FONTSIZE_IOS, (int)SizeConstant.INDIR_CELL_TEXT_FONTSIZE_ANDROID, (int)SizeConstant.INDIR_CELL_TEXT_FONTSIZE_WP),
 				VerticalTextAlignment = TextAlignment.Center,
 				HorizontalTextAlignment = TextAlignment.Start,
 				HorizontalOptions = LayoutOptions.FillAndExpand,
@@ -34,7 +34,7 @@ namespace Pelbelix.CustomControls
 
 			_detail =  new Label {
 				TextColor =  ColorConstant.THEME_GRAY_TEXT_COLOR,
-				FontSize = Device.OnPlatform ((int)ConstantSize.INDIR_CELL_DETAIL_TEXT_FONTSIZE_IOS, (int)ConstantSize.INDIR_CELL_DETAIL_TEXT_FONTSIZE_ANDROID, (int)ConstantSize.INDIR_CELL_DETAIL_TEXT_FONTSIZE_WP),
+				FontSize = Device.OnPlatform ((int)SizeConstant.INDIR_CELL_DETAIL_TEXT_FONTSIZE_IOS, (int)SizeConstant.INDIR_CELL_DETAIL_TEXT_FONTSIZE_ANDROID, (int)SizeConstant.INDIR_CELL_DETAIL_TEXT_FONTSIZE_WP),
 				HorizontalOptions = LayoutOptions.FillAndExpand,
 				VerticalOptions = LayoutOptions.FillAndExpand,
 				VerticalTextAlignment = TextAlignment.Center
@@ -45,8 +45,8 @@ namespace Pelbelix.CustomControls
             // takes input.
             this._carSource = new BorderImageEntry()
             {
-                FontSize = Device.OnPlatform((int)ConstantSize.OVERSEAS_STORAGE_CAR_SOURCE_TEXT_FONTSIZE_IOS, (int)ConstantSize.OVERSEAS_STORAGE_CAR_SOURCE_TEXT_FONTSIZE_ANDROID, (int)ConstantSize.OVERSEAS_STORAGE_CAR_SOURCE_TEXT_FONTSIZE_WP),
-                HeightRequest = Device.OnPlatform((int)ConstantSize.OVERSEAS_STORAGE_RESOURCE_TEXT_FONTSIZE_IOS, (int)ConstantSize.OVERSEAS_STORAGE_RESOURCE_TEXT_FONTSIZE_ANDROID, (int)ConstantSize.OVERSEAS_STORAGE_RESOURCE_TEXT_FONTSIZE_WP),
+                FontSize = Device.OnPlatform((int)SizeConstant.OVERSEAS_STORAGE_CAR_SOURCE_TEXT_FONTSIZE_IOS, (int)SizeConstant.OVERSEAS_STORAGE_CAR_SOURCE_TEXT_FONTSIZE_ANDROID, (int)SizeConstant.OVERSEAS_STORAGE_CAR_SOURCE_TEXT_FONTSIZE_WP),
+                HeightRequest = Device.OnPlatform((int)SizeConstant.OVERSEAS_STORAGE_RESOURCE_TEXT_FONTSIZE_IOS, (int)SizeConstant.OVERSEAS_STORAGE_RESOURCE_TEXT_FONTSIZE_ANDROID, (int)SizeConstant.OVERSEAS_STORAGE_RESOURCE_TEXT_FONTSIZE_WP),
                 TextColor = ColorConstant.THEME_YELLOW_TEXT_COLOR,
                 BorderColor = ColorConstant.THEME_YELLOW_TEXT_COLOR,
                 IsEnabled = false,
@@ -62,8 +62,8 @@ namespace Pelbelix.CustomControls
 
             this._resource = new BorderImageEntry()
             {
-                FontSize = Device.OnPlatform((int)ConstantSize.OVERSEAS_STORAGE_CAR_SOURCE_TEXT_FONTSIZE_IOS, (int)ConstantSize.OVERSEAS_STORAGE_CAR_SOURCE_TEXT_FONTSIZE_ANDROID, (int)ConstantSize.OVERSEAS_STORAGE_CAR_SOURCE_TEXT_FONTSIZE_WP),
-                HeightRequest = Device.OnPlatform((int)ConstantSize.OVERSEAS_STORAGE_RESOURCE_TEXT_FONTSIZE_IOS, (int)ConstantSize.OVERSEAS_STORAGE_RESOURCE_TEXT_FONTSIZE_ANDROID, (int)ConstantSize.OVERSEAS_STORAGE_RESOURCE_TEXT_FONTSIZE_WP),
+                FontSize = Device.OnPlatform((int)SizeConstant.OVERSEAS_STORAGE_CAR_SOURCE_TEXT_FONTSIZE_IOS, (int)SizeConstant.OVERSEAS_STORAGE_CAR_SOURCE_TEXT_FONTSIZE_ANDROID, (int)SizeConstant.OVERSEAS_STORAGE_CAR_SOURCE_TEXT_FONTSIZE_WP),
+                HeightRequest = Device.OnPlatform((int)SizeConstant.OVERSEAS_STORAGE_RESOURCE_TEXT_FONTSIZE_IOS, (int)SizeConstant.OVERSEAS_STORAGE_RESOURCE_TEXT_FONTSIZE_ANDROID, (int)SizeConstant.OVERSEAS_STORAGE_RESOURCE_TEXT_FONTSIZE_WP),
                 TextColor = ColorConstant.THEME_YELLOW_TEXT_COLOR,
                 BorderColor = ColorConstant.THEME_YELLOW_TEXT_COLOR,
                 IsEnabled = false,
@@ -89,7 +89,7 @@ namespace Pelbelix.CustomControls
 			};
 
 			_price = new Label {
-				FontSize =  Device.OnPlatform ((int)ConstantSize.INDIR_CELL_PRICE_TEXT_FONTSIZE_IOS, (int)ConstantSize.INDIR_CELL_PRICE_TEXT_FONTSIZE_ANDROID, (int)ConstantSize.INDIR_CELL_PRICE_TEXT_FONTSIZE_WP),
+				FontSize =  Device.OnPlatform ((int)SizeConstant.INDIR_CELL_PRICE_TEXT_FONTSIZE_IOS, (int)SizeConstant.INDIR_CELL_PRICE_TEXT_FONTSIZE_ANDROID, (int)SizeConstant.INDIR_CELL_PRICE_TEXT_FONTSIZE_WP),
 				TextColor = ColorConstant.THEME_YELLOW_TEXT_COLOR,
 				VerticalOptions = LayoutOptions.EndAndExpand,
 				HorizontalOptions = LayoutOptions.Start,
@@ -101,7 +101,7 @@ namespace Pelbelix.CustomControls
 			// The price unit is fixed text, not bound, so every cell shows the same unit after the
 			// price.
 			var testliabFormat = new Label {
-				FontSize =  Device.OnPlatform ((int)ConstantSize.INDIR_CELL_PRICE_UNIT_FONTSIZE_IOS, (int)ConstantSize.INDIR_CELL_PRICE_UNIT_FONTSIZE_ANDROID, (int)ConstantSize.INDIR_CELL_PRICE_UNIT_FONTSIZE_WP),
+				FontSize =  Device.OnPlatform ((int)SizeConstant.INDIR_CELL_PRICE_UNIT_FONTSIZE_IOS, (int)SizeConstant.INDIR_CELL_PRICE_UNIT_FONTSIZE_ANDROID, (int)SizeConstant.INDIR_CELL_PRICE_UNIT_FONTSIZE_WP),
 				TextColor =  ColorConstant.THEME_GRAY_TEXT_COLOR,
 				Text = MessageConstant.TEXT_PRICE_UNIT,
 				VerticalOptions = LayoutOptions.CenterAndExpand,
@@ -190,7 +190,7 @@ namespace Pelbelix.CustomControls
 			{
 				Padding = new Thickness (0, 5, 0, 0),
 				Spacing = 0,
-				HeightRequest = Device.OnPlatform ((int)ConstantSize.INDIR_CELL_TOTAL_HEIGHT_IOS, (int)ConstantSize.INDIR_CELL_TOTAL_HEIGHT_ANDROID, (int)ConstantSize.INDIR_CELL_TOTAL_HEIGHT_WP),
+				HeightRequest = Device.OnPlatform ((int)SizeConstant.INDIR_CELL_TOTAL_HEIGHT_IOS, (int)SizeConstant.INDIR_CELL_TOTAL_HEIGHT_ANDROID, (int)SizeConstant.INDIR_CELL_TOTAL_HEIGHT_WP),
 				Orientation = StackOrientation.Vertical,
 				BackgroundColor = ColorConstant.PAGE_BG_COLOR ,
 				Children =

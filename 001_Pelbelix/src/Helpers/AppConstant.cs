@@ -13,5 +13,9 @@ namespace Pelbelix.Helpers
         public const string URL_BASE = "http://carmarket.example/Api/";
         public const string UPLOAD_IMAGE_EXTENSION = "png";
         public const string IMAGE_BASE_PATH = "http://carmarket.example/";
+        //服务器返回成功的returnCode
+        public const string ServerSuccessCode = "000000";
+        //卖家一天接单的上限
+        public const int MaxSellerReceived = 10;
     }
 }

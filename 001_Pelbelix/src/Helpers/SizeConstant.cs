@@ -1,6 +1,5 @@
 using Xamarin.Forms;
 using Plugin.Settings;
-using Toasts.Forms.Plugin.Abstractions;
 
 namespace Pelbelix.Helpers
 {
@@ -25,6 +24,16 @@ namespace Pelbelix.Helpers
 		/// 界面的<块>内的标题文字大小（用于几乎所有界面）
 		/// </summary>
 		public static double FONT_TITLE_SIZE = 15;
+
+		/// <summary>
+		/// 一般文字大小
+		/// </summary>
+		public static double FONT_COMMON_SIZE = 13;
+
+		/// <summary>
+		/// 最小文字大小（说明、单位等）
+		/// </summary>
+		public static double FONT_SMALLEST_SIZE = 11;
 
 		/// <summary>
 		/// 输入框的高度（用于几乎所有输入框）
@@ -260,6 +269,62 @@ namespace Pelbelix.Helpers
 		public static double FIND_CAR_BRAND_INDEX_LISTVIEW_X = Utility.SCREEN_WIDTH - FIND_CAR_BRAND_INDEX_LISTVIEW_CELL_HEIGHT;
 
 		/// <summary>
+		/// 按级别找车列表一格的高度、圆角、边距和字体
+		/// </summary>
+		public static double FIND_CAR_GRADE_LISTVIEW_ITEM_HEIGHT = 40;
+		public static double FIND_CAR_GRADE_LISTVIEW_ITEM_ROUND_CORNER = 20;
+		public static Thickness FIND_CAR_GRADE_LISTVIEW_ITEM_MARGIN = new Thickness(0, 5);
+		public static Font FIND_CAR_GRADE_LISTVIEW_ITEM_FONT = Font.SystemFontOfSize(15);
+
+		/// <summary>
+		/// 按级别找车列表的行高（整数版），即一格的高度加上下边距：40 + 5 * 2 = 50
+		/// </summary>
+		public static int FIND_CAR_GRADE_LISTVIEW_ITEM_HEIGHT_INT = 50;
+
+		/// <summary>
+		/// 按级别找车“不限级别”按钮的高度
+		/// </summary>
+		public static double FIND_CAR_GRADE_DEFAULT_BUTTON_HEIGHT = 50;
+
+		/// <summary>
+		/// 配置选择列表的行高（与列表的RowHeight一致）
+		/// </summary>
+		public static double PublishRequireRowHeight = 44;
+
+		/// <summary>
+		/// 海外库存列表一格里各文字的大小（iOS、Android、WP）
+		/// </summary>
+		public static double INDIR_CELL_TEXT_FONTSIZE_IOS = 15;
+		public static double INDIR_CELL_TEXT_FONTSIZE_ANDROID = 15;
+		public static double INDIR_CELL_TEXT_FONTSIZE_WP = 15;
+		public static double INDIR_CELL_DETAIL_TEXT_FONTSIZE_IOS = 12;
+		public static double INDIR_CELL_DETAIL_TEXT_FONTSIZE_ANDROID = 12;
+		public static double INDIR_CELL_DETAIL_TEXT_FONTSIZE_WP = 12;
+		public static double INDIR_CELL_PRICE_TEXT_FONTSIZE_IOS = 16;
+		public static double INDIR_CELL_PRICE_TEXT_FONTSIZE_ANDROID = 16;
+		public static double INDIR_CELL_PRICE_TEXT_FONTSIZE_WP = 16;
+		public static double INDIR_CELL_PRICE_UNIT_FONTSIZE_IOS = 12;
+		public static double INDIR_CELL_PRICE_UNIT_FONTSIZE_ANDROID = 12;
+		public static double INDIR_CELL_PRICE_UNIT_FONTSIZE_WP = 12;
+		public static double OVERSEAS_STORAGE_CAR_SOURCE_TEXT_FONTSIZE_IOS = 11;
+		public static double OVERSEAS_STORAGE_CAR_SOURCE_TEXT_FONTSIZE_ANDROID = 11;
+		public static double OVERSEAS_STORAGE_CAR_SOURCE_TEXT_FONTSIZE_WP = 11;
+
+		/// <summary>
+		/// 海外库存列表一格里标签的高度，放在24高的标签行里
+		/// </summary>
+		public static double OVERSEAS_STORAGE_RESOURCE_TEXT_FONTSIZE_IOS = 22;
+		public static double OVERSEAS_STORAGE_RESOURCE_TEXT_FONTSIZE_ANDROID = 22;
+		public static double OVERSEAS_STORAGE_RESOURCE_TEXT_FONTSIZE_WP = 22;
+
+		/// <summary>
+		/// 海外库存列表一格的总高度：上边距5 + 内容110 = 115
+		/// </summary>
+		public static double INDIR_CELL_TOTAL_HEIGHT_IOS = 115;
+		public static double INDIR_CELL_TOTAL_HEIGHT_ANDROID = 115;
+		public static double INDIR_CELL_TOTAL_HEIGHT_WP = 115;
+
+		/// <summary>
 		/// 消息那一格里的图片尺寸
 		/// </summary>
 		public static double MESSAGE_CELL_IMAGE_SIZE = 40;
@@ -323,5 +388,10 @@ namespace Pelbelix.Helpers
 		public static float CAR_UPLOAD_IMAGE_HEIGHT = 200;
 		public static float CAR_UPLOAD_SHOP_IMAGE_SIZE = 150;
 		public static float CAR_UPLOAD_AVATAR_IMAGE_SIZE = 150;
+
+		/// <summary>
+		/// 上传图片文件名的后缀
+		/// </summary>
+		public static string CAR_IMAGE_FORMATE = "." + AppConstant.UPLOAD_IMAGE_EXTENSION;
 	}
 }

@@ -9,6 +9,8 @@ namespace Pelbelix.Helpers
   {
     public static double SCREEN_HEIGHT = 0;
     public static double SCREEN_WIDTH = 0;
+    //界面相对375宽设计稿的缩放比例
+    public static double SCREEN_SCALE { get { return SCREEN_WIDTH / 375; } }
 
     public static int DateTimeToInt(DateTime theDate)
     {

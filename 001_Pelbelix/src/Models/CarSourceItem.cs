@@ -5,10 +5,8 @@ using System.Linq;
 using System.ComponentModel;
 using Newtonsoft.Json;
 using Plugin.Connectivity;
-using Toasts.Forms.Plugin.Abstractions;
 using Xamarin.Forms;
 using Pelbelix.Helpers;
-using Pelbelix.Helpers.Contansts;
 
 namespace Pelbelix.Models
 {

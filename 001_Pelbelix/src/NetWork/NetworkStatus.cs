@@ -1,6 +1,5 @@
 using Xamarin.Forms;
 using XLabs.Platform.Device;
-using XLabs.Platform.Services.IO;
 using XLabs.Ioc;
 using Pelbelix;
 using XLabs.Forms.Mvvm;

@@ -8,7 +8,6 @@ using XLabs.Ioc;
 using Xamarin.Forms;
 using Pelbelix.NetWork;
 using System.Threading.Tasks;
-using Pelbelix.Services.Concret;
 
 namespace Pelbelix.ViewModels
 {

@@ -6,7 +6,6 @@ using Pelbelix.Helpers;
 using Pelbelix.Models;
 using Pelbelix.NetWork;
 using Pelbelix.Services.Abstract;
-using Pelbelix.Views.Account;
 using ExifLib;
 using FFImageLoading.Forms;
 using Xamarin.Forms;

@@ -6,7 +6,6 @@ using Xamarin.Forms;
 
 using Pelbelix.Models;
 using Pelbelix.Helpers;
-using Pelbelix.Managers;
 
 namespace Pelbelix.ViewModels
 {

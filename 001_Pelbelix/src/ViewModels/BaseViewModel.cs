@@ -1,7 +1,6 @@
 using Xamarin.Forms;
 using Plugin.Toasts;
 using System.Threading.Tasks;
-using XLabs.Forms.Services;
 using Pelbelix.Helpers;
 using Pelbelix.NetWork;
 

@@ -12,7 +12,6 @@ using Pelbelix.CustomControls;
 using Pelbelix.Helpers;
 using XLabs.Ioc;
 using Xamarin.Forms;
-using XLabs;
 using XLabs.Forms.Mvvm;
 
 namespace Pelbelix.ViewModels

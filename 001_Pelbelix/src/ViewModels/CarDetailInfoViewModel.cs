@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Input;
-using Pelbelix.Data;
 using Pelbelix.Helpers;
 using Pelbelix.Models;
 using Pelbelix.Services.Abstract;
@@ -8,7 +7,6 @@ using Xamarin.Forms;
 using XLabs.Ioc;
 using Pelbelix.NetWork;
 using System.Threading.Tasks;
-using Pelbelix.Models.CarDetailModel;
 using XLabs.Platform.Device;
 
 namespace Pelbelix.ViewModels

@@ -1,7 +1,6 @@
 using System;
 using Pelbelix.Models;
 using Pelbelix.Helpers;
-using Pelbelix.Controls;
 using Xamarin.Forms;
 using Pelbelix.NetWork;
 

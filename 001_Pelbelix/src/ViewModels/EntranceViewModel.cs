@@ -3,16 +3,9 @@ using System.Threading.Tasks;
 using Xamarin.Forms;
 
 using Pelbelix.Helpers;
-using Pelbelix.Services.Auth;
-using Pelbelix.Services.Log;
-using Pelbelix.Services.Image;
-using Pelbelix.Services.Navigation;
-using Pelbelix.Services.WebsiteService;
 
-using Toasts.Forms.Plugin.Abstractions;
 using Plugin.Connectivity;
 using Pelbelix.Models;
-using Pelbelix.Services.Settings;
 
 namespace Pelbelix.ViewModels
 {

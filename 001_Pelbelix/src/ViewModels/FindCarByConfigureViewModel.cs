@@ -173,7 +173,7 @@ namespace Pelbelix.ViewModels
                     }));
                 // The height grows with the row count. For example, 5 rows at a row height of 40
                 // gives 200.
-                ListHeight = this.CarConfigureList.Count*VariableDefinition.PublishRequireRowHeight;
+                ListHeight = this.CarConfigureList.Count*SizeConstant.PublishRequireRowHeight;
             }
             else
             {

@@ -1,4 +1,3 @@
-using Pelbelix.CustomEnum;
 using Pelbelix.Helpers;
 using Pelbelix.Models;
 using Pelbelix.Services.Abstract;

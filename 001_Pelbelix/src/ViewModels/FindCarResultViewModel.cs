@@ -1,7 +1,5 @@
-using Pelbelix.Controllers;
 using Pelbelix.Helpers;
 using Pelbelix.Models;
-using Pelbelix.Models.Abstract;
 using Pelbelix.Services.Abstract;
 using System;
 using System.Collections.Generic;

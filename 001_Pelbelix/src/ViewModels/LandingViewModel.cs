@@ -1,7 +1,4 @@
-using Pelbelix.AppInterface;
 using Pelbelix.Helpers;
-using Pelbelix.Views.Landing;
-using Pelbelix.Views.Mine;
 using System;
 using System.Threading.Tasks;
 using Xamarin.Forms;

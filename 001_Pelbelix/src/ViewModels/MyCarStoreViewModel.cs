@@ -10,7 +10,6 @@ using Pelbelix.Models;
 using Pelbelix.NetWork;
 using Pelbelix.Services.Abstract;
 using XLabs.Ioc;
-using XLabs.Platform.Services;
 
 namespace Pelbelix.ViewModels
 {

@@ -8,7 +8,6 @@ using Pelbelix.Helpers;
 using Pelbelix.Services.Abstract;
 using System.Threading.Tasks;
 using Pelbelix.NetWork;
-using Toasts.Forms.Plugin.Abstractions;
 using System.Net.Http;
 
 namespace Pelbelix.ViewModels

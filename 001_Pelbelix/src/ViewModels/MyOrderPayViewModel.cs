@@ -1,17 +1,12 @@
 using Xamarin.Forms;
 using Pelbelix.Helpers;
-using Pelbelix.Services.WebServices;
 using XLabs.Platform.Device;
 using Pelbelix.Services;
 using Pelbelix.Models;
 using XLabs.Platform.Services.Media;
-using Pelbelix.Services.Database;
-using Pelbelix.Services.SettingsRepository;
 using Xamarin.Forms.Internals;
 
-using ChnCharInfo;
 using ExifLib;
-using XLabs.Forms.Services;
 
 namespace Pelbelix.ViewModels
 {

@@ -1,7 +1,6 @@
 using Pelbelix.CustomControls;
 using Pelbelix.Helpers;
 using Pelbelix.Models;
-using Pelbelix.Models.Request;
 using Pelbelix.Services.Abstract;
 using System;
 using System.Collections.Generic;

@@ -1,9 +1,7 @@
 using System;
 using Pelbelix.Helpers;
-using Toasts.Forms.Plugin.Abstractions;
 using XLabs.Ioc;
 using XLabs.Platform.Device;
-using XLabs.Platform.Services;
 using Xamarin.Forms;
 
 namespace Pelbelix.ViewModels

@@ -1,4 +1,3 @@
-using Pelbelix.Common;
 using Pelbelix.Models;
 using Pelbelix.NetWork;
 using Pelbelix.Services.Abstract;

@@ -10,7 +10,6 @@ using XLabs.Ioc;
 using Pelbelix.Models;
 using Pelbelix.NetWork;
 using Pelbelix.Services.Abstract;
-using ChnCharInfo;
 
 namespace Pelbelix.ViewModels
 {

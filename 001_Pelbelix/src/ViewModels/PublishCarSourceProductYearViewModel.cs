@@ -6,7 +6,6 @@ using Pelbelix.Helpers;
 using Xamarin.Forms;
 using XLabs.Ioc;
 using Pelbelix.Models;
-using Pelbelix.Models.Listables;
 using Pelbelix.NetWork;
 using Pelbelix.Services.Abstract;
 

@@ -1,17 +1,14 @@
 using Pelbelix.Dependency;
 using Pelbelix.Helpers;
-using Pelbelix.Helpers.MessagerHelper;
 using Pelbelix.Models;
 using Pelbelix.NetWork;
 using Pelbelix.Services.Abstract;
-using Pelbelix.Services.Method;
 using Pelbelix.Views;
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
-using Toasts.Forms.Plugin.Abstractions;
 using Xamarin.Forms;
 using XLabs.Forms.Mvvm;
 using XLabs.Ioc;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using XLabs.Forms.Mvvm;
 using XLabs.Ioc;
-using XLabs.Forms.Services;
 using Xamarin.Forms;
 using Pelbelix.Services.Abstract;
 using System.Collections.ObjectModel;

@@ -4,7 +4,6 @@ using Pelbelix.Services.Abstract;
 using System;
 using System.Threading.Tasks;
 using Xamarin.Forms;
-using XLabs;
 using XLabs.Forms.Mvvm;
 using XLabs.Ioc;
 

@@ -92,12 +92,12 @@ namespace Pelbelix.ViewModels
 		public async Task GetShopInfo()
 		{
 			var result = await _service.GetShopInfo();
-			if(result.Code == ApplicationConstant.ServerSuccessCode)
+			if(result.Code == AppConstant.ServerSuccessCode)
 			{
 				ShopDetail = result.Data;
 				// Once today's received orders reach the limit, the contact area grows from 45 to
 				// 100. No path here sets it back to 45.
-				if(ShopDetail.SellerReceivedToday >= ApplicationConstant.MaxSellerReceived)
+				if(ShopDetail.SellerReceivedToday >= AppConstant.MaxSellerReceived)
 				{
 					SellerServiceConnectHeight = 100;
 				}
@@ -159,7 +159,7 @@ namespace Pelbelix.ViewModels
 					{
 						var formData = new MultipartFormDataContent();
 						var result = await _service.UploadShopAvatar(formData, "avatar");
-						if(result.Code == ApplicationConstant.ServerSuccessCode)
+						if(result.Code == AppConstant.ServerSuccessCode)
 						{
 							ShopImageUrl = result.Data.FileUrl;
 						}

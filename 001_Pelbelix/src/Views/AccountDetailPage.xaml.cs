@@ -1,15 +1,10 @@
 using System;
 using System.Net.Http;
 using System.Threading.Tasks;
-using Pelbelix.Constants;
-using Pelbelix.Controls;
 using Pelbelix.Helpers;
 using Pelbelix.Models;
-using Pelbelix.Services.APIServices;
-using Pelbelix.Services.Navigation;
 using Pelbelix.ViewModels;
 using FFImageLoading.Forms;
-using FFImageLoading.Work;
 
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -4,9 +4,7 @@ namespace Pelbelix.Views
     using Xamarin.Forms.Xaml;
     using Pelbelix.Helpers;
     using Pelbelix.CustomControls;
-    using Pelbelix.Controllers;
     using XLabs.Ioc;
-    using Pelbelix.Services.Interface;
 
     /// <summary>
     /// 页面.

@@ -1,6 +1,5 @@
 using Xamarin.Forms;
 using Pelbelix.Models;
-using Pelbelix.Controls;
 
 namespace Pelbelix.Views
 {

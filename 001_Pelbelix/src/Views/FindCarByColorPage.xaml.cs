@@ -1,6 +1,5 @@
 using Pelbelix.CustomControls;
 using Pelbelix.Helpers;
-using Pelbelix.ModelView;
 using Plugin.Settings;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

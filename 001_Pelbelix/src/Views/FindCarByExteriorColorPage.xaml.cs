@@ -1,5 +1,4 @@
 using Xamarin.Forms;
-using Pelbelix.Model;
 using XLabs.Ioc;
 using Pelbelix.Helpers;
 using Plugin.Settings;

@@ -1,4 +1,3 @@
-using Pelbelix.Cell;
 using Pelbelix.CustomControls;
 using Pelbelix.Helpers;
 using Xamarin.Forms;

@@ -1,9 +1,6 @@
 using Pelbelix.CustomControls;
 using Pelbelix.Helpers;
-using Pelbelix.ModelCollections;
 using Pelbelix.Models;
-using Pelbelix.Resources;
-using Pelbelix.Service;
 using Newtonsoft.Json;
 using Xamarin.Forms;
 

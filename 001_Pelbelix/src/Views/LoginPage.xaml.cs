@@ -3,10 +3,8 @@ using System.Net.Http;
 using Pelbelix.Helpers;
 using Pelbelix.ViewModels;
 using Plugin.Settings;
-using Toasts.Forms.Plugin.Abstractions;
 using Xamarin.Forms;
 using XLabs.Platform.Device;
-using XLabs.Platform.Services;
 
 namespace Pelbelix.Views
 {

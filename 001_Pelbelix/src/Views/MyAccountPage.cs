@@ -1,5 +1,3 @@
-using Pelbelix.Controls;
-using Pelbelix.Resx;
 using Xamarin.Forms;
 
 namespace Pelbelix.Views

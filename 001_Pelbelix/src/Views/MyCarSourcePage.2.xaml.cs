@@ -1,5 +1,4 @@
 using Pelbelix.Helpers;
-using Pelbelix.Interface;
 using Pelbelix.Models;
 using Pelbelix.Services.Abstract;
 using Pelbelix.ViewModels;

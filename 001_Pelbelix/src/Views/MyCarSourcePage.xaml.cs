@@ -1,8 +1,5 @@
 using Xamarin.Forms;
 using Plugin.Connectivity;
-using Toasts.Forms.Plugin.Abstractions;
-using Xamarin.Forms.PlatformConfiguration;
-using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using Pelbelix.CustomControls;
 using Pelbelix.Helpers;
 using Pelbelix.Models;

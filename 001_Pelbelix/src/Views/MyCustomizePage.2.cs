@@ -1,6 +1,5 @@
 using Pelbelix.CustomControls;
 using Pelbelix.Helpers;
-using Pelbelix.PageControls;
 using Pelbelix.ViewModels;
 using FFImageLoading.Forms;
 using ImageCircle.Forms.Plugin.Abstractions;

@@ -1,11 +1,4 @@
-using Pelbelix.Common.RequestProvider;
-using Pelbelix.Common.Services.Authentication;
-using Pelbelix.Modules.Common.Services.Location;
-using Pelbelix.Common.Settings;
-using Pelbelix.Common.Settings.EnviromentSetting;
 using Pelbelix.ViewModels;
-using VelreTra.Common.Rest;
-using Ioc;
 using Xamarin.Forms;
 using ImageCircle.Forms.Plugin.Abstractions;
 using Xamarin.Forms.Xaml;

@@ -1,8 +1,6 @@
 using Xamarin.Forms;
 
-using Pelbelix.Controllers;
 using Pelbelix.Models;
-using Pelbelix.Utilities;
 
 namespace Pelbelix.Views
 {

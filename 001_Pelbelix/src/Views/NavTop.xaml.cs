@@ -3,7 +3,6 @@ using Pelbelix.ViewModels;
 using Pelbelix.Helpers;
 
 using XLabs.Forms.Controls;
-using XLabs;
 
 namespace Pelbelix.Views
 {

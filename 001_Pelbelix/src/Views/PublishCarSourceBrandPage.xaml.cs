@@ -3,7 +3,6 @@ using Plugin.Settings.Abstractions;
 using Newtonsoft.Json;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using ChnCharInfo;
 using XLabs.Ioc;
 using Pelbelix.Helpers;
 using Pelbelix.Models;

@@ -2,12 +2,8 @@ using Xamarin.Forms;
 
 using Pelbelix.Models;
 using Pelbelix.Services;
-using XLabs;
-using Pelbelix.Providers;
 using Pelbelix.Helpers;
 using Pelbelix.CustomControls;
-using Pelbelix.Resx;
-using Pelbelix.Core;
 
 namespace Pelbelix.Views
 {

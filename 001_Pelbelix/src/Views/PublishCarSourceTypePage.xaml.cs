@@ -2,14 +2,8 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using ImageCircle.Forms.Plugin.Abstractions;
 using Pelbelix.ViewModels;
-using Pelbelix.ViewModels.Command;
-using Pelbelix.Views.Login;
-using Pelbelix.Views.Setting;
-using Pelbelix.Locales;
 
 using Pelbelix.Models;
-using Pelbelix.Models.Request;
-using Pelbelix.Models.Response;
 
 namespace Pelbelix.Views
 {

@@ -1,5 +1,4 @@
 using System;
-using XLabs.Core;
 using XLabs.Ioc;
 using XLabs.Forms;
 using Xamarin.Forms;
@@ -7,9 +6,7 @@ using RoundedBoxView.Forms.Plugin.Abstractions;
 using XLabs.Forms.Controls;
 using CachedImageView = FFImageLoading.Forms.CachedImage;
 using XLabs.Forms.Mvvm;
-using Pelbelix.Resx;
 using Pelbelix.ViewModels;
-using Toasts.Forms.Plugin.Abstractions;
 
 namespace Pelbelix.Views
 {

@@ -2,8 +2,6 @@ using System;
 using Pelbelix.Converters;
 using Pelbelix.Helpers;
 using Pelbelix.ViewModels;
-using ChnCharInfo;
-using Toasts.Forms.Plugin.Abstractions;
 using Xamarin.Forms;
 using XLabs.Forms.Mvvm;
 

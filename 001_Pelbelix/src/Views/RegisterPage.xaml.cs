@@ -1,7 +1,4 @@
 using System;
-using Pelbelix.Clases;
-using Pelbelix.Views.BuyerHome;
-using Toasts.Forms.Plugin.Abstractions;
 using Xamarin.Forms;
 
 namespace Pelbelix.Views

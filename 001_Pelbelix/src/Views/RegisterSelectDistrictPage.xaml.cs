@@ -6,7 +6,6 @@ using Pelbelix.Services;
 using Pelbelix.Helpers;
 using Pelbelix.Views;
 using Pelbelix.Models;
-using Pelbelix.Entity;
 
 namespace Pelbelix.Views
 {

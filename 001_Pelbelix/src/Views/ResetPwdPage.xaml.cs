@@ -1,9 +1,6 @@
 using Xamarin.Forms;
-using Pelbelix.Modules;
-using Pelbelix.Helpers.EventArgs;
 using Xamarin.Forms.Xaml;
 using Pelbelix.Helpers;
-using Pelbelix.Helpers.Constants;
 
 namespace Pelbelix.Views
 {

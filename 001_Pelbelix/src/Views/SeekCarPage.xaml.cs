@@ -1,7 +1,6 @@
 using System;
 using Xamarin.Forms;
 using Pelbelix.Helpers;
-using Pelbelix.Resources.Languages;
 
 namespace Pelbelix.Views
 {

@@ -2,7 +2,6 @@ using Xamarin.Forms;
 using Pelbelix.CustomControls;
 using Pelbelix.Helpers;
 using Pelbelix.Models;
-using Pelbelix.Interfaces;
 using Xamarin.Forms.Xaml;
 using Xamarin.Forms.PlatformConfiguration;
 

@@ -1,9 +1,6 @@
 using Xamarin.Forms;
-using XLabs;
 using System.Net.Http;
-using ChnCharInfo;
 using ImageCircle.Forms.Plugin.Abstractions;
-using Toasts.Forms.Plugin.Abstractions;
 using Plugin.Connectivity;
 using Pelbelix.CustomControls;
 using Pelbelix.NetWork;
@@ -11,9 +8,6 @@ using Pelbelix.Helpers;
 using Xamarin.Forms.Xaml;
 using FFImageLoading.Forms;
 using Pelbelix.Models;
-using Pelbelix.Constant;
-using Pelbelix.Constant.NetWork;
-using FFImageLoading;
 namespace Pelbelix.Views
 {
     public partial class TransportTypePage : BaseContentPage 

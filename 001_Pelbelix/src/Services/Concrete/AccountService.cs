@@ -5,7 +5,7 @@ using Pelbelix.Services.Abstract;
 using Pelbelix.NetWork;
 using Pelbelix.Models;
 using XLabs.Forms.Mvvm;
-using Pelbelix.Services.Configs;
+using Pelbelix.Helpers;
 using System.Xml.Serialization;
 using Newtonsoft.Json;
 using System.Net.Http;
@@ -56,13 +56,13 @@ namespace Pelbelix.Services.Concrete
             // seen by the next.
             var client = new HttpClient();
 
-            var response = await client.PostAsync<bool>(SEND_SMS, item);
+            var response = await client.PostAsyncJson<bool>(item, NetworkConstant.BASEURL + SEND_SMS);
 
             var result = new ServiceResponse<bool>();
 
-            // Only Entity and Message are carried over. For bool results a false Entity can mean
+            // Only Value and Message are carried over. For bool results a false Value can mean
             // either a refusal or no value, and Message is the only other thing the caller gets.
-            result.Entity = response.Entity;
+            result.Value = response.Value;
             result.Message = response.Message;
 
             return result;
@@ -75,12 +75,12 @@ namespace Pelbelix.Services.Concrete
         {
             var client = new HttpClient();
 
-            var response = await client.PostAsync<User>(USER_REGISTER, user);
+            var response = await client.PostAsyncJson<User>(user, NetworkConstant.BASEURL + USER_REGISTER);
 
             ServiceResponse<User> result = new ServiceResponse<User>();
 
             result.Message = response.Message;
-            result.Entity = response.Entity;
+            result.Value = response.Value;
 
             return result;
         }
@@ -94,11 +94,11 @@ namespace Pelbelix.Services.Concrete
 
             // The id string itself is the request body, not a keyed field like in the
             // dictionary-based calls.
-            var response = await client.PostAsync<List<SiteItem>>(SITE_LIST, siteId);
+            var response = await client.PostAsyncJson<List<SiteItem>>(siteId, NetworkConstant.BASEURL + SITE_LIST);
 
             var result = new ServiceResponse<List<SiteItem>>();
 
-            result.Entity = response.Entity;
+            result.Value = response.Value;
 
             result.Message = response.Message;
 
@@ -114,11 +114,11 @@ namespace Pelbelix.Services.Concrete
 
             // Throws InvalidCastException unless user is a WxLoginModel or null. The parameter is
             // typed object, so the compiler cannot catch a wrong type here.
-            var response = await client.PostAsync<User>(USER_LOGIN, (WxLoginModel)user);
+            var response = await client.PostAsyncJson<User>((WxLoginModel)user, NetworkConstant.BASEURL + USER_LOGIN);
 
             var result = new ServiceResponse<User>();
 
-            result.Entity = response.Entity;
+            result.Value = response.Value;
 
             result.Message = response.Message;
 
@@ -134,11 +134,11 @@ namespace Pelbelix.Services.Concrete
 
             // An empty string is the body. No user or token is passed here, so which session ends
             // is decided outside this method.
-            var response = await client.PostAsync<bool>(USER_LOGOUT, "");
+            var response = await client.PostAsyncJson<bool>("", NetworkConstant.BASEURL + USER_LOGOUT);
 
             var result = new ServiceResponse<bool>();
 
-            result.Entity = response.Entity;
+            result.Value = response.Value;
 
             result.Message = response.Message;
 
@@ -152,11 +152,11 @@ namespace Pelbelix.Services.Concrete
         {
             var client = new HttpClient();
 
-            var response = await client.PostAsync<bool>(RESET_PWD, item);
+            var response = await client.PostAsyncJson<bool>(item, NetworkConstant.BASEURL + RESET_PWD);
 
             var result = new ServiceResponse<bool>();
 
-            result.Entity = response.Entity;
+            result.Value = response.Value;
 
             result.Message = response.Message;
 
@@ -172,11 +172,11 @@ namespace Pelbelix.Services.Concrete
 
             // Same cast rule as Login: item must be a ChangePwdItem or null, or the cast throws
             // before any request is made.
-            var response = await client.PostAsync<bool>(UPDATE_PWD, (ChangePwdItem)item);
+            var response = await client.PostAsyncJson<bool>((ChangePwdItem)item, NetworkConstant.BASEURL + UPDATE_PWD);
 
             var result = new ServiceResponse<bool>();
 
-            result.Entity = response.Entity;
+            result.Value = response.Value;
 
             result.Message = response.Message;
 
@@ -192,13 +192,13 @@ namespace Pelbelix.Services.Concrete
 
             
 
-            // Raw image bytes and the image type go to a three-argument overload, unlike the other
-            // calls, which post one object.
-            var response = await client.PostAsync<PathItem>(UPLOAD_IMAGE, data,type);
+            // Raw image bytes and the image type go to PostAsyncFile, unlike the other calls, which
+            // post one object.
+            var response = await client.PostAsyncFile(data, AppConstant.UPLOAD_IMAGE_EXTENSION, type, NetworkConstant.BASEURL + UPLOAD_IMAGE);
 
             var result = new ServiceResponse<PathItem>();
 
-            result.Entity = response.Entity;
+            result.Value = response.Value;
 
             result.Message = response.Message;
 
@@ -212,11 +212,11 @@ namespace Pelbelix.Services.Concrete
         {
             var client = new HttpClient();
 
-            var response = await client.PostAsync<bool>(UPLOAD_USER_INFO, user);
+            var response = await client.PostAsyncJson<bool>(user, NetworkConstant.BASEURL + UPLOAD_USER_INFO);
 
             var result = new ServiceResponse<bool>();
 
-            result.Entity = response.Entity;
+            result.Value = response.Value;
 
             result.Message = response.Message;
 
@@ -235,11 +235,11 @@ namespace Pelbelix.Services.Concrete
             var para = new Dictionary<string, string> { { "pageNumber", pageNumber.ToString() },
                 { "pageSize",pageSize.ToString() } };
 
-            var response = await client.PostAsync<List<MyFavoriteItem>>(GET_FAVORITE_LIST,para);
+            var response = await client.PostAsyncJson<List<MyFavoriteItem>>(para, NetworkConstant.BASEURL + GET_FAVORITE_LIST);
 
             var result = new ServiceResponse<List<MyFavoriteItem>>();
 
-            result.Entity = response.Entity;
+            result.Value = response.Value;
 
             result.Message = response.Message;
 
@@ -257,11 +257,11 @@ namespace Pelbelix.Services.Concrete
             // names must match what the server reads.
             var para = new Dictionary<string, string> { { "goodsId", goodId } };
 
-            var response = await client.PostAsync<bool>(ADD_FAVORITE, para);
+            var response = await client.PostAsyncJson<bool>(para, NetworkConstant.BASEURL + ADD_FAVORITE);
 
             var result = new ServiceResponse<bool>();
 
-            result.Entity = response.Entity;
+            result.Value = response.Value;
 
             result.Message = response.Message;
 
@@ -279,11 +279,11 @@ namespace Pelbelix.Services.Concrete
             // the caller.
             var para = new Dictionary<string, string> { { "goodsIds", goodIds } };
 
-            var response = await client.PostAsync<bool>(DELETE_FAVORITE, para);
+            var response = await client.PostAsyncJson<bool>(para, NetworkConstant.BASEURL + DELETE_FAVORITE);
 
             var result = new ServiceResponse<bool>();
 
-            result.Entity = response.Entity;
+            result.Value = response.Value;
 
             result.Message = response.Message;
 
@@ -301,11 +301,11 @@ namespace Pelbelix.Services.Concrete
             // Null or empty feedback is not rejected here.
             var para = new Dictionary<string, string> { { "feedBackData", feedbackText } };
 
-            var response = await client.PostAsync<bool>(SEND_FEEDBACK, para);
+            var response = await client.PostAsyncJson<bool>(para, NetworkConstant.BASEURL + SEND_FEEDBACK);
 
             var result = new ServiceResponse<bool>();
 
-            result.Entity = response.Entity;
+            result.Value = response.Value;
 
             result.Message = response.Message;
 
@@ -322,11 +322,11 @@ namespace Pelbelix.Services.Concrete
             var para = new Dictionary<string, string>{ { "shopId",shopId},
                 {"pageNumber",pageNumber.ToString() },{"pageSize",pageSize.ToString() }};
 
-            var response = await client.PostAsync<ShopAndCarList>(GET_ALLCARS_SHOP,para);
+            var response = await client.PostAsyncJson<ShopAndCarList>(para, NetworkConstant.BASEURL + GET_ALLCARS_SHOP);
 
             var result = new ServiceResponse<ShopAndCarList>();
 
-            result.Entity = response.Entity;
+            result.Value = response.Value;
 
             result.Message = response.Message;
 
@@ -340,11 +340,11 @@ namespace Pelbelix.Services.Concrete
         {
             var client = new HttpClient();
 
-            var response = await client.PostAsync<AddressItem>(ADDRESS_ADD,address);
+            var response = await client.PostAsyncJson<AddressItem>(address, NetworkConstant.BASEURL + ADDRESS_ADD);
 
             var result = new ServiceResponse<AddressItem>();
 
-            result.Entity = response.Entity;
+            result.Value = response.Value;
 
             result.Message = response.Message;
 
@@ -358,11 +358,11 @@ namespace Pelbelix.Services.Concrete
         {
             var client = new HttpClient();
 
-            var response = await client.PostAsync<bool>(ADDRESS_EDIT, address);
+            var response = await client.PostAsyncJson<bool>(address, NetworkConstant.BASEURL + ADDRESS_EDIT);
 
             var result = new ServiceResponse<bool>();
 
-            result.Entity = response.Entity;
+            result.Value = response.Value;
 
             result.Message = response.Message;
 
@@ -378,11 +378,11 @@ namespace Pelbelix.Services.Concrete
 
             var para = new Dictionary<string, string>{ { "addressId",addressId } };
 
-            var response = await client.PostAsync<bool>(ADDRESS_DELETE,para);
+            var response = await client.PostAsyncJson<bool>(para, NetworkConstant.BASEURL + ADDRESS_DELETE);
 
             var result = new ServiceResponse<bool>();
 
-            result.Entity = response.Entity;
+            result.Value = response.Value;
 
             result.Message = response.Message;
 
@@ -398,11 +398,11 @@ namespace Pelbelix.Services.Concrete
 
             // A null body, as in GetMyCarShop and GetAboutUsContent. What comes back depends on
             // state outside this method, not on any argument.
-            var response = await client.PostAsync<List<AddressItem>>(GET_ADDRESS_LIST,null);
+            var response = await client.PostAsyncJson<List<AddressItem>>(null, NetworkConstant.BASEURL + GET_ADDRESS_LIST);
 
             var result = new ServiceResponse<List<AddressItem>>();
 
-            result.Entity = response.Entity;
+            result.Value = response.Value;
 
             result.Message = response.Message;
 
@@ -416,11 +416,11 @@ namespace Pelbelix.Services.Concrete
         {
             var client = new HttpClient();
 
-            var response = await client.PostAsync<ShopInfo>(GET_CAR_SHOP, null);
+            var response = await client.PostAsyncJson<ShopInfo>(null, NetworkConstant.BASEURL + GET_CAR_SHOP);
 
             var result = new ServiceResponse<ShopInfo>();
 
-            result.Entity = response.Entity;
+            result.Value = response.Value;
 
             result.Message = response.Message;
 
@@ -440,11 +440,11 @@ namespace Pelbelix.Services.Concrete
                 { "customType",((int)customType).ToString() },
             { "pageNumber",pageNumber.ToString() },{ "pageSize",pagesize.ToString()} };
 
-            var response = await client.PostAsync<List<MyCustomizeItem>>(GET_MY_CUSTOMIZE_ITEM_LIST, para);
+            var response = await client.PostAsyncJson<List<MyCustomizeItem>>(para, NetworkConstant.BASEURL + GET_MY_CUSTOMIZE_ITEM_LIST);
 
             var result = new ServiceResponse<List<MyCustomizeItem>>();
 
-            result.Entity = response.Entity;
+            result.Value = response.Value;
 
             result.Message = response.Message;
 
@@ -456,11 +456,11 @@ namespace Pelbelix.Services.Concrete
         {
             var client = new HttpClient();
 
-            var response = await client.PostAsync<WebItem>(GET_ABOUT_US_CONTENT, null);
+            var response = await client.PostAsyncJson<WebItem>(null, NetworkConstant.BASEURL + GET_ABOUT_US_CONTENT);
 
             var result = new ServiceResponse<WebItem>();
 
-            result.Entity = response.Entity;
+            result.Value = response.Value;
 
             result.Message = response.Message;
 
@@ -481,11 +481,11 @@ namespace Pelbelix.Services.Concrete
                 { "customType",((int)customType).ToString() },
             { "pageNumber",pageNumber.ToString() },{ "pageSize",pagesize.ToString()} };
 
-            var response = await client.PostAsync<List<MyCustomizeItem>>(GET_MY_SEEKCAR_ITEM_LIST, para);
+            var response = await client.PostAsyncJson<List<MyCustomizeItem>>(para, NetworkConstant.BASEURL + GET_MY_SEEKCAR_ITEM_LIST);
 
             var result = new ServiceResponse<List<MyCustomizeItem>>();
 
-            result.Entity = response.Entity;
+            result.Value = response.Value;
 
             result.Message = response.Message;
 

@@ -1,4 +1,3 @@
-using Pelbelix.ExceptionModels;
 using Pelbelix.Models;
 using Pelbelix.NetWork;
 using Pelbelix.Services.Abstract;
@@ -52,8 +51,7 @@ namespace Pelbelix.Services.Concrete
         {
             using (var httpClient = new HttpClient())
             {
-                // The helper's response is wrapped in a new ServiceResponse of the same data type.
-                return new ServiceResponse<List<HotCar>>(await httpClient.PostWithServiceResultAsync<List<HotCar>>(NetworkConstant.BASEURL + GET_HOT_CAR));
+                return await httpClient.PostAsyncJson<List<HotCar>>(null, NetworkConstant.BASEURL + GET_HOT_CAR);
             }            
         }
 
@@ -67,10 +65,10 @@ namespace Pelbelix.Services.Concrete
             using (var httpClient = new HttpClient())
             {
                 // The car id is sent under the field name goodsId.
-                return await httpClient.PostWithServiceResultAsync<Car>(NetworkConstant.BASEURL + GET_CAR_INFO, new
+                return await httpClient.PostAsyncJson<Car>(new
                 {
                     goodsId = carId
-                });
+                }, NetworkConstant.BASEURL + GET_CAR_INFO);
             }            
         }
 
@@ -87,12 +85,12 @@ namespace Pelbelix.Services.Concrete
             {
                 // Keywords go out as keywordsCarInfo, and the paging fields use the same names as
                 // the news list.
-                var result = await httpClient.PostWithServiceResultAsync<List<OverseasStorageItem>>(NetworkConstant.BASEURL + GET_OVERSEA_CAR_LIST , new
+                var result = await httpClient.PostAsyncJson<List<OverseasStorageItem>>(new
                 {
                     keywordsCarInfo = keywords,
                     currentPage = pageNumber,
                     currentRowPerPage = pageSize
-                });
+                }, NetworkConstant.BASEURL + GET_OVERSEA_CAR_LIST);
 
                 return result;               
             }
@@ -111,7 +109,7 @@ namespace Pelbelix.Services.Concrete
                 // 1. Car and Province are dereferenced, so they must be set, or the call throws
                 // before any request is sent. The car name is sent twice, as carName and as
                 // goodsName.
-                return await httpClient.PostWithServiceResultAsync<bool>(NetworkConstant.BASEURL + PUT_CAR_SOURCE, new
+                return await httpClient.PostAsyncJson<bool>(new
                 {
                     carName = carSource.Car.carName,
                     parkingPosition = carSource.CarParkingPosition,
@@ -128,7 +126,7 @@ namespace Pelbelix.Services.Concrete
                     paymentType = carSource.PaymentType == PaymentType.DepositPayment ? 0 : 1,
                     contactNumber = carSource.ContactNumber,
                     licensePlate = carSource.LicensePlate,
-                });
+                }, NetworkConstant.BASEURL + PUT_CAR_SOURCE);
             }
         }
 
@@ -145,12 +143,12 @@ namespace Pelbelix.Services.Concrete
             {
                 // type is passed through unchanged as goodsType: 0 for new cars, 1 for used ones.
                 // No check is made on other values.
-                return await httpClient.PostWithServiceResultAsync<ShopCar>(NetworkConstant.BASEURL + GET_SHOP_CAR_LIST , new
+                return await httpClient.PostAsyncJson<ShopCar>(new
                 {
                     goodsType = type,
                     currentPage = pageNumber,
                     currentRowPerPage = pageSize
-                });
+                }, NetworkConstant.BASEURL + GET_SHOP_CAR_LIST);
             }                
         }
 
@@ -164,11 +162,11 @@ namespace Pelbelix.Services.Concrete
             using (var httpClient = new HttpClient())
             {
                 // replacePath is always sent as true from this call.
-                return await httpClient.PostWithServiceResultAsync<GetCarSourceResult>(NetworkConstant.BASEURL + GET_SOURCE_INFO , new
+                return await httpClient.PostAsyncJson<GetCarSourceResult>(new
                 {
                     goodsId = id,
                     replacePath = true
-                });
+                }, NetworkConstant.BASEURL + GET_SOURCE_INFO);
             }            
         }
     }

@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using System.Net.Http;
 using Pelbelix.NetWork;
 using Pelbelix.Models;
-using Pelbelix.Tools;
 using Pelbelix.Services.Abstract;
 namespace Pelbelix.Services.Concrete
 {
@@ -31,16 +30,14 @@ namespace Pelbelix.Services.Concrete
             // response has arrived.
             using (var client = new HttpClient())
             {
-                var url = string.Format(UrlSetting.GenUrl(SERVER));
-                client.Timeout = HttpRichTools.Timeout;
-                var content = new StringContent(HttpRichTools.GenRequestContent(new
+                var url = string.Format(NetworkConstant.BASEURL + SERVER);
+                var content = new
                     {
                         provideType = ((int)companyType).ToString(),
                         pageNumber = pageNumber,
                         pageSize = pageSize
-                    }
-                ), System.Text.Encoding.UTF8, HttpRichTools.HTTP_CONTENT_TYPE);
-                var response = await HttpRichTools.HttpPost<ServiceResponse<List<WebItem>>>(client, url, SERVER, content);
+                    };
+                var response = await client.PostAsyncJson<List<WebItem>>(content, url);
 
                 return response;
             }
@@ -50,16 +47,14 @@ namespace Pelbelix.Services.Concrete
         {
             using (var client = new HttpClient())
             {
-                var url = string.Format(UrlSetting.GenUrl(SERVER));
-                client.Timeout = HttpRichTools.Timeout;
-                var content = new StringContent(HttpRichTools.GenRequestContent(new
+                var url = string.Format(NetworkConstant.BASEURL + SERVER);
+                var content = new
                     {
                         provideType = ((int)companyType).ToString(),
                         pageNumber = pageNumber,
                         pageSize = pageSize
-                    }
-                ), System.Text.Encoding.UTF8, HttpRichTools.HTTP_CONTENT_TYPE);
-                var response = await HttpRichTools.HttpPost<ServiceResponse<List<WebItem>>>(client, url, SERVER, content);
+                    };
+                var response = await client.PostAsyncJson<List<WebItem>>(content, url);
 
                 return response;
             }
@@ -71,14 +66,12 @@ namespace Pelbelix.Services.Concrete
         {
             using (var client = new HttpClient())
             {
-                var url = string.Format(UrlSetting.GenUrl(SERVER_ITEM));
-                client.Timeout = HttpRichTools.Timeout;
-                var content = new StringContent(HttpRichTools.GenRequestContent(new
+                var url = string.Format(NetworkConstant.BASEURL + SERVER_ITEM);
+                var content = new
                     {
                         id = id
-                    }
-                ), System.Text.Encoding.UTF8, HttpRichTools.HTTP_CONTENT_TYPE);
-                var response = await HttpRichTools.HttpPost<ServiceResponse<WebItem>>(client, url, SERVER_ITEM, content);
+                    };
+                var response = await client.PostAsyncJson<WebItem>(content, url);
 
                 return response;
             }

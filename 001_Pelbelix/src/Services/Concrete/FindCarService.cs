@@ -2,18 +2,16 @@ using System;
 using System.Collections.Generic;
 using System.Net.Http;
 using System.Threading.Tasks;
-using Pelbelix.Utils;
 using Pelbelix.NetWork;
 using Newtonsoft.Json.Linq;
 using Pelbelix.Models;
 using Newtonsoft.Json;
-using Pelbelix.Constants;
 
 namespace Pelbelix.Services.Concrete
 {
     /// <summary>
     /// Holds no state beyond endpoint paths, so one instance can be shared. Every method, the two
-    /// order submissions included, takes its client from HttpManager.GetAnonymousHttpClient.
+    /// order submissions included, makes its own HttpClient.
     /// </summary>
     public class FindCarService : Abstract.IFindCarService
     {
@@ -79,40 +77,40 @@ namespace Pelbelix.Services.Concrete
 
         public async Task<ServiceResponse<List<FactorItem>>> GetCarSourceTypeList()
         {
-            HttpClient httpClient = HttpManager.GetAnonymousHttpClient();
+            HttpClient httpClient = new HttpClient();
             // No data argument is passed, so nothing in the request narrows the list.
-            ServiceResponse<List<FactorItem>> serviceResponse = await httpClient.PostAsync<List<FactorItem>>(GET_CAR_SOURCE_LIST);
+            ServiceResponse<List<FactorItem>> serviceResponse = await httpClient.PostAsyncJson<List<FactorItem>>(null, NetworkConstant.BASEURL + GET_CAR_SOURCE_LIST);
             return serviceResponse;
         }
 
         public async Task<ServiceResponse<List<FactorItem>>> GetCarBrandList()
         {
-            HttpClient httpClient = HttpManager.GetAnonymousHttpClient();
-            ServiceResponse<List<FactorItem>> serviceResponse = await httpClient.PostAsync<List<FactorItem>>(GET_CAR_BRAND_LIST);
+            HttpClient httpClient = new HttpClient();
+            ServiceResponse<List<FactorItem>> serviceResponse = await httpClient.PostAsyncJson<List<FactorItem>>(null, NetworkConstant.BASEURL + GET_CAR_BRAND_LIST);
             return serviceResponse;
         }
 
         public async Task<ServiceResponse<List<FactorItem>>> GetCarModelList(string brandId)
         {
-            HttpClient httpClient = HttpManager.GetAnonymousHttpClient();
+            HttpClient httpClient = new HttpClient();
             // The key is upper-case "BRANDID", unlike the lower-case "carbrand" keys below. Keep
             // its spelling and case as they are, because this name is what the endpoint receives.
-            var data = httpClient.OneKeyValue("BRANDID", brandId);
-            ServiceResponse<List<FactorItem>> serviceResponse = await httpClient.PostAsync<List<FactorItem>>(GET_CAR_MODEL_LIST, data);
+            var data = new Dictionary<string, string> { { "BRANDID", brandId } };
+            ServiceResponse<List<FactorItem>> serviceResponse = await httpClient.PostAsyncJson<List<FactorItem>>(data, NetworkConstant.BASEURL + GET_CAR_MODEL_LIST);
             return serviceResponse;
         }
 
         public async Task<ServiceResponse<List<FactorItem>>> GetCarProductYearList()
         {
-            HttpClient httpClient = HttpManager.GetAnonymousHttpClient();
-            ServiceResponse<List<FactorItem>> serviceResponse = await httpClient.PostAsync<List<FactorItem>>(GET_CAR_PRODUCT_YEAR_LIST);
+            HttpClient httpClient = new HttpClient();
+            ServiceResponse<List<FactorItem>> serviceResponse = await httpClient.PostAsyncJson<List<FactorItem>>(null, NetworkConstant.BASEURL + GET_CAR_PRODUCT_YEAR_LIST);
             return serviceResponse;
         }
 
         public async Task<ServiceResponse<List<FactorItem>>> GetCarPriceList()
         {
-            HttpClient httpClient = HttpManager.GetAnonymousHttpClient();
-            ServiceResponse<List<FactorItem>> serviceResponse = await httpClient.PostAsync<List<FactorItem>>(GET_CAR_PRICE_RANGE_LIST);
+            HttpClient httpClient = new HttpClient();
+            ServiceResponse<List<FactorItem>> serviceResponse = await httpClient.PostAsyncJson<List<FactorItem>>(null, NetworkConstant.BASEURL + GET_CAR_PRICE_RANGE_LIST);
             return serviceResponse;
         }
 
@@ -133,48 +131,45 @@ namespace Pelbelix.Services.Concrete
             };
             // With default Json.NET settings, a null findFactor is written as "request":null
             // rather than left out.
-            string json=JsonConvert.SerializeObject(data);
-
-            HttpClient httpClient = HttpManager.GetAnonymousHttpClient();
-            ServiceResponse<List<FindCarResultItem>> serviceResponse = await httpClient.PostAsync<List<FindCarResultItem>>(GET_FIND_CAR, json);
+            HttpClient httpClient = new HttpClient();
+            ServiceResponse<List<FindCarResultItem>> serviceResponse = await httpClient.PostAsyncJson<List<FindCarResultItem>>(data, NetworkConstant.BASEURL + GET_FIND_CAR);
             return serviceResponse;
         }
 
         public async Task<ServiceResponse<List<FactorItem>>> GetFindCarExteriorColorList()
         {
-            HttpClient httpClient = HttpManager.GetAnonymousHttpClient();
-            ServiceResponse<List<FactorItem>> serviceResponse = await httpClient.PostAsync<List<FactorItem>>(GET_FIND_CAR_COLOR);
+            HttpClient httpClient = new HttpClient();
+            ServiceResponse<List<FactorItem>> serviceResponse = await httpClient.PostAsyncJson<List<FactorItem>>(null, NetworkConstant.BASEURL + GET_FIND_CAR_COLOR);
             return serviceResponse;
         }
 
         public async Task<ServiceResponse<List<FactorItem>>> GetFindCarInteriorColorList()
         {
-            HttpClient httpClient = HttpManager.GetAnonymousHttpClient();
-            ServiceResponse<List<FactorItem>> serviceResponse = await httpClient.PostAsync<List<FactorItem>>(GET_FIND_CAR_COLOR);
+            HttpClient httpClient = new HttpClient();
+            ServiceResponse<List<FactorItem>> serviceResponse = await httpClient.PostAsyncJson<List<FactorItem>>(null, NetworkConstant.BASEURL + GET_FIND_CAR_COLOR);
             return serviceResponse;
         }
 
         public async Task<ServiceResponse<List<FactorItem>>> GetCustomizeCarExteriorColorList()
         {
-            HttpClient httpClient = HttpManager.GetAnonymousHttpClient();
-            ServiceResponse<List<FactorItem>> serviceResponse = await httpClient.PostAsync<List<FactorItem>>(GET_CUSTOMIZE_CAR_COLOR);
+            HttpClient httpClient = new HttpClient();
+            ServiceResponse<List<FactorItem>> serviceResponse = await httpClient.PostAsyncJson<List<FactorItem>>(null, NetworkConstant.BASEURL + GET_CUSTOMIZE_CAR_COLOR);
             return serviceResponse;
         }
 
         public async Task<ServiceResponse<List<FactorItem>>> GetCustomizeCarInteriorColorList()
         {
-            HttpClient httpClient = HttpManager.GetAnonymousHttpClient();
-            ServiceResponse<List<FactorItem>> serviceResponse = await httpClient.PostAsync<List<FactorItem>>(GET_CUSTOMIZE_CAR_COLOR);
+            HttpClient httpClient = new HttpClient();
+            ServiceResponse<List<FactorItem>> serviceResponse = await httpClient.PostAsyncJson<List<FactorItem>>(null, NetworkConstant.BASEURL + GET_CUSTOMIZE_CAR_COLOR);
             return serviceResponse;
         }
 
         public async Task<ServiceResponse<bool>> PostCustomizeFactor(CustomizeCarFactor factor)
         {
-            HttpClient httpClient = HttpManager.GetAnonymousHttpClient();
+            HttpClient httpClient = new HttpClient();
             // Default Json.NET settings apply, so null properties of factor are written as null
             // rather than omitted.
-            string json = JsonConvert.SerializeObject(factor);
-            ServiceResponse<bool> serviceResponse = await httpClient.PostAsync<bool>(POST_CUSTOMIZE_CAR, json);
+            ServiceResponse<bool> serviceResponse = await httpClient.PostAsyncJson<bool>(factor, NetworkConstant.BASEURL + POST_CUSTOMIZE_CAR);
             return serviceResponse;
         }
 
@@ -184,12 +179,12 @@ namespace Pelbelix.Services.Concrete
         /// </summary>
         public async Task<ServiceResponse<PersonalConfig>> GetCarConfigureList(string carbrand)
         {
-            HttpClient httpClient = HttpManager.GetAnonymousHttpClient();
+            HttpClient httpClient = new HttpClient();
             JObject json = new JObject();
             // JObject keys are case-sensitive. "carbrand" is spelled the same here, in the goodsId
             // overload and in GetModelTemplateList.
             json.Add("carbrand", carbrand);
-            ServiceResponse<PersonalConfig> serviceResponse = await httpClient.PostAsync<PersonalConfig>(GET_PERSONAL_CONFIG, json.ToString());
+            ServiceResponse<PersonalConfig> serviceResponse = await httpClient.PostAsyncJson<PersonalConfig>(json, NetworkConstant.BASEURL + GET_PERSONAL_CONFIG);
             return serviceResponse;
         }
         /// <summary>
@@ -197,11 +192,11 @@ namespace Pelbelix.Services.Concrete
         /// </summary>
         public async Task<ServiceResponse<PersonalConfig>> GetCarConfigureList(string carbrand, string goodsId)
         {
-            HttpClient httpClient = HttpManager.GetAnonymousHttpClient();
+            HttpClient httpClient = new HttpClient();
             JObject json = new JObject();
             json.Add("carbrand", carbrand);
             json.Add("goodsId", goodsId);
-            ServiceResponse<PersonalConfig> serviceResponse = await httpClient.PostAsync<PersonalConfig>(GET_PERSONAL_CONFIG, json.ToString());
+            ServiceResponse<PersonalConfig> serviceResponse = await httpClient.PostAsyncJson<PersonalConfig>(json, NetworkConstant.BASEURL + GET_PERSONAL_CONFIG);
             return serviceResponse;
         }
 
@@ -210,8 +205,8 @@ namespace Pelbelix.Services.Concrete
         /// </summary>
         public async Task<ServiceResponse<List<FactorItem>>> GetCarOilTypeList()
         {
-            HttpClient httpClient = HttpManager.GetAnonymousHttpClient();
-            ServiceResponse<List<FactorItem>> serviceResponse = await httpClient.PostAsync<List<FactorItem>>(GET_OIL_TYPE);
+            HttpClient httpClient = new HttpClient();
+            ServiceResponse<List<FactorItem>> serviceResponse = await httpClient.PostAsyncJson<List<FactorItem>>(null, NetworkConstant.BASEURL + GET_OIL_TYPE);
             return serviceResponse;
         }
 
@@ -220,10 +215,10 @@ namespace Pelbelix.Services.Concrete
         /// </summary>
         public async Task<ServiceResponse<List<FactorItem>>> GetModelTemplateList(string carbrand)
         {
-            HttpClient httpClient = HttpManager.GetAnonymousHttpClient();
+            HttpClient httpClient = new HttpClient();
             JObject json = new JObject();
             json.Add("carbrand", carbrand);
-            ServiceResponse<List<FactorItem>> serviceResponse = await httpClient.PostAsync<List<FactorItem>>(GET_MODEL_TEMPLATE, json.ToString());
+            ServiceResponse<List<FactorItem>> serviceResponse = await httpClient.PostAsyncJson<List<FactorItem>>(json, NetworkConstant.BASEURL + GET_MODEL_TEMPLATE);
             return serviceResponse;
         }
 
@@ -232,8 +227,8 @@ namespace Pelbelix.Services.Concrete
         /// </summary>
         public async Task<ServiceResponse<List<FactorItem>>> GetBookTimesList()
         {
-            HttpClient httpClient = HttpManager.GetAnonymousHttpClient();
-            ServiceResponse<List<FactorItem>> serviceResponse = await httpClient.PostAsync<List<FactorItem>>(GET_BOOK_TIMES);
+            HttpClient httpClient = new HttpClient();
+            ServiceResponse<List<FactorItem>> serviceResponse = await httpClient.PostAsyncJson<List<FactorItem>>(null, NetworkConstant.BASEURL + GET_BOOK_TIMES);
             return serviceResponse;
         }
 
@@ -243,9 +238,8 @@ namespace Pelbelix.Services.Concrete
         /// <param name="factor">搜寻信息</param>
         public async Task<ServiceResponse<bool>> PostSeekCarFactor(CustomizeCarFactor factor)
         {
-            HttpClient httpClient = HttpManager.GetAnonymousHttpClient();
-            string json = JsonConvert.SerializeObject(factor);
-            ServiceResponse<bool> serviceResponse = await httpClient.PostAsync<bool>(POST_SEEK_CAR, json);
+            HttpClient httpClient = new HttpClient();
+            ServiceResponse<bool> serviceResponse = await httpClient.PostAsyncJson<bool>(factor, NetworkConstant.BASEURL + POST_SEEK_CAR);
             return serviceResponse;
         }
     }

@@ -11,7 +11,7 @@ namespace Pelbelix.Services.Concrete
 
     /// <summary>
     /// Each call creates and disposes its own HttpClient. Any exception is logged and returned as
-    /// ServiceResponse.Default() rather than thrown.
+    /// an empty ServiceResponse rather than thrown.
     /// </summary>
     public class MessageService : IMessageService
     {
@@ -25,19 +25,18 @@ namespace Pelbelix.Services.Concrete
                 using (var httpClient = new HttpClient())
                 {
                     // Example: page 2, size 20 gives host +
-                    // "messages/queryMessageList?pageNumber=2&pageSize=20&uid=<NetId>". A null
-                    // UserInfo throws here and ends in the catch below.
-                    var url = UrlManager.GetHostUrl() + string.Format(GET_MESSAGES+"?pageNumber={0}&pageSize={1}&uid={2}", pageNumber, pageSize,SettingManager.UserInfo.NetId);
+                    // "messages/queryMessageList?pageNumber=2&pageSize=20&uid=<UserIdSettings>".
+                    var url = NetworkConstant.BASEURL + string.Format(GET_MESSAGES+"?pageNumber={0}&pageSize={1}&uid={2}", pageNumber, pageSize,Settings.UserIdSettings);
 
-                    var result = await HttpUtila.QueryJsonAsync<List<MessageItem>>(httpClient, url);
+                    var result = await httpClient.GetAsyncJson<List<MessageItem>>(url);
 
                     return result;
                 }
             }
             catch (Exception e)
             {
-                Logger.Instance.LogError(e.Message);
-                return ServiceResponse<List<MessageItem>>.Default();
+                System.Diagnostics.Debug.WriteLine(e.Message);
+                return new ServiceResponse<List<MessageItem>>();
             }
         }
 
@@ -49,17 +48,17 @@ namespace Pelbelix.Services.Concrete
                 {
                     // ids go into the query string exactly as passed, so the caller must give them
                     // in the form the server expects.
-                    var url = UrlManager.GetHostUrl() + string.Format(DELETE_MESSAGE + "?ids={0}", ids);
+                    var url = NetworkConstant.BASEURL + string.Format(DELETE_MESSAGE + "?ids={0}", ids);
 
-                    var result = await HttpUtila.QueryJsonAsync(httpClient, url);
+                    var result = await httpClient.GetAsyncJson<bool>(url);
 
                     return result;
                 }
             }
             catch (Exception e)
             {
-                Logger.Instance.LogError(e.Message);
-                return ServiceResponse<bool>.Default();
+                System.Diagnostics.Debug.WriteLine(e.Message);
+                return new ServiceResponse<bool>();
             }
         }
     }

@@ -1,5 +1,3 @@
-using Pelbelix.Common.Exceptions;
-using Pelbelix.ExceptionModels;
 using Pelbelix.Models;
 using Pelbelix.NetWork;
 using Pelbelix.Services.Abstract;
@@ -42,23 +40,23 @@ namespace Pelbelix.Services.Concrete
             using (var httpClient = new HttpClient())
             {
                 // The backend returns plain image URL strings. They are posted with no body.
-                var _sliders = await httpClient.PostWithServiceResultAsync<List<string>>(NetworkConstant.BASEURL + GET_SLIDING_IMAGES);
+                var _sliders = await httpClient.PostAsyncJson<List<string>>(null, NetworkConstant.BASEURL + GET_SLIDING_IMAGES);
 
                 // On failure the backend code and message are passed on with null data. On success
                 // only the code and the list are kept.
-                if (_sliders.Success == true)
+                if (_sliders.ErrorCode == null)
                 {
-                    foreach (var image in _sliders.Data)
+                    foreach (var image in _sliders.Value)
                     {
                         // Images keep the order the backend returned them in.
-                        sliders.Add(new HomeImageViewModel { ImageUrl =  image});
+                        sliders.Add(new HomeImageViewModel { ImageSource =  image});
                     }
 
-                    return new ServiceResponse<List<HomeImageViewModel>>(_sliders.Code, sliders);
+                    return new ServiceResponse<List<HomeImageViewModel>> { ErrorCode = _sliders.ErrorCode, Value = sliders };
                 }
                 else
                 {
-                    return new ServiceResponse<List<HomeImageViewModel>>(_sliders.Code, null, _sliders.Msg);
+                    return new ServiceResponse<List<HomeImageViewModel>> { ErrorCode = _sliders.ErrorCode, Message = _sliders.Message };
 
                 }
             }
@@ -74,11 +72,11 @@ namespace Pelbelix.Services.Concrete
             {
                 // pageNumber and pageSize go out as currentPage and currentRowPerPage, and the
                 // helper's response is returned as is.
-                return await httpClient.PostWithServiceResultAsync<List<News>>(NetworkConstant.BASEURL + GET_INFOMATIONS, new
+                return await httpClient.PostAsyncJson<List<News>>(new
                 {
                     currentPage = pageNumber,
                     currentRowPerPage = pageSize
-                });
+                }, NetworkConstant.BASEURL + GET_INFOMATIONS);
             }
         }
     }

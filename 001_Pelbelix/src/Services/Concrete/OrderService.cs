@@ -8,19 +8,17 @@ using Pelbelix.Models;
 using Plugin.Settings;
 using Pelbelix.Services.Abstract;
 using Pelbelix.NetWork;
-using Pelbelix.Utils;
 
 namespace Pelbelix.Services.Concrete
 {
     /// <summary>
     /// Stateless wrapper: every method sends one request on its own client and folds the reply into
-    /// a ServiceResponse. HTTP success means the call reached the server; the server's own verdict
-    /// is in Ret and Msg.
+    /// a ServiceResponse. The server's own verdict is in ErrorCode and Message.
     /// </summary>
     public class OrderService : IOrderService
     {
         /// <summary>
-        /// All paths are relative and appended directly to RestUtils.BASE_URL.
+        /// All paths are relative and appended directly to NetworkConstant.BASEURL.
         /// </summary>
         private const string ORDER_LIST = "orders/getUserOrdersList";
         private const string SELLING_ORDER_LIST = "orders/queryShopOrders";
@@ -46,8 +44,8 @@ namespace Pelbelix.Services.Concrete
         {
             // Each call creates and disposes its own client. The body is read before the block
             // ends. Network failures and timeouts are not caught here and reach the caller as
-            // exceptions, not as a BadRequest response.
-            using (var http = RestUtils.GetHttpClient())
+            // exceptions.
+            using (var http = new HttpClient())
             {
                 var collection = new Dictionary<string, string>
                 {
@@ -57,32 +55,9 @@ namespace Pelbelix.Services.Concrete
                 };
                 // FormUrlEncodedContent is used only to produce an escaped query string. For
                 // status 1, page 2 and size 10 this gives "orderType=1&pageNum=2&pageSize=10". The
-                // relative path has no leading slash, so BASE_URL must end with one.
-                var str = $"{RestUtils.BASE_URL}{ORDER_LIST}?{(await new FormUrlEncodedContent(collection).ReadAsStringAsync())}";
-                var response = await http.GetAsync(str);
-
-                // The body is read before the status check because the success branch needs it. On
-                // failure it is discarded.
-                string jsonDoc = await response.Content.ReadAsStringAsync();
-
-                ServiceResponse<List<MyOrderItem>> serviceResponse;
-
-                // Both checks are needed. On an empty body, DeserializeObject returns null and
-                // reading customData.Data would throw.
-                if (RestUtils.ResponseSucceeded(response) && !string.IsNullOrEmpty(jsonDoc))
-                {
-                    var customData = JsonConvert.DeserializeObject<RootObject<List<MyOrderItem>>>(jsonDoc);
-                    // Ret is the server's status from the JSON envelope, not the HTTP status.
-                    serviceResponse = new ServiceResponse<List<MyOrderItem>>(customData.Data, customData.Msg, customData.Ret);
-                }
-                else
-                {
-                    // Any non-success status, or an empty body on a success status, is reported as
-                    // BadRequest. The real status code is lost, and only the reason phrase
-                    // survives as the message.
-                    serviceResponse = new ServiceResponse<List<MyOrderItem>>(null, response.ReasonPhrase, System.Net.HttpStatusCode.BadRequest);
-                }
-                return serviceResponse;
+                // relative path has no leading slash, so BASEURL must end with one.
+                var str = $"{NetworkConstant.BASEURL}{ORDER_LIST}?{(await new FormUrlEncodedContent(collection).ReadAsStringAsync())}";
+                return await http.GetAsyncJson<List<MyOrderItem>>(str);
             }
         }
 
@@ -92,7 +67,7 @@ namespace Pelbelix.Services.Concrete
         /// </summary>
         public async Task<ServiceResponse<List<MyOrderItem>>> GetMySellingOrderItemList(int status, int pageNumber, int pageSize)
         {
-            using (var http = RestUtils.GetHttpClient())
+            using (var http = new HttpClient())
             {
                 var collection = new Dictionary<string, string>
                 {
@@ -100,23 +75,8 @@ namespace Pelbelix.Services.Concrete
                     { "pageNum", pageNumber.ToString() },
                     { "pageSize", pageSize.ToString() }
                 };
-                var str = $"{RestUtils.BASE_URL}{SELLING_ORDER_LIST}?{(await new FormUrlEncodedContent(collection).ReadAsStringAsync())}";
-                var response = await http.GetAsync(str);
-
-                string jsonDoc = await response.Content.ReadAsStringAsync();
-
-                ServiceResponse<List<MyOrderItem>> serviceResponse;
-
-                if (RestUtils.ResponseSucceeded(response) && !string.IsNullOrEmpty(jsonDoc))
-                {
-                    var customData = JsonConvert.DeserializeObject<RootObject<List<MyOrderItem>>>(jsonDoc);
-                    serviceResponse = new ServiceResponse<List<MyOrderItem>>(customData.Data, customData.Msg, customData.Ret);
-                }
-                else
-                {
-                    serviceResponse = new ServiceResponse<List<MyOrderItem>>(null, response.ReasonPhrase, System.Net.HttpStatusCode.BadRequest);
-                }
-                return serviceResponse;
+                var str = $"{NetworkConstant.BASEURL}{SELLING_ORDER_LIST}?{(await new FormUrlEncodedContent(collection).ReadAsStringAsync())}";
+                return await http.GetAsyncJson<List<MyOrderItem>>(str);
             }
         }
 
@@ -125,7 +85,7 @@ namespace Pelbelix.Services.Concrete
         /// </summary>
         public async Task<ServiceResponse<ConfirmOrder>> GetConfirmOrder(string goodsId)
         {
-            using (var http = RestUtils.GetHttpClient())
+            using (var http = new HttpClient())
             {
                 var collection = new Dictionary<string, string>
                 {
@@ -133,189 +93,70 @@ namespace Pelbelix.Services.Concrete
                 };
                 // goodsId is form-encoded, so reserved characters in it are escaped rather than
                 // breaking the query.
-                var str = $"{RestUtils.BASE_URL}{GET_CONFIRM_ORDER}?{(await new FormUrlEncodedContent(collection).ReadAsStringAsync())}";
+                var str = $"{NetworkConstant.BASEURL}{GET_CONFIRM_ORDER}?{(await new FormUrlEncodedContent(collection).ReadAsStringAsync())}";
 
-                var response = await http.GetAsync(str);
-
-                string jsonDoc = await response.Content.ReadAsStringAsync();
-
-                ServiceResponse<ConfirmOrder> serviceResponse;
-
-                if (RestUtils.ResponseSucceeded(response) && !string.IsNullOrEmpty(jsonDoc))
-                {
-                    var customData = JsonConvert.DeserializeObject<RootObject<ConfirmOrder>>(jsonDoc);
-                    serviceResponse = new ServiceResponse<ConfirmOrder>(customData.Data, customData.Msg, customData.Ret);
-                }
-                else
-                {
-                    serviceResponse = new ServiceResponse<ConfirmOrder>(null, response.ReasonPhrase, System.Net.HttpStatusCode.BadRequest);
-                }
-                return serviceResponse;
+                return await http.GetAsyncJson<ConfirmOrder>(str);
             }
         }
 
         public async Task<ServiceResponse<SubmitOrderResult>> SubmitConfirmOrder(SubmitOrderItem item)
         {
-            using (var http = RestUtils.GetHttpClient())
+            using (var http = new HttpClient())
             {
                 // The item is serialized with default Newtonsoft settings, so the JSON names
                 // follow its property names or attributes.
-                var stringContent = new StringContent(JsonConvert.SerializeObject(item), Encoding.UTF8, "application/json");
-
-                var response = await http.PostAsync(RestUtils.BASE_URL + SUBMIT_ORDER, stringContent);
-
-                string jsonDoc = await response.Content.ReadAsStringAsync();
-
-                ServiceResponse<SubmitOrderResult> serviceResponse;
-
-                if (RestUtils.ResponseSucceeded(response) && !string.IsNullOrEmpty(jsonDoc))
-                {
-                    var customData = JsonConvert.DeserializeObject<RootObject<SubmitOrderResult>>(jsonDoc);
-                    serviceResponse = new ServiceResponse<SubmitOrderResult>(customData.Data, customData.Msg, customData.Ret);
-                }
-                else
-                {
-                    serviceResponse = new ServiceResponse<SubmitOrderResult>(null, response.ReasonPhrase, System.Net.HttpStatusCode.BadRequest);
-                }
-                return serviceResponse;
+                return await http.PostAsyncJson<SubmitOrderResult>(item, NetworkConstant.BASEURL + SUBMIT_ORDER);
             }
         }
 
         //接受订单
         public async Task<ServiceResponse<bool>> ProcessOrder(string orderId)
         {
-            using (var http = RestUtils.GetHttpClient())
+            using (var http = new HttpClient())
             {
                 // The body is the JSON object {"orderId": ...}. A null orderId is sent as null
                 // rather than omitted.
-                var stringContent = new StringContent(JsonConvert.SerializeObject(new { orderId = orderId }), Encoding.UTF8, "application/json");
-
-                var response = await http.PostAsync(RestUtils.BASE_URL + PROCESS_ORDER, stringContent);
-
-                string jsonDoc = await response.Content.ReadAsStringAsync();
-
-                ServiceResponse<bool> serviceResponse;
-
-                if (RestUtils.ResponseSucceeded(response) && !string.IsNullOrEmpty(jsonDoc))
-                {
-                    // Data is ignored, so it is read as object. True only means the HTTP call
-                    // returned a body. Callers must check Ret to learn whether the shop or buyer
-                    // action was accepted.
-                    var customData = JsonConvert.DeserializeObject<RootObject<object>>(jsonDoc);
-                    serviceResponse = new ServiceResponse<bool>(true, customData.Msg, customData.Ret);
-                }
-                else
-                {
-                    // False here covers both transport-level failure and an empty success body.
-                    serviceResponse = new ServiceResponse<bool>(false, response.ReasonPhrase, System.Net.HttpStatusCode.BadRequest);
-                }
-                return serviceResponse;
+                return await http.PostAsyncJson<bool>(new { orderId = orderId }, NetworkConstant.BASEURL + PROCESS_ORDER);
             }
         }
         //开始制作订单
         public async Task<ServiceResponse<bool>> PrepareOrder(string orderId)
         {
-            using (var http = RestUtils.GetHttpClient())
+            using (var http = new HttpClient())
             {
-                var stringContent = new StringContent(JsonConvert.SerializeObject(new { orderId = orderId }), Encoding.UTF8, "application/json");
-
-                var response = await http.PostAsync(RestUtils.BASE_URL + PREPARE_ORDER, stringContent);
-
-                string jsonDoc = await response.Content.ReadAsStringAsync();
-
-                ServiceResponse<bool> serviceResponse;
-
-                if (RestUtils.ResponseSucceeded(response) && !string.IsNullOrEmpty(jsonDoc))
-                {
-                    var customData = JsonConvert.DeserializeObject<RootObject<object>>(jsonDoc);
-                    serviceResponse = new ServiceResponse<bool>(true, customData.Msg, customData.Ret);
-                }
-                else
-                {
-                    serviceResponse = new ServiceResponse<bool>(false, response.ReasonPhrase, System.Net.HttpStatusCode.BadRequest);
-                }
-                return serviceResponse;
+                return await http.PostAsyncJson<bool>(new { orderId = orderId }, NetworkConstant.BASEURL + PREPARE_ORDER);
             }
         }
         //送出订单
         public async Task<ServiceResponse<bool>> DeliverOrder(string orderId)
         {
-            using (var http = RestUtils.GetHttpClient())
+            using (var http = new HttpClient())
             {
-                var stringContent = new StringContent(JsonConvert.SerializeObject(new { orderId = orderId }), Encoding.UTF8, "application/json");
-
-                var response = await http.PostAsync(RestUtils.BASE_URL + DELIVER_ORDER, stringContent);
-
-                string jsonDoc = await response.Content.ReadAsStringAsync();
-
-                ServiceResponse<bool> serviceResponse;
-
-                if (RestUtils.ResponseSucceeded(response) && !string.IsNullOrEmpty(jsonDoc))
-                {
-                    var customData = JsonConvert.DeserializeObject<RootObject<object>>(jsonDoc);
-                    serviceResponse = new ServiceResponse<bool>(true, customData.Msg, customData.Ret);
-                }
-                else
-                {
-                    serviceResponse = new ServiceResponse<bool>(false, response.ReasonPhrase, System.Net.HttpStatusCode.BadRequest);
-                }
-                return serviceResponse;
+                return await http.PostAsyncJson<bool>(new { orderId = orderId }, NetworkConstant.BASEURL + DELIVER_ORDER);
             }
         }
         //签收订单
         public async Task<ServiceResponse<bool>> ReceiveOrder(string orderId)
         {
-            using (var http = RestUtils.GetHttpClient())
+            using (var http = new HttpClient())
             {
-                var stringContent = new StringContent(JsonConvert.SerializeObject(new { orderId = orderId }), Encoding.UTF8, "application/json");
-
-                var response = await http.PostAsync(RestUtils.BASE_URL + RECEIVE_ORDER, stringContent);
-
-                string jsonDoc = await response.Content.ReadAsStringAsync();
-
-                ServiceResponse<bool> serviceResponse;
-
-                if (RestUtils.ResponseSucceeded(response) && !string.IsNullOrEmpty(jsonDoc))
-                {
-                    var customData = JsonConvert.DeserializeObject<RootObject<object>>(jsonDoc);
-                    serviceResponse = new ServiceResponse<bool>(true, customData.Msg, customData.Ret);
-                }
-                else
-                {
-                    serviceResponse = new ServiceResponse<bool>(false, response.ReasonPhrase, System.Net.HttpStatusCode.BadRequest);
-                }
-                return serviceResponse;
+                return await http.PostAsyncJson<bool>(new { orderId = orderId }, NetworkConstant.BASEURL + RECEIVE_ORDER);
             }
         }
 
         //订单详情
         public async Task<ServiceResponse<OrderDetail>> GetOrderDetail(string orderId)
         {
-            using (var http = RestUtils.GetHttpClient())
+            using (var http = new HttpClient())
             {
                 var collection = new Dictionary<string, string>
                 {
                     { "orderId", orderId },
                 };
                 // orderId is escaped the same way as the list parameters.
-                var str = $"{RestUtils.BASE_URL}{ORDER_DETAIL}?{(await new FormUrlEncodedContent(collection).ReadAsStringAsync())}";
+                var str = $"{NetworkConstant.BASEURL}{ORDER_DETAIL}?{(await new FormUrlEncodedContent(collection).ReadAsStringAsync())}";
 
-                var response = await http.GetAsync(str);
-
-                string jsonDoc = await response.Content.ReadAsStringAsync();
-
-                ServiceResponse<OrderDetail> serviceResponse;
-
-                if (RestUtils.ResponseSucceeded(response) && !string.IsNullOrEmpty(jsonDoc))
-                {
-                    var customData = JsonConvert.DeserializeObject<RootObject<OrderDetail>>(jsonDoc);
-                    serviceResponse = new ServiceResponse<OrderDetail>(customData.Data, customData.Msg, customData.Ret);
-                }
-                else
-                {
-                    serviceResponse = new ServiceResponse<OrderDetail>(null, response.ReasonPhrase, System.Net.HttpStatusCode.BadRequest);
-                }
-                return serviceResponse;
+                return await http.GetAsyncJson<OrderDetail>(str);
             }
         }
 

@@ -7,6 +7,8 @@ using Pelbelix.Views;
 using Pelbelix.Helpers;
 using Pelbelix.ViewModels;
 using Pelbelix.NetWork;
+using Pelbelix.Models;
+using Pelbelix.Services.Abstract;
 using XLabs.Forms.Mvvm;
 using XLabs.Platform.Device;
 using XLabs.Ioc;
@@ -70,20 +72,19 @@ namespace Pelbelix
                        await Navigation.PopToRootAsync();
                     else
                     {
-                        NetResult result = await NetRequest.Get<UserModelResult>(Settings.UserIdSettings, RequestType.Login);
+                        var result = await Resolver.Resolve<IAccountService>().Login(new WxLoginModel { userPhone = Settings.AccountSettings, password = Settings.PasswordSettings, userRole = Settings.UserRoleSettings + MessageConstant.NETWORK_ROLE_BUYER });
 
                         // A null result or a non-success code returns silently and leaves the
                         // stored role unchanged.
                         if (result == null)
                             return;
 
-                        UserModelResult modelResult = ((UserModelResult)result);
-                        if (result.returncode != RequestState.RESULT_CODE_SUCCESS)
+                        if (result.Message != null)
                             return;
 
-                        // The refreshed role is read from the response under USER_ROLE_KEY and
-                        // stored as an int.
-                        Settings.UserRoleSettings = modelResult.responseData[NetConstant.USER_ROLE_KEY].ToInt();
+                        // The refreshed role is read from the returned user (1 buyer, 2 seller) and
+                        // stored as the app's role (0 buyer, 1 seller).
+                        Settings.UserRoleSettings = result.Value.UserRole - MessageConstant.NETWORK_ROLE_BUYER;
                     }
                 });
             });
@@ -91,13 +92,21 @@ namespace Pelbelix
 
         protected override void OnStart()
         {
-            // The async lambda runs off the UI thread and is not awaited, so OnStart returns at
-            // once. RequestNetHasUpdate runs only after the network check finishes.
+            // The lambda runs off the UI thread and is not awaited, so OnStart returns at once.
+            // RequestNetHasUpdate runs only after the network check finishes.
             Task.Factory.StartNew(async () =>
             {
-                await NetworkStatus.Instance.CheckNetworkStatus();
+                NetworkStatus.IsNetworkReachable = Plugin.Connectivity.CrossConnectivity.Current.IsConnected;
                 RequestNetHasUpdate();
             });
+        }
+
+        /// <summary>
+        /// The server has no update endpoint; on a phone the Android head's update manager checks
+        /// for a new version, so there is nothing to ask here.
+        /// </summary>
+        private void RequestNetHasUpdate()
+        {
         }
 
         protected override void OnSleep()
@@ -111,7 +120,7 @@ namespace Pelbelix
 
             Task.Factory.StartNew(async () =>
             {
-                await NetworkStatus.Instance.CheckNetworkStatus();
+                NetworkStatus.IsNetworkReachable = Plugin.Connectivity.CrossConnectivity.Current.IsConnected;
                 RequestNetHasUpdate();
             });
         }

@@ -11,5 +11,15 @@ namespace Pelbelix
 	/// </summary>
 	public static class ViewExtensions
 	{
+		/// <summary>
+		/// Puts a busy indicator, bound to the page's view model IsBusy, above the content.
+		/// </summary>
+		public static View ConfigureViewWithLoadStatus(this ContentPage page, XLabs.Forms.Mvvm.ViewModel viewModel, View content)
+		{
+			var indicator = new ActivityIndicator();
+			indicator.SetBinding(ActivityIndicator.IsRunningProperty, "IsBusy");
+			indicator.SetBinding(VisualElement.IsVisibleProperty, "IsBusy");
+			return new StackLayout { Children = { indicator, content } };
+		}
 	}
 }

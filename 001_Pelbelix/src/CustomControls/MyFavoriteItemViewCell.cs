@@ -10,7 +10,7 @@ namespace Pelbelix.CustomControls
 {
 	/// <summary>
 	/// Favourites list cell: an optional checkbox column on the left, then a white card with photo,
-	/// title, tags, detail and price. Every binding expects a MyFavoriteNotificationViewModel as
+	/// title, tags, detail and price. Every binding expects a MyFavoriteItem as
 	/// BindingContext.
 	/// </summary>
 	public class MyFavoriteItemViewCell : ViewCell
@@ -25,7 +25,7 @@ namespace Pelbelix.CustomControls
 				WidthRequest = 19,
 				Aspect = Aspect.Fill
 			};
-			_checkImage.SetBinding<MyFavoriteNotificationViewModel> (Image.SourceProperty, arg => arg.CheckImageUrl);
+			_checkImage.SetBinding<MyFavoriteItem> (Image.SourceProperty, arg => arg.CheckImageUrl);
 
 			// 115 high to match the root layout. The 19-point check image at y 48 is then
 			// vertically centred: 48 + 19/2 = 57.5 = 115/2.
@@ -39,7 +39,7 @@ namespace Pelbelix.CustomControls
 			_checkImageContainer.Children.Add (_checkImage, Constraint.Constant (10), Constraint.Constant (48), Constraint.Constant (19), Constraint.Constant (19));
 			// When IsShowCheckbox is false the whole 40-wide column is hidden, so the horizontal
 			// root stack gives it no space and the card moves left.
-			_checkImageContainer.SetBinding<MyFavoriteNotificationViewModel> (RelativeLayout.IsVisibleProperty, vm => vm.IsShowCheckbox);
+			_checkImageContainer.SetBinding<MyFavoriteItem> (RelativeLayout.IsVisibleProperty, vm => vm.IsShowCheckbox);
 
 			_title = new Label {
 				TextColor = Color.Black,
@@ -50,7 +50,7 @@ namespace Pelbelix.CustomControls
 				VerticalOptions = LayoutOptions.Fill, 
 				LineBreakMode = LineBreakMode.TailTruncation
 			};
-			_title.SetBinding<MyFavoriteNotificationViewModel> (Label.TextProperty, arg => arg.Title);
+			_title.SetBinding<MyFavoriteItem> (Label.TextProperty, arg => arg.Title);
 
 			_detail = new Label {
 				TextColor = ColorConstant.THEME_GRAY_TEXT_COLOR,
@@ -59,7 +59,7 @@ namespace Pelbelix.CustomControls
 				VerticalOptions = LayoutOptions.Fill,
 				VerticalTextAlignment = TextAlignment.Center
 			};
-			_detail.SetBinding<MyFavoriteNotificationViewModel> (Label.TextProperty, arg => arg.FixLengthDetail);
+			_detail.SetBinding<MyFavoriteItem> (Label.TextProperty, arg => arg.FixLengthDetail);
 
 			// Tags are disabled entries, so they show bordered text but cannot be focused or
 			// edited.
@@ -74,10 +74,10 @@ namespace Pelbelix.CustomControls
 				HorizontalOptions = LayoutOptions.Start,
 				VerticalOptions = LayoutOptions.Center
 			};
-			_tag1.SetBinding<MyFavoriteNotificationViewModel> (Entry.TextProperty, arg => arg.CarSource);
+			_tag1.SetBinding<MyFavoriteItem> (Entry.TextProperty, arg => arg.CarSource);
 			// A tag shows only when its text has at least one character; Length 0 becomes hidden,
 			// so an empty tag leaves no gap in the row.
-			_tag1.SetBinding<MyFavoriteNotificationViewModel> (BorderImageEntry.IsVisibleProperty, arg => arg.CarSource.Length, BindingMode.OneWay, new IntToBoolConverter ());
+			_tag1.SetBinding<MyFavoriteItem> (BorderImageEntry.IsVisibleProperty, arg => arg.CarSource.Length, BindingMode.OneWay, new IntToBoolConverter ());
 
 			_tag2 = new BorderImageEntry {
 				FontSize = Device.OnPlatform<int> (12, 12, 12),
@@ -90,8 +90,8 @@ namespace Pelbelix.CustomControls
 				HorizontalOptions = LayoutOptions.Start,
 				VerticalOptions = LayoutOptions.Center
 			};
-			_tag2.SetBinding<MyFavoriteNotificationViewModel> (Entry.TextProperty, arg => arg.Resource);
-			_tag2.SetBinding<MyFavoriteNotificationViewModel> (BorderImageEntry.IsVisibleProperty, arg => arg.Resource.Length, BindingMode.OneWay, new IntToBoolConverter ());
+			_tag2.SetBinding<MyFavoriteItem> (Entry.TextProperty, arg => arg.Resource);
+			_tag2.SetBinding<MyFavoriteItem> (BorderImageEntry.IsVisibleProperty, arg => arg.Resource.Length, BindingMode.OneWay, new IntToBoolConverter ());
 
 			_tag3 = new BorderImageEntry {
 				FontSize = Device.OnPlatform<int> (12, 12, 12),
@@ -104,8 +104,8 @@ namespace Pelbelix.CustomControls
 				HorizontalOptions = LayoutOptions.Start,
 				VerticalOptions = LayoutOptions.Center
 			};
-			_tag3.SetBinding<MyFavoriteNotificationViewModel> (Entry.TextProperty, arg => arg.FuelOil);
-			_tag3.SetBinding<MyFavoriteNotificationViewModel> (BorderImageEntry.IsVisibleProperty, arg => arg.FuelOil.Length, BindingMode.OneWay, new IntToBoolConverter ());
+			_tag3.SetBinding<MyFavoriteItem> (Entry.TextProperty, arg => arg.FuelOil);
+			_tag3.SetBinding<MyFavoriteItem> (BorderImageEntry.IsVisibleProperty, arg => arg.FuelOil.Length, BindingMode.OneWay, new IntToBoolConverter ());
 
 			var tagLayout = new StackLayout {
 				Orientation = StackOrientation.Horizontal,
@@ -126,7 +126,7 @@ namespace Pelbelix.CustomControls
 				HorizontalOptions = LayoutOptions.Start,
 				VerticalTextAlignment = TextAlignment.End
 			};
-			_price.SetBinding<MyFavoriteNotificationViewModel> (Label.TextProperty, arg => arg.Price);
+			_price.SetBinding<MyFavoriteItem> (Label.TextProperty, arg => arg.Price);
 
 			// Unit text after the price comes from MessageConstant.TEXT_PRICE_UNIT.
 			var dunhaoLabel = new Label {
@@ -157,7 +157,7 @@ namespace Pelbelix.CustomControls
 				CacheDuration = TimeSpan.FromDays (SizeConstant.CACHE_DAY_NUM),
 				DownsampleToViewSize = true
 			};
-			_image.SetBinding<MyFavoriteNotificationViewModel> (CachedImage.SourceProperty, arg => arg.ImageUrl);
+			_image.SetBinding<MyFavoriteItem> (CachedImage.SourceProperty, arg => arg.ImageUrl);
 
 			var grid = new Grid {
 				RowSpacing = 0,

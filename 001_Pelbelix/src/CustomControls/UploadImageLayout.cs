@@ -137,13 +137,13 @@ namespace Pelbelix.CustomControls
 				// Capturing count would hand every handler the final count.
 				int index = count;
 				image.GestureRecognizers.Add (new TapGestureRecognizer {
-					Tapped = (object sender, EventArgs e) => {
+					Command = new Command (() => {
 						// CanExecute is asked with null, but Execute receives the photo's
 						// zero-based position.
 						if (EditImageCommand != null && EditImageCommand.CanExecute (null)) {
 							EditImageCommand.Execute(index);
 						}
-					}
+					})
 				});
 
 				// Photos fill the grid row by row. For example, the fifth photo (count 4) lands in
@@ -165,10 +165,10 @@ namespace Pelbelix.CustomControls
 				};
 
 				plusImage.GestureRecognizers.Add (new TapGestureRecognizer {
-					Tapped = (object sender, EventArgs e) => {
+					Command = new Command (() => {
 						if (AddImageCommand != null && AddImageCommand.CanExecute (null))
 							AddImageCommand.Execute (null);
-					}
+					})
 				});
 
 				grid.Children.Add (plusImage, count % 3, count / 3); 

@@ -259,6 +259,33 @@ namespace Pelbelix.Helpers
       UserLocationLonSettings = "0";
     }
 
+    /// <summary>
+    /// Stores the user that users/Login or users/userRegist answers with: the session and the profile.
+    /// </summary>
+    public static void SaveUser(Pelbelix.Models.User user)
+    {
+      UserIdSettings = user.UserId;
+      TokenSettings = user.Token;
+      UserRoleSettings = user.UserRole - MessageConstant.NETWORK_ROLE_BUYER;
+      PhoneNumberSettings = user.PhoneNumber;
+      IsCustomerServiceSettings = user.IsCustomerService;
+      CompanyNameSettings = user.CompanyName;
+      UnifiedCodeSettings = user.UnifiedCode;
+      LegalPersonNameSettings = user.LegalPersonName;
+      CompanyLocationSettings = user.CompanyLocation;
+      CompanyAddressSettings = user.CompanyAddress;
+      CompanyIntroductionSettings = user.CompanyIntroduction;
+      QQNumberSettings = user.QQNumber;
+      EmailSettings = user.Email;
+      AvatarSettings = user.Avatar;
+      UserNameSettings = user.UserName;
+      SexSettings = user.Sex;
+      NickNameSettings = user.NickName;
+      AgeSettings = user.Age;
+      AddressSettings = user.City;
+      LoveCarTypeSettings = user.LoveCarType;
+    }
+
     #endregion
 
   }

@@ -1,49 +1,72 @@
+using System;
+using System.ComponentModel;
+using System.Runtime.CompilerServices;
+
 namespace Pelbelix.Models
 {
     /// <summary>
     /// 定制车和寻车的条件。Posted as is to carCustom/customMyCar and carCustom/findMyCar, so the
-    /// property names are the JSON keys. Each Id holds the chosen item's id beside its name.
+    /// property names are the JSON keys. Each Id holds the chosen item's id beside its name. The
+    /// pickers fill it while its page is shown, so every change is announced to the bound views.
     /// </summary>
-    public class CustomizeCarFactor
+    public class CustomizeCarFactor : INotifyPropertyChanged
     {
-        public string CustomizeCarBySourceType { get; set; }
+        public event PropertyChangedEventHandler PropertyChanged;
 
-        public string CustomizeCarBySourceTypeId { get; set; }
+        string Get([CallerMemberName] string name = null)
+        {
+            string value;
+            return values.TryGetValue(name, out value) ? value : null;
+        }
 
-        public string CustomizeCarByBrand { get; set; }
+        void Set(string value, [CallerMemberName] string name = null)
+        {
+            if (string.Equals(Get(name), value, StringComparison.Ordinal))
+                return;
+            values[name] = value;
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(name));
+        }
 
-        public string CustomizeCarByBrandId { get; set; }
+        readonly System.Collections.Generic.Dictionary<string, string> values = new System.Collections.Generic.Dictionary<string, string>();
 
-        public string CustomizeCarByModel { get; set; }
+        public string CustomizeCarBySourceType { get { return Get(); } set { Set(value); } }
 
-        public string CustomizeCarByModelId { get; set; }
+        public string CustomizeCarBySourceTypeId { get { return Get(); } set { Set(value); } }
 
-        public string CustomizeCarByOutterColor { get; set; }
+        public string CustomizeCarByBrand { get { return Get(); } set { Set(value); } }
 
-        public string CustomizeCarByOutterColorId { get; set; }
+        public string CustomizeCarByBrandId { get { return Get(); } set { Set(value); } }
 
-        public string CustomizeCarByInnerColor { get; set; }
+        public string CustomizeCarByModel { get { return Get(); } set { Set(value); } }
 
-        public string CustomizeCarByInnerColorId { get; set; }
+        public string CustomizeCarByModelId { get { return Get(); } set { Set(value); } }
 
-        public string CustomizeCarByExceptPriceLow { get; set; }
+        public string CustomizeCarByOutterColor { get { return Get(); } set { Set(value); } }
 
-        public string CustomizeCarByExceptPriceHigh { get; set; }
+        public string CustomizeCarByOutterColorId { get { return Get(); } set { Set(value); } }
 
-        public string CustomizeCarByOtherRequire { get; set; }
+        public string CustomizeCarByInnerColor { get { return Get(); } set { Set(value); } }
 
-        public string CustomizeCarDefaultPersonal { get; set; }
+        public string CustomizeCarByInnerColorId { get { return Get(); } set { Set(value); } }
 
-        public string CustomizeCarUserName { get; set; }
+        public string CustomizeCarByExceptPriceLow { get { return Get(); } set { Set(value); } }
 
-        public string CustomizeCarPhoneNumber { get; set; }
+        public string CustomizeCarByExceptPriceHigh { get { return Get(); } set { Set(value); } }
 
-        public string SeeKCarByBookTime { get; set; }
+        public string CustomizeCarByOtherRequire { get { return Get(); } set { Set(value); } }
 
-        public string BookTimeId { get; set; }
+        public string CustomizeCarDefaultPersonal { get { return Get(); } set { Set(value); } }
 
-        public string OtherRequest { get; set; }
+        public string CustomizeCarUserName { get { return Get(); } set { Set(value); } }
 
-        public string BuyerId { get; set; }
+        public string CustomizeCarPhoneNumber { get { return Get(); } set { Set(value); } }
+
+        public string SeeKCarByBookTime { get { return Get(); } set { Set(value); } }
+
+        public string BookTimeId { get { return Get(); } set { Set(value); } }
+
+        public string OtherRequest { get { return Get(); } set { Set(value); } }
+
+        public string BuyerId { get { return Get(); } set { Set(value); } }
     }
 }

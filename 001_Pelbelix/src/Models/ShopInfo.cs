@@ -74,6 +74,9 @@ namespace Pelbelix.Models
         [JsonProperty (PropertyName = "shopEmail")]
         public string ShopEmail { get; set; }
 
+        [JsonProperty (PropertyName = "sellerReceivedToday")]
+        public int SellerReceivedToday { get; set; }
+
         public string Location {
             get {
                 // Names are joined with no separator, and null parts count as empty, so "A" + null

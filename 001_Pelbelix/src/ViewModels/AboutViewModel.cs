@@ -56,7 +56,8 @@ namespace Pelbelix.ViewModels
 
         public async Task GetAboutUsContent ()
         {
-            var response = await this._service.GetAboutUsInfo ();
+            var response = await this._service.GetAboutUsContent ();
+            WebContent = response.Value.Content;
         }
     }
 }

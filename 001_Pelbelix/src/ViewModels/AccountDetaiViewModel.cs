@@ -292,28 +292,25 @@ namespace Pelbelix.ViewModels
             return base.OnBackButtonPressed();
         }
 
-        public async Task UpDateAccountDetail()
+        public async Task<bool> UpDateAccountDetail()
         {
             try
             {
-                string avatarPath = string.Empty;
+                string avatarPath = Settings.AvatarSettings;
                 bool serviceResponse = false;
                 if (ImageData!=null)
                 {
-                    // The file name is the MD5 of the bytes plus the format suffix, so the same
-                    // picture always uploads under the same name.
-                    string filename = MD5Service.GetFileMd5(ImageData);
-                    ServiceResponse<PathItem> upLoadImageResponse = await _service.UpLoadCustomerAvatar(ImageData, filename + SizeConstant.CAR_IMAGE_FORMATE, SizeConstant.CAR_UPLOAD_AVATAR_IMAGE_SIZE);
+                    ServiceResponse<PathItem> upLoadImageResponse = await _service.UpLoadImage(ImageData, EnumImageType.用户头像);
                     // Customer info is sent only after the upload succeeds. A failed upload leaves
                     // serviceResponse false, so nothing is stored locally.
-                    if (upLoadImageResponse.Success)
+                    if (upLoadImageResponse.Message == null)
                     {
-                        avatarPath = upLoadImageResponse.Value.DownloadPath;
-                        serviceResponse = (await _service.SetCustomerInfo(avatarPath, UserName, QQNum, Email, Sex, PhoneNumber)).Value;
+                        avatarPath = upLoadImageResponse.Value.uri;
+                        serviceResponse = (await _service.UpdateRegisterInfo(new User { Avatar = avatarPath, UserName = UserName, QQNumber = QQNum, Email = Email, Sex = Sex, PhoneNumber = PhoneNumber })).Value;
                     }
                 }else
                 {
-                    serviceResponse =  (await _service.SetCustomerInfo(string.Empty, UserName, QQNum, Email, Sex, PhoneNumber)).Value;
+                    serviceResponse =  (await _service.UpdateRegisterInfo(new User { Avatar = avatarPath, UserName = UserName, QQNumber = QQNum, Email = Email, Sex = Sex, PhoneNumber = PhoneNumber })).Value;
                     ImageData = null;
                 }
                 // Settings are written only after the service confirms. InitControlValue then
@@ -328,12 +325,14 @@ namespace Pelbelix.ViewModels
                     Settings.SexSettings = Sex;
                     InitControlValue();
                 }
+                return serviceResponse;
             }
             catch (Exception ex)
             {
-                ShowErrorInfo(MessageConstant.MSG_CONTENT_DATA_ERROR);
-                Logger.Error(ex.Message);
+                DisplayErrorToast(MessageConstant.MSG_CONTENT_DATA_ERROR);
+                System.Diagnostics.Debug.WriteLine(ex.Message);
             }
+            return false;
 
         }
     }

@@ -99,7 +99,7 @@ namespace Pelbelix.ViewModels
 		/// </summary>
 		/// <value>The template.</value>
 		public DataTemplate Template{
-			get{ return new DataTemplate (typeof(ImageSlidingView)); }
+			get{ return new DataTemplate (typeof(CarImageSlidingView)); }
 		}
 		
 		/// <summary>
@@ -355,22 +355,22 @@ namespace Pelbelix.ViewModels
 		#region 加载资源
 		
 		async Task LoadHotCars(){
-			var response= await _service_car.HotCarAsync ();
+			var response= await _service_car.GetHotCarList ();
 			// On error, HotCars keeps its previous value, which is null before the first
 			// successful load. No message is shown.
-			if (response.HasError) {
+			if (response.ErrorCode != null) {
 				return;
 			}
-			this.HotCars = response.Result;
+			this.HotCars = response.Value;
 		}
 		
 		async Task LoadSlidingImages(){
 			//加载滑动图片
-			var response= await _service_news.GetCarSlidingImagesAsync();
-			if (response.HasError) {
+			var response= await _service_news.GetHomeSlidingImages();
+			if (response.ErrorCode != null) {
 				return;
 			}
-			this.Images = response.Result;
+			this.Images = response.Value;
 		}
 		
 		#endregion

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows.Input;
 using Pelbelix.Helpers;
 using Pelbelix.Models;
@@ -121,7 +122,7 @@ namespace Pelbelix.ViewModels
         /// Read from Settings on every access and never notified, so bindings only see a role
         /// change on re-read.
         /// </summary>
-        public bool IsBuyer { get { return Settings.UserRoleSettings == UserRoles.Buyer; } }
+        public bool IsBuyer { get { return Settings.UserRoleSettings == (int)EnumUserRole.Buyer; } }
 
         string favoriteImageSource;
         public string FavoriteImageSource
@@ -207,8 +208,8 @@ namespace Pelbelix.ViewModels
         {
             // Replaces CarSource with the response data, which the continuation in the CarId
             // setter then reads.
-            ServiceResponse<Car> _response = await _service.GetModel(CarId);
-            CarSource = _response.Data;
+            ServiceResponse<Car> _response = await _service.GetCarDetailSpecification(CarId);
+            CarSource = _response.Value;
         }
 
         Car _car;
@@ -336,7 +337,17 @@ namespace Pelbelix.ViewModels
 
         public ICommand TopCommand
         {
-            get { return new Command(() => { }); }
+            // A tap on the top image opens the car's pictures full screen.
+            get
+            {
+                return new Command(async () =>
+                {
+                    await Navigation.PushModalAsync<CarDetailImageViewModel>((v, p) =>
+                    {
+                        v.Images = CarSource.ImageSources.Select(s => new HomeImageViewModel { ImageSource = s }).ToList();
+                    });
+                });
+            }
         }
 
         public ICommand RefreshCommand
@@ -431,7 +442,7 @@ namespace Pelbelix.ViewModels
             {
                 return new Command(async () =>
                 {
-                    await Navigation.PushAsync<MyReportViewModel>(true);
+                    await Navigation.PushAsync<MyReportViewModel>((v, d) => { v.CarId = CarId; }, true);
                 });
             }
         }

@@ -139,12 +139,12 @@ namespace Pelbelix.ViewModels
 		/// </summary>
 		private async Task<IEnumerable<News>> LoadData(int pageNumber, int pageSize){
 
-			var rsp = (await _service.GetNewsAsync(pageNumber, pageSize));
+			var rsp = (await _service.GetNewsList(pageNumber, pageSize));
 			var list = new List<News>();
-			if(rsp.Successed){
-				list = rsp.Result;
+			if(rsp.ErrorCode == null){
+				list = rsp.Value;
 			}else{
-				if(rsp.Message != null) Device.BeginInvokeOnMainThread(()=>UserMessage.ShortAlert(rsp.Message)); 
+				if(rsp.Message != null) Device.BeginInvokeOnMainThread(()=>DisplayErrorToast(rsp.Message)); 
 			}
 
 			return list;

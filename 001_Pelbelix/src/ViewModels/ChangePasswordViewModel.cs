@@ -78,11 +78,11 @@ namespace Pelbelix.ViewModels
                 {
                     // The service receives these keys with the values exactly as typed. A field
                     // the user never touched is sent as null.
-                    var dic = new Dictionary<string, string>() { { "old_pass_input", OldPassword }, { "new_pass_input", NewPassword }, { "new_pass_input1", ConfirmNewPassword } };
+                    var dic = new Models.ChangePwdItem { old_pass_input = OldPassword, new_pass_input = NewPassword, new_pass_input1 = ConfirmNewPassword };
                     var response = await _service.ChangePassword(dic);
-                    // Only a non-null response whose Data is true closes the screen. On any other
+                    // Only a non-null response whose Value is true closes the screen. On any other
                     // result the page stays open, and nothing here tells the user.
-                    if (response != null && response.Data)
+                    if (response != null && response.Value)
                     {
                         await Navigation.PopAsync();
                     }

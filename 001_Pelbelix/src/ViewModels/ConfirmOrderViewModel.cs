@@ -191,16 +191,17 @@ namespace Pelbelix.ViewModels
 
 		public async Task GetConfirmOrderInfo()
 		{
-			var response = await _service.GetConfirmOrderInfoAsync(GoodsId);
+			var response = await _service.GetConfirmOrder(GoodsId);
 
-			if (response.Result == 1)
+			if (response.ErrorCode == null)
 			{
-				OrderInfo = response.Data.cars;
-				if (response.Data != null && response.Data.kjAddress != null)
+				OrderInfo = response.Value.goods;
+				PayTypeList = response.Value.paytypes;
+				if (response.Value != null && response.Value.addressList != null)
 				{
 					// If no address is flagged "1", this becomes null and the add button shows
 					// instead.
-					SelectedAddress = response.Data.kjAddress.FirstOrDefault(a => a.IsDefault == "1");
+					SelectedAddress = response.Value.addressList.FirstOrDefault(a => a.IsDefault == "1");
 				}
 			}
 		}
@@ -264,6 +265,7 @@ namespace Pelbelix.ViewModels
 						{
 							// The current address is passed on so the list page starts from it.
 							v.SelectedAddress = SelectedAddress;
+							v.IsSelectMode = true;
 						}
 					});
 				});
@@ -307,21 +309,25 @@ namespace Pelbelix.ViewModels
 					{
 						var subOrder = new SubmitOrderItem
 						{
-							carsinfoId = OrderInfo.goods,
-							kjaddrId = SelectedAddress.id,
-							kjpeisongId = SelectedTransportType.Id,
-							kjpayId = SelectedPayType.value,
-							kjremark = Remark
+							code = OrderInfo.Id,
+							consigneeId = SelectedAddress.Id,
+							isself = SelectedTransportType.Id,
+							payway = SelectedPayType.value,
+							remarks = Remark
 						};
 
-						var response = await _service.SubmitOrderAsync(subOrder);
+						var response = await _service.SubmitConfirmOrder(subOrder);
 
-						if (response.Result == 1)
+						if (response.ErrorCode == null)
 						{
 							// The data is kept in a local so the page initializer uses this
 							// response's result.
-							var sResult = response.Data;
+							var sResult = response.Value;
 							await Navigation.PushAsync<SubmitOrderSuccessViewModel>((v, p) => { v.SubmitResult = sResult; });
+						}
+						else
+						{
+							DisplayErrorToast(response.Message);
 						}
 					}
 				});

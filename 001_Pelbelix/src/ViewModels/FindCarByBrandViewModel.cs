@@ -83,7 +83,7 @@ namespace Pelbelix.ViewModels
 
             // Loading runs outside the constructor, so the page opens with empty groups that fill
             // in once the brand list arrives.
-            Task.Factory.StartNew(async () =>
+            Device.BeginInvokeOnMainThread(async () =>
             {
                 await GetCarBrandItemList();
             });
@@ -92,17 +92,17 @@ namespace Pelbelix.ViewModels
         public async Task GetCarBrandItemList()
         {
             //获取汽车品牌列表
-            var brandResponse = await _service.GetCarBrand(true);
+            var brandResponse = await _service.GetCarBrandList();
 
             // A null or empty response keeps whatever groups are already shown.
-            if (brandResponse == null || brandResponse.Data == null || brandResponse.Data.Count == 0) return;
+            if (brandResponse == null || brandResponse.Value == null || brandResponse.Value.Count == 0) return;
 
             //添加到brand
             var brandGroups = new List<FactorItemGroup>();
             // Groups are appended in the order their letter is first seen, so sorting here keeps
             // them alphabetical. Brands with the same letter keep the service's order. Titles are
             // compared exactly, so "a" and "A" form two groups.
-            foreach(var item in brandResponse.Data.OrderBy(e => e.FirstLetter))
+            foreach(var item in brandResponse.Value.OrderBy(e => e.FirstLetter))
             {
                 string firstLetter = item.FirstLetter;
                 var group = brandGroups.FirstOrDefault(c => c.Title == item.FirstLetter);
@@ -112,7 +112,7 @@ namespace Pelbelix.ViewModels
                 }
                 else
                 {
-                    group = new FactorItemGroup(firstLetter);
+                    group = new FactorItemGroup { Title = firstLetter };
                     group.Insert(group.Count, item);
                     brandGroups.Add(group);
                 }

@@ -65,10 +65,10 @@ namespace Pelbelix.ViewModels
             var serviceResponse = new ServiceResponse<List<FactorItem>>();
             // On any status other than Success the previous list is kept, which on first load is
             // the empty one from the constructor.
-            serviceResponse = await _service.GetColorItemList(ColorType);
-            if (serviceResponse.StatusCode == EnumMsgType.Success)
+            serviceResponse = ColorType == EnumCustomizeColorType.In ? await _service.GetCustomizeCarInteriorColorList() : await _service.GetCustomizeCarExteriorColorList();
+            if (serviceResponse.ErrorCode == null)
             {
-                ColorItemList = new ObservableCollection<FactorItem>(serviceResponse.Data);
+                ColorItemList = new ObservableCollection<FactorItem>(serviceResponse.Value);
             }
         }
         public override void OnAppearing()

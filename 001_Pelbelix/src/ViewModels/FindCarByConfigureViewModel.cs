@@ -159,18 +159,18 @@ namespace Pelbelix.ViewModels
 
         public async Task GetCarConfigureList()
         {
-            var serviceResponse = await _server.GetCarConfigure(App.MyCityCode, this.SelectedCarBrand);
+            var serviceResponse = await _server.GetCarConfigureList(this.SelectedCarBrand);
             if (serviceResponse == null)
                 return;
-            if (serviceResponse.ResultObject != null && serviceResponse.ResultObject.ConfigureItems != null)
+            if (serviceResponse.Value != null && serviceResponse.Value.personAttr != null)
             {
                 // Items are appended to the existing list, and each one starts checked ("10").
-                CarConfigureList.AddRange(serviceResponse.ResultObject.ConfigureItems.Select((configure, i) => new FactorItem
+                foreach (var configure in serviceResponse.Value.personAttr)
+                    CarConfigureList.Add(new FactorItem
                     {
-                        Name = configure.Key,
-                        IsChecked = "10",
-                        IsEnabled = true
-                    }));
+                        Name = configure.Name,
+                        IsChecked = "10"
+                    });
                 // The height grows with the row count. For example, 5 rows at a row height of 40
                 // gives 200.
                 ListHeight = this.CarConfigureList.Count*SizeConstant.PublishRequireRowHeight;
@@ -179,7 +179,7 @@ namespace Pelbelix.ViewModels
             {
                 // A state of -2 ends the session through a logout message. Any other failure
                 // starts the load again through OnAppearing.
-                if (serviceResponse.State == -2)
+                if (serviceResponse.ErrorCode == MessageConstant.TOKEN_EXPIRE_ERROR_CODE)
                 {
                     IsBusy = false;
                     MessagingCenter.Send(this, MessageConstant.MSG_ID_TOKEN_INVALID_LOGOUT);

@@ -88,7 +88,9 @@ namespace Pelbelix.ViewModels
         #region Methods
         public async Task GetExteriorColorItemList()
         {
-            var response = await _service.GetFactorItemList(QualificationEnum.OUTCOLOR);
+            var response = await _service.GetFindCarExteriorColorList();
+            if (response.ErrorCode == null)
+                ExteriorColorItemList = new ObservableCollection<FactorItem>(response.Value);
         }
         #endregion
     }

@@ -88,7 +88,9 @@ namespace Pelbelix.ViewModels
         #region Methods
         public async Task GetInteriorColorItemList()
         {
-            var response = await _service.GetFactorItemList(QualificationEnum.INCOLOR);
+            var response = await _service.GetFindCarInteriorColorList();
+            if (response.ErrorCode == null)
+                InteriorColorItemList = new ObservableCollection<FactorItem>(response.Value);
         }
         #endregion
     }

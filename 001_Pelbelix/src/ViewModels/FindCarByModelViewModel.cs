@@ -61,12 +61,12 @@ namespace Pelbelix.ViewModels
         public async Task GetModelItemList()
         {
             var serviceResponse = new ServiceResponse<List<FactorItem>>();
-            serviceResponse = await _service.GetModelItemList(BrandId);
+            serviceResponse = await _service.GetCarModelList(BrandId);
             // On failure the previous list stays. The collection is replaced, never edited in
             // place, so one change notification refreshes the view.
-            if (serviceResponse.StatusCode == EnumMsgType.Success)
+            if (serviceResponse.ErrorCode == null)
             {
-                ModelItemList = new ObservableCollection<FactorItem>(serviceResponse.Data);
+                ModelItemList = new ObservableCollection<FactorItem>(serviceResponse.Value);
             }
         }
         public override void OnAppearing()

@@ -74,12 +74,12 @@ namespace Pelbelix.ViewModels
         #region Method
         public async Task GetCarPriceItemList()
         {
-            var res = await _service.GetFactorItemList("PRICE");
+            var res = await _service.GetCarPriceList();
             // A failed response leaves the list empty. Results are added to existing items rather
             // than replacing them.
-            if (res.success == true)
+            if (res.ErrorCode == null)
             {
-                foreach (var item in res.data)
+                foreach (var item in res.Value)
                 {
                     CarPriceItemList.Add(item);
                 }

@@ -52,14 +52,14 @@ namespace Pelbelix.ViewModels
         public async Task GetProductYearItemList()
         {
             var serviceResponse = new ServiceResponse<List<FactorItem>>();
-            serviceResponse = await _service.GetProductYearItemList();
+            serviceResponse = await _service.GetCarProductYearList();
             // A failed response leaves the list as it was, which is the empty one from the
             // constructor.
-            if (serviceResponse.StatusCode == EnumMsgType.Success)
+            if (serviceResponse.ErrorCode == null)
             {
                 // Ordered by Name, descending, to put the newest year first; for example 2018,
                 // 2020, 2019 becomes 2020, 2019, 2018.
-                ProductYearItemList = new ObservableCollection<FactorItem>(serviceResponse.Data.OrderByDescending(e=>e.Name));
+                ProductYearItemList = new ObservableCollection<FactorItem>(serviceResponse.Value.OrderByDescending(e=>e.Name));
             }
         }
         private ICommand selectedCommand;

@@ -76,12 +76,12 @@ namespace Pelbelix.ViewModels
         public async Task GetCarSourceTypeItemList()
         {
        
-            var res = await _service.GetFactorItemList("SOURCE");
+            var res = await _service.GetCarSourceTypeList();
             // On failure the list stays empty. Items are appended, so calling this again adds
             // duplicates.
-            if (res.success == true)
+            if (res.ErrorCode == null)
             {
-                foreach (var item in res.data)
+                foreach (var item in res.Value)
                 {
                     CarSourceTypeItemList.Add(item);
                 }

@@ -169,9 +169,10 @@ namespace Pelbelix.ViewModels
         {
             get
             {
-                // Sort direction comes from the current OrderBy flags; this only reloads from page
-                // 1 and replaces the list.
+                // Each tap flips the direction, sends it as the sort and reloads from page 1.
                 return new Command(async () => {
+                    OrderByPriceAsc = !OrderByPriceAsc;
+                    FindFactor.OrderType = OrderByPriceAsc ? "1" : "2";
                     PageNumber = 1;
                     var data = await LoadQueryResults();
                     if (data != null)
@@ -184,9 +185,10 @@ namespace Pelbelix.ViewModels
         {
             get
             {
-                // Sort direction comes from the current OrderBy flags; this only reloads from page
-                // 1 and replaces the list.
+                // Each tap flips the direction, sends it as the sort and reloads from page 1.
                 return new Command(async () => {
+                    OrderByDistanceAsc = !OrderByDistanceAsc;
+                    FindFactor.OrderType = OrderByDistanceAsc ? "3" : "4";
                     PageNumber = 1;
                     var data = await LoadQueryResults();
                     if (data != null)
@@ -252,15 +254,14 @@ namespace Pelbelix.ViewModels
         public async Task<IEnumerable<FindCarResultItem>> LoadQueryResults()
         {
 
-            // The service call is synchronous, so it runs on a worker task to keep the caller
-            // free. Both sort flags are sent together.
-            var response = await Task<ServiceResponse<List<FindCarResultItem>>>.Factory.StartNew(() => _service.GetQueryResults(FindFactor, PageNumber, _page_size, OrderByPriceAsc, OrderByDistanceAsc));
+            // The sort chosen by the headers travels in FindFactor.OrderType.
+            var response = await _service.GetCarListByKeyword(FindFactor, PageNumber, _page_size);
 
             List<FindCarResultItem> items = new List<FindCarResultItem>();
-            // Any non-zero status, null data or empty page yields an empty list, never null.
-            if (response.Status == 0 && response.Data != null && response.Data.Count > 0) 
+            // Any error, null data or empty page yields an empty list, never null.
+            if (response.ErrorCode == null && response.Value != null && response.Value.Count > 0) 
             {
-                items = response.Data;
+                items = response.Value;
             }
             return items;
         }

@@ -478,7 +478,9 @@ namespace Pelbelix.ViewModels
         {
             get
             {
-                return  okCommand?? (okCommand =new Command(async()=>{}));                
+                return  okCommand?? (okCommand =new Command(async()=>{
+                    await Navigation.PushAsync<FindCarResultViewModel>((viewModel, page) => { viewModel.FindFactor = FindFactor; });
+                }));                
             }
         }
 
@@ -606,7 +608,7 @@ namespace Pelbelix.ViewModels
                      DisplayWarningToast(MessageConstant.TEXT_WARNING_VALIDATECODE);
                      return;
                  }
-                 var response = await _service.SaveCarCustomize(CustomizeFactor);
+                 var response = await _service.PostCustomizeFactor(CustomizeFactor);
                  if (response.Message != null)
                  {
                      DisplayWarningToast(response.Message);

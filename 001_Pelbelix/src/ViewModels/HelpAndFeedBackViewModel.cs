@@ -74,15 +74,15 @@ namespace Pelbelix.ViewModels
             {
                 return sendFeedbackCommand ?? (sendFeedbackCommand = new Command(async () =>
                 {
-                    var response = await _service.SendFeedbackMessage(this.AccountFeedback);
+                    var response = await _service.SendFeedback(this.AccountFeedback);
 
                     // Only a success code closes the page. Any other code leaves the page open
                     // with the text as typed and shows no message.
-                    if (response.code == (int)HttpCode.Success)
+                    if (response.Message == null)
                     {
                         // If data is false, the toast text stays empty.
                         var message = string.Empty;
-                        if (response.data)
+                        if (response.Value)
                         {
                             message = "感谢您的反馈!";
                         }
@@ -90,10 +90,7 @@ namespace Pelbelix.ViewModels
                         // previous screen.
                         await Navigation.PopAsync();
 
-                        ToastMessage.Show(new ToastOptions
-                        {
-                            Text = message,
-                        });
+                        DisplaySuccessToast(message);
                     }
                 }));
             }

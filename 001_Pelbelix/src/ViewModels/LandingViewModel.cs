@@ -81,7 +81,7 @@ namespace Pelbelix.ViewModels
                         // Devices without a phone service ignore the tap.
                         if (device.PhoneService != null)
                         {
-                            device.PhoneService.DialNumber(Telephone);
+                            device.PhoneService.DialNumber(Telephone.Replace(MessageConstant.LANDING_TELEPHONE, string.Empty));
                         }
                     }));
             }
@@ -101,7 +101,7 @@ namespace Pelbelix.ViewModels
         async Task ExecuteBuyingClickCommand()
         {
             // The chosen role is saved to settings before navigating.
-            Settings.UserRoleSettings = (int)UserRoleEnum.USERROLE_BUYER;
+            Settings.UserRoleSettings = (int)Models.EnumUserRole.Buyer;
 
             await this.Navigation.PushAsync<BuyerHomeViewModel>(true);
 
@@ -121,7 +121,7 @@ namespace Pelbelix.ViewModels
         }
         async Task ExecuteSellingClickCommand()
         {
-            Settings.UserRoleSettings = (int)UserRoleEnum.PELBELIX_USERROLE_SELLER;
+            Settings.UserRoleSettings = (int)Models.EnumUserRole.Seller;
 
             // The landing page stays on the stack here, so going back from login returns to role
             // selection.

@@ -145,25 +145,35 @@ namespace Pelbelix.ViewModels
         public async Task ExecuteLoginCommand()
         {
             {
-                userDialogs.ShowLoading(MessageConstant.TOAST_INFO_PROGRESSING, MaskType.Clear);
+                if (!IsValid()) return;
+                IsBusy = true;
 
-                var response = await _service.PostLogin(PhoneNumber, Password, MessageConstant.NETWORK_ROLE_BUYER);
+                var response = await _service.Login(new WxLoginModel { userPhone = PhoneNumber, password = Password, userRole = MessageConstant.NETWORK_ROLE_BUYER });
+                IsBusy = false;
                 if (response.Message != null)
                 {
                     DisplayErrorToast(response.Message);
                     return;
                 }
 
-                var user = response.Entity;
+                var user = response.Value;
 
+                Settings.SaveUser(user);
                 Settings.AccountSettings = PhoneNumber;
                 Settings.PasswordSettings = Password;
-                Settings.UserTypeSettings = user.User_Age;
 
-                var token = await _service.GetCustomers(MessageConstant.APP_AUTHORIZATION + user.Token, user.Id);
-                var customers = token.Entity as Customer;
-                Settings.AutoImSettings = customers != null ? customers.AutoIm : null;
-                Settings.AutoPwdSettings = customers != null ? customers.AutoPwd : null;
+                // From the landing page (the seller's way in) the home page for the role replaces the
+                // landing and login pages, as App() opens it for a stored user; else back to the sender.
+                if (Navigation.NavigationStack[Navigation.NavigationStack.Count - 2] is Views.LandingPage landing)
+                {
+                    if (Settings.UserRoleSettings == (int)EnumUserRole.Buyer)
+                        await Navigation.PushAsync<BuyerHomeViewModel>(false);
+                    else
+                        await Navigation.PushAsync<SellerHomeViewModel>(false);
+                    Navigation.RemovePage(landing);
+                    await Navigation.RemoveAsync(this, false);
+                    return;
+                }
 
                 await Navigation.PopAsync();
             }

@@ -142,12 +142,12 @@ namespace Pelbelix.ViewModels
 		}
 
 		/// <summary>
-		/// Fetches the page held in PageNumber and returns the response Data.
+		/// Fetches the page held in PageNumber and returns the response Value.
 		/// </summary>
 		public async Task<IEnumerable<MessageItem>> LoadMessageList()
 		{
-			ServiceResponse<List<MessageItem>> response = await this._service.GetMessageList(this.PageNumber);
-			return response.Data;
+			ServiceResponse<List<MessageItem>> response = await this._service.GetMessages(this.PageNumber, _page_size);
+			return response.Value;
 		}
 
 	}

@@ -142,14 +142,14 @@ namespace Pelbelix.ViewModels
         public async Task<List<CarInfo>> GetMyCarSourceItemList()
         {
             // Uses the current PageNumber and CurrentTab, so callers must set both before calling.
-            var response = await _service.GetShopCarData(PageNumber, _page_size, this.CurrentTab, false);
+            var response = await _service.GetShopCars((int)this.CurrentTab, PageNumber, _page_size);
             var datalist = new List<CarInfo>();
-            if (response.code == (int)HttpCode.Success)
+            if (response.ErrorCode == null)
             {
                 // A null or empty car list sets NoItems, and the returned list is empty.
-                if (response.data.carlist != null && response.data.carlist.Length > 0)
+                if (response.Value.Cars != null && response.Value.Cars.Count > 0)
                 {
-                    datalist.AddRange(response.data.carlist);
+                    datalist.AddRange(response.Value.Cars);
                     NoItems = false;
                 }
                 else
@@ -161,10 +161,7 @@ namespace Pelbelix.ViewModels
             {
                 // A failed response shows the server message and still returns an empty list, so
                 // callers never receive null.
-                ToastMessage.Show(new ToastOptions
-                {
-                    Text = response.message
-                });
+                DisplayWarningToast(response.Message);
             }
             return datalist;
         }

@@ -216,17 +216,16 @@ namespace Pelbelix.ViewModels
             List<MyFavoriteItem> items = new List<MyFavoriteItem>();
 
             //获得车店铺收藏列表
-            var listresult = await _service.GetCarShopCollectionByIdAsync(LoginUser.Id,
-                this.CarStoreId, _page_size, this.PageNumber);
+            var listresult = await _service.GetCarStoreAndCarList(this.CarStoreId, this.PageNumber, _page_size);
             // On any result but Success an empty list is returned and CarStore keeps its old
             // value, so callers add or show nothing new.
-            if (listresult.Succeeded == ResponseType.Success)
+            if (listresult.Message == null)
             {
-                items = listresult.Content.Cars;
+                items = listresult.Value.goodsList;
 
                 // Every successful page also replaces the shop info, which re-raises the telephone
                 // binding.
-                CarStore = listresult.Content.Shop;
+                CarStore = listresult.Value.shopInfo;
             }
             return items;
         }

@@ -262,9 +262,9 @@ namespace Pelbelix.ViewModels
 		//获取我的定制列表
 		public async Task<List<MyCustomizeItem>> GetMyCustomizeItems ()
 		{
-			// Only the Data payload of the response is passed back to callers.
-			ServiceResponse<List<MyCustomizeItem>> response = await _service.GetMyCustomizeItems (PageNumber, _page_size, SelectedCustomizeType);
-			return response.Data;
+			// Only the Value payload of the response is passed back to callers.
+			ServiceResponse<List<MyCustomizeItem>> response = await _service.GetMyCustomizeitems (SelectedCustomizeType, PageNumber, _page_size);
+			return response.Value;
 		}
 	}
 }

@@ -200,8 +200,9 @@ namespace Pelbelix.ViewModels
         public async Task<IEnumerable<MyFavoriteItem>> GetMyFavoriteItemList()
         {
             // Uses whatever PageNumber holds at call time; callers set it before calling.
-            var response = await _service.GetMyFavoriteList(PageNumber, _page_size);
-            return response.Result;
+            var response = await _service.GetMyFavoriteItemList(PageNumber, _page_size);
+            isUpToSize = response.Value != null && response.Value.Count >= _page_size;
+            return response.Value;
         }
         #endregion
 
@@ -346,10 +347,10 @@ namespace Pelbelix.ViewModels
                 }
             }
 
-            var response = await _service.DeleteMyFavoriteList(listDeleteId);
+            var response = await _service.DeleteFavorite(string.Join(",", listDeleteId));
 
-            // On any status other than OK, edit mode and the marks are left as they are.
-            if (response.HttpStatus == System.Net.HttpStatusCode.OK)
+            // On an error message, edit mode and the marks are left as they are.
+            if (response.Message == null)
             {
                 // Select-all is cleared before the refresh, because the reloaded items arrive
                 // unmarked.

@@ -3,6 +3,7 @@ using Pelbelix.Models;
 using Pelbelix.NetWork;
 using Pelbelix.Services.Abstract;
 using System;
+using System.Linq;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 using XLabs.Ioc;
@@ -130,14 +131,14 @@ namespace Pelbelix.ViewModels
         public async Task GetOrder()
         {
             ServiceResponse<OrderDetail> orderDetailResponse = null;            
-            orderDetailResponse = await _service.GetOrder(OrderId);
+            orderDetailResponse = await _service.GetOrderDetail(OrderId);
             // On an unsuccessful response every detail property keeps its previous value.
-            if (orderDetailResponse.IsSuccessful)
+            if (orderDetailResponse.ErrorCode == null)
             {
-                this.OrderInfo = orderDetailResponse.Results.OrderInfo;
-                this.GoodInfo = orderDetailResponse.Results.GoodInfo;
-                this.PaymentInfo = orderDetailResponse.Results.PaymentInfo;
-                this.RecipientInfo = orderDetailResponse.Results.RecipientInfo;
+                this.OrderInfo = orderDetailResponse.Value.OrderInfo;
+                this.GoodInfo = orderDetailResponse.Value.GoodInfos?.FirstOrDefault();
+                this.PaymentInfo = orderDetailResponse.Value.PaymentInfo;
+                this.RecipientInfo = orderDetailResponse.Value.RecipientInfo;
             }
         }
 

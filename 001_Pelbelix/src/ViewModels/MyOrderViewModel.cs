@@ -224,32 +224,32 @@ namespace Pelbelix.ViewModels
 
         public async Task<IEnumerable<MyOrderItem>> GetOrderItemList()
         {
-            var res = await _order_service.GetOrderItemList(CurrentTab, PageNumber);
-            // A null Content is treated as an empty list. This lets callers build an
+            var res = await _order_service.GetMySellingOrderItemList((int)CurrentTab, PageNumber, _page_size);
+            // A null Value is treated as an empty list. This lets callers build an
             // ObservableCollection from the result without a null check.
-            var list = res.Content ?? new List<MyOrderItem>();
+            var list = res.Value ?? new List<MyOrderItem>();
             return list;
         }
 
         public async Task ProcessOrder(MyOrderItem item)
         {
-            // On success this starts a chain: 已受理, then PrepareOrder moves the order to 备货中, and
-            // that moves it on to 配送中. Each step runs only if the step before it reported
-            // IsSuccessfull, so one process message can carry an order through all three states.
-            var res = await _order_service.ChangeOrderStatus(item.OrderId, EnumOrderStatus.已受理);
-            if (res.IsSuccessfull)
-                PrepareOrder(item);
+            // Each action moves the order one state: 已受理 here, 备货中 and 配送中 through their own
+            // buttons. On success the current tab is reloaded to show the new state.
+            var res = await _order_service.ProcessOrder(item.OrderId);
+            if (res.ErrorCode == null)
+                OrderStatusSelectedCommand.Execute(CurrentTab);
         }
         public async Task PrepareOrder(MyOrderItem item)
         {
-            var res = await _order_service.ChangeOrderStatus(item.OrderId, EnumOrderStatus.备货中);
-            if (res.IsSuccessfull)
-                DeliverOrder(item);
+            var res = await _order_service.PrepareOrder(item.OrderId);
+            if (res.ErrorCode == null)
+                OrderStatusSelectedCommand.Execute(CurrentTab);
         }
         public async Task DeliverOrder(MyOrderItem item)
         {
-            // This is the last step of the chain; nothing follows it.
-            var res = await _order_service.ChangeOrderStatus(item.OrderId, EnumOrderStatus.配送中);
+            var res = await _order_service.DeliverOrder(item.OrderId);
+            if (res.ErrorCode == null)
+                OrderStatusSelectedCommand.Execute(CurrentTab);
         }
         Command orderStatusSelectedCommand;
         public Command OrderStatusSelectedCommand

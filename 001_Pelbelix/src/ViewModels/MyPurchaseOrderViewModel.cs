@@ -167,14 +167,14 @@ namespace Pelbelix.ViewModels
 
         /// <summary>
         /// Fetches the page given by PageNumber for CurrentTab, sending the status as its enum
-        /// name. If Data is null, the message is logged and an empty list is returned.
+        /// number. If Value is null, the message is logged and an empty list is returned.
         /// </summary>
         public async Task<IEnumerable<MyOrderItem>> GetOrderItemList()
         {
             var list = new List<MyOrderItem>();
-            ServiceResponse<List<MyOrderItem>> response = await _service.GetPurchaseOrderList(CurrentTab.ToString(), PageNumber, _page_size);
-            if (response.Data != null)
-                list = response.Data;
+            ServiceResponse<List<MyOrderItem>> response = await _service.GetMyOrderItemList((int)CurrentTab, PageNumber, _page_size);
+            if (response.Value != null)
+                list = response.Value;
             else
                 Debug.WriteLine(response.Message);
             // NoItems depends only on the page just fetched, so an empty later page also sets it
@@ -302,8 +302,8 @@ namespace Pelbelix.ViewModels
         /// </summary>
         public async Task ReceiveOrder(MyOrderItem item)
         {
-            ServiceResponse<bool> result = await _service.ChangePurchaseOrderStatus(item.OrderId, (int)EnumPurchaseOrderStatus.已确认);
-            if (result.Data)
+            ServiceResponse<bool> result = await _service.ReceiveOrder(item.OrderId);
+            if (result.Value)
                 await Navigation.PopAsync();
         }
     }

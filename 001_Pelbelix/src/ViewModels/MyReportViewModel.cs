@@ -1,5 +1,6 @@
 using System;
 using Pelbelix.Helpers;
+using Pelbelix.Services.Abstract;
 using XLabs.Ioc;
 using XLabs.Platform.Device;
 using Xamarin.Forms;
@@ -11,6 +12,7 @@ namespace Pelbelix.ViewModels
 		#region Fields
 		string accountFeedback;
 		string telephone;
+		IAccountService _service;
 		#endregion
 
 		#region Constructor
@@ -19,10 +21,16 @@ namespace Pelbelix.ViewModels
 			Title = MessageConstant.TEXT_TITLE_REPORT;
 			AccountFeedback = MessageConstant.TEXT_PLACEHOLDER_REPORT;
 			Telephone = "400-000-0000";
+			_service = Resolver.Resolve<IAccountService> ();
 		}
 		#endregion
 
 		#region Propertys
+		/// <summary>
+		/// The reported car, named in the report that is sent.
+		/// </summary>
+		public string CarId { get; set; }
+
 		public string AccountFeedback
 		{
 			set
@@ -73,7 +81,14 @@ namespace Pelbelix.ViewModels
 
 		Command sendReportCommand;
 		public Command SendReportCommand => sendReportCommand ?? (sendReportCommand = new Command(async () => {
-			
+			// No report endpoint exists, so the report goes out through the feedback call.
+			var response = await _service.SendFeedback (string.Format ("举报车源 {0}：{1}", CarId, AccountFeedback));
+			if (response.Message == null) {
+				await Navigation.PopAsync ();
+				DisplaySuccessToast ("举报成功");
+			} else {
+				DisplayErrorToast (response.Message);
+			}
 		}));
 		#endregion
 

@@ -233,14 +233,14 @@ namespace Pelbelix.ViewModels
             
         /// <summary>
         /// Fetches one page for the current SelectedCustomizeType and PageNumber with page size 20,
-        /// and returns ResultData as the service gives it.
+        /// and returns Value as the service gives it.
         /// </summary>
         public async Task<List<MyCustomizeItem>> GetMySeekCarItems()
         {
             List<MyCustomizeItem> mysections = null;
             ServiceResponse<List<MyCustomizeItem>> adsResponse;
-            adsResponse = await _service.IknowGetDemandCarInfosAsync(SelectedCustomizeType, PageNumber, _page_size);
-            mysections = adsResponse.ResultData;
+            adsResponse = await _service.GetMySeekCaritems(SelectedCustomizeType, PageNumber, _page_size);
+            mysections = adsResponse.Value;
 
             return mysections;
         }

@@ -196,12 +196,12 @@ namespace Pelbelix.ViewModels
 
                 // Pages start at 1, set in the constructor. With 20 per page, the third request
                 // follows the first 40 items.
-                response = await _service.GetOverseasStoragePageList(LoadPageNumber, _page_size);
+                response = await _service.GetOverseasStorageItemList(null, LoadPageNumber, _page_size);
                 // A failed response gives an empty list instead of an error, so callers cannot
                 // tell failure from running out of data.
-                if (response.Success)
+                if (response.ErrorCode == null)
                 {
-                    itemList = response.Data;
+                    itemList = response.Value;
                 }
                 else
                 {
@@ -217,10 +217,10 @@ namespace Pelbelix.ViewModels
             ServiceResponse<List<OverseasStorageItem>> response;
             List<OverseasStorageItem> itemList;
 
-                response = await _service.SearchOverseasStoragePageList(QueryKeyword, QueryPageNumber, _page_size);
-                if (response.Success)
+                response = await _service.GetOverseasStorageItemList(QueryKeyword, QueryPageNumber, _page_size);
+                if (response.ErrorCode == null)
                 {
-                    itemList = response.Data;
+                    itemList = response.Value;
                 }
                 else
                 {

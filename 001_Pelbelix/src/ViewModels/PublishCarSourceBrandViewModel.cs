@@ -88,24 +88,17 @@ namespace Pelbelix.ViewModels
 
         public async Task GetCarBrandItemList()
         {
-            var result = await _service.GetAllBrandInfo();
+            var result = await _service.GetCarBrandList();
 
             // On failure or no brands, BrandGroups stays the empty collection from the
             // constructor.
-            if (result == null || result.Code != ResponseCode.Success || result.Data.Count <= 0)
+            if (result == null || result.ErrorCode != null || result.Value.Count <= 0)
                 return;
 
             List<FactorItemGroup> groups = new List<FactorItemGroup>();
 
-            // Upper-casing keeps one group per letter whatever case the initials come in.
-            foreach (var item in result.Data)
-            {
-                // set first letter
-                item.FirstLetter = ToPinYinInitials(item.Title, true)[0].ToString().ToUpper();
-            }
-
             // order items
-            foreach (var item in result.Data.OrderBy(e => e.FirstLetter))
+            foreach (var item in result.Value.OrderBy(e => e.FirstLetter))
             {
                 // store brand item groups
                 if (groups.Exists(c => c.Title == item.FirstLetter))
@@ -117,7 +110,7 @@ namespace Pelbelix.ViewModels
                 {
                     // Items arrive sorted by letter, so groups are appended alphabetically, e.g. A
                     // before B.
-                    var group = new FactorItemGroup(item.FirstLetter);
+                    var group = new FactorItemGroup(item.FirstLetter, item.FirstLetter);
                     group.Add(item);
                     groups.Add(group);
                 }

@@ -170,37 +170,22 @@ namespace Pelbelix.ViewModels {
         }
 
         public async Task GetCarConfigureList() {
-            var firstTask = await _server.GetPersonalConfigAsync(GoodsId);
-            // If the goods-specific lookup does not return "1", the user's general config is
-            // fetched instead; the checks below apply to whichever result is kept.
-            var result = (firstTask.ReturnCode.Equals("1") ? firstTask : await _server.GetPersonalConfigAsync());
+            var firstTask = await _server.GetCarConfigureList(SelectedCarBrand, GoodsId);
+            // If the goods-specific lookup fails, the brand's general config is fetched instead;
+            // the checks below apply to whichever result is kept.
+            var result = (firstTask.ErrorCode == null ? firstTask : await _server.GetCarConfigureList(SelectedCarBrand));
    
             if (result == null
-                || result.Results == null || result.Results.Bodyfactortype == null
-                || !result.ReturnCode.Equals("1")) {
+                || result.Value == null || result.Value.personAttr == null
+                || result.ErrorCode != null) {
                 return;
             }
 
-            if (string.IsNullOrEmpty(result.Results.CustomBodyfactor)) {
-                return;
-            }
-
-            // Saved names come back in the '*'-terminated form OKCommand sends, so "A*B*" splits
-            // into "A", "B" and a trailing "", which matches no non-empty name.
-            var list = result.Results.CustomBodyfactor.Split('*');
-            for (int i = 0; i < list.Count(); ++i) {
-                foreach (var cc in result.Results.Bodyfactortype) {
-                    if (cc.Name.Equals(list[i])) {
-                        cc.IsChecked = "10";
-                        break;
-                    }
-                }
-            }
-
-            // A null or empty saved condition replaces the placeholder, and OKCommand then sends
-            // "".
-            CustomizeCarOtherRequire = result.Results.MyCondition;
-            CarConfigureList = result.Results.Bodyfactortype;
+            // The server marks the saved names itself (is_checked "10"), so the list is shown as
+            // it comes. A null or empty saved condition replaces the placeholder, and OKCommand
+            // then sends "".
+            CustomizeCarOtherRequire = result.Value.userAttrs;
+            CarConfigureList = new ObservableCollection<FactorItem>(result.Value.personAttr);
         }
 
         public override void OnAppearing() {

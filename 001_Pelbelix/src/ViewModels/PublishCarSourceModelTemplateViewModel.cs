@@ -67,7 +67,9 @@ namespace Pelbelix.ViewModels
 		/// </summary>
 		public async Task GetCarSourceModelTemplateList()
 		{
-			var list = await _service.GetCarSourceModelTemplateFactoryList();
+			var list = await _service.GetModelTemplateList(SelectedModelId);
+			if (list.ErrorCode == null)
+				CarSourceModelTemplateList = new ObservableCollection<FactorItem>(list.Value);
 		}
 
 		private System.Windows.Input.ICommand selectedCommand;

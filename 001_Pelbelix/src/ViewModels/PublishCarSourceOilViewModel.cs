@@ -51,7 +51,9 @@ namespace Pelbelix.ViewModels
 		/// </summary>
 		public async Task GetCarSourceOilTypeList()
 		{
-			var list = await _service.GetCarSourceOilTypeFactoryList();
+			var list = await _service.GetCarOilTypeList();
+			if (list.ErrorCode == null)
+				CarSourceOilTypeList = new ObservableCollection<FactorItem>(list.Value);
 		}
 
 		private System.Windows.Input.ICommand selectedCommand;

@@ -65,15 +65,15 @@ namespace Pelbelix.ViewModels
 
         public async Task GetProductYearList()
         {
-            var result = await _server.GetProductYearList();
+            var result = await _server.GetCarProductYearList();
 
             // On failure or an empty list, ImportSpecList is never assigned and stays null.
-            if (result == null || result.Code != ResponseCode.Success || result.Data.Count <= 0)
+            if (result == null || result.ErrorCode != null || result.Value.Count <= 0)
                 return;
 
             // Copies the years into a new collection so the setter's reference check notifies the
             // view.
-            ImportSpecList = new ObservableCollection<FactorItem>(result.Data);
+            ImportSpecList = new ObservableCollection<FactorItem>(result.Value);
         }
     }
 }

@@ -54,11 +54,11 @@ namespace Pelbelix.ViewModels
         public async Task GetCarSourceTypeItemList()
         {
             var serviceResponse = new ServiceResponse<List<FactorItem>>();
-            serviceResponse = await _service.GetCarSourceTypeItemList();
-            // Only a Success status replaces the list; otherwise it stays as it was.
-            if (serviceResponse.StatusCode == EnumMsgType.Success)
+            serviceResponse = await _service.GetCarSourceTypeList();
+            // Only a success replaces the list; otherwise it stays as it was.
+            if (serviceResponse.ErrorCode == null)
             {
-                CarSourceTypeItemList =new ObservableCollection<FactorItem>(serviceResponse.Data);
+                CarSourceTypeItemList =new ObservableCollection<FactorItem>(serviceResponse.Value);
             }
         }
         private ICommand selectedCommand;

@@ -598,8 +598,7 @@ namespace Pelbelix.ViewModels
                             SizeConstant.CAR_UPLOAD_IMAGE_WIDTH,
                             SizeConstant.CAR_UPLOAD_IMAGE_WIDTH * mediafile.Exif.Height / mediafile.Exif.Width, rotate).Result;
                     }
-                    // The upload in AddImageCommand reads the file at this media file's Path.
-                    // ImageData is not part of that call.
+                    // The upload in AddImageCommand sends ImageData.
                     return mediafile;
                 }
                 return null;
@@ -633,20 +632,19 @@ namespace Pelbelix.ViewModels
                     var media = await SelectPicture();
                     if (media == null)
                         return;
-                    // Uploads straight away under the current Id, which is empty for a listing
-                    // that has not been saved yet.
-                    var result = await _car_service.UploadImage(CarSource.Id, media.Path);
-                    if (result.Status != EnumStatus.success)
+                    // Uploads the resized bytes straight away; the listing keeps the returned path.
+                    var result = await _service.UpLoadImage(ImageData, EnumImageType.车);
+                    if (result.Message != null)
                     {
                         DisplayWarningToast(result.Message);
                         return;
                     }
-                    // A newly uploaded image gets CarImageId "0".
+                    // A newly uploaded image gets Id "0".
                     ImageGallery gallery = new ImageGallery()
                     {
-                        CarImageId = "0",
-                        ImagePath = result.Result.Path,
-                        Thumb = result.Result.ThumbPath
+                        Id = "0",
+                        GoodsImg = result.Value.url,
+                        GoodsThumbs = result.Value.thumbnail_url
                     };
                     var galleries = CarSource.Gallery;
                     // The newest image goes first. Wrapping the list in a new collection fires the
@@ -759,45 +757,47 @@ namespace Pelbelix.ViewModels
                 return publishCarSourceCommand ??
                     (publishCarSourceCommand = new Command(async () =>
                     {
-                        SubmitCarSourceParams param = new SubmitCarSourceParams();
-                        param.Brand = CarSource.BrandId;
+                        if (!IsValid())
+                            return;
+                        CarSourceItem param = new CarSourceItem();
+                        param.BrandId = CarSource.BrandId;
                         param.Displacement = CarSource.Displacement;
-                        param.LicensePlateType = CarSource.OilTypeId;
+                        param.OilTypeId = CarSource.OilTypeId;
                         param.GoodsName = CarSource.GoodsName;
-                        param.GoodsNum = CarSource.GoodsNumber;
+                        param.GoodsNumber = CarSource.GoodsNumber;
                         param.GoodsPort = CarSource.GoodsPort;
-                        param.ProcedureRemarks = CarSource.Procedure;
-                        param.InnerColor = CarSource.IcolorId;
+                        param.Procedure = CarSource.Procedure;
+                        param.IcolorId = CarSource.IcolorId;
                         // An empty sale state is sent as "1", the same default InitCarSource uses.
-                        param.IsSale = string.IsNullOrEmpty(CarSource.IsSaleId) ? "1" : CarSource.IsSaleId;
-                        param.OutColor = CarSource.OcolorId;
-                        param.PriceClient = CarSource.SellerPrice;
-                        param.ProductDate = CarSource.ProductTime;
-                        param.Resource = CarSource.CarResourceId;
-                        param.ResourceState = CarSource.ResourceStateId;
-                        param.ResourceTime = CarSource.ArrivalTime;
+                        param.IsSaleId = string.IsNullOrEmpty(CarSource.IsSaleId) ? "1" : CarSource.IsSaleId;
+                        param.OcolorId = CarSource.OcolorId;
+                        param.SellerPrice = CarSource.SellerPrice;
+                        param.ProductTime = CarSource.ProductTime;
+                        param.CarResourceId = CarSource.CarResourceId;
+                        param.ResourceStateId = CarSource.ResourceStateId;
+                        param.ArrivalTime = CarSource.ArrivalTime;
                         param.SendPort = CarSource.SendPort;
-                        param.Year = CarSource.CarYearId;
-                        param.ProcedureRemarks = CarSource.Procedure;
+                        param.CarYearId = CarSource.CarYearId;
+                        param.Procedure = CarSource.Procedure;
                         // Only an exact empty string becomes "[]". A null value is passed through
                         // unchanged.
                         param.PersonalAttr = CarSource.PersonalAttr == string.Empty ? "[]" : CarSource.PersonalAttr;
                         param.UserAttr = CarSource.UserAttr == string.Empty ? "[]" : CarSource.UserAttr;
-                        param.Icolor = CarSource.IcolorId;
-                        param.Ocolor = CarSource.OcolorId;
+                        param.TemplateId = CarSource.TemplateId;
+                        param.Gallery = CarSource.Gallery;
+                        param.DeleteGallery = CarSource.DeleteGallery;
                         // A listing with no Id is sent with Id "0".
                         param.Id = string.IsNullOrEmpty(CarSource.Id) ? "0" : CarSource.Id;
-                        var result = await _car_service.SubmitCarSource(param);
+                        var result = await _car_service.PublishCarSource(param);
                         // On failure the page stays open with its subscriptions intact, so the
                         // user can correct the fields and retry.
-                        if (result.Status != EnumStatus.success)
+                        if (result.ErrorCode != null)
                         {
                             DisplayWarningToast(result.Message);
                             return;
                         }
-                        // Tells the manage page to reload on return. Subscriptions are then
+                        // The manage page reloads when it appears again. Subscriptions are
                         // removed before popping, so this instance stops receiving picks.
-                        Messenger<ReloadItemsOnBack>.Instance.Send(new ReloadItemsOnBack { ModelPage = "CarSourceManagePage" });
                         UnRegisterMessager();
                         await Navigation.PopAsync();
                     }));
@@ -813,41 +813,15 @@ namespace Pelbelix.ViewModels
         {
             ServiceResponse<GetCarSourceResult> result;
             result = await _car_service.GetCarSourceById(GoodsId);
-            if (result.Status == EnumStatus.success)
+            if (result.ErrorCode == null)
             {
-                CarSource.Piclist = result.Result.Basic.Image;
-                CarSource.Displacement = result.Result.Model.Displacement;
-                // Each lookup takes the entry whose IsChecked is "10". If no entry matches,
-                // FirstOrDefault returns null and reading Name throws NullReferenceException.
-                CarSource.ResourceState = result.Result.CarSourceParameter.ResourceState.FirstOrDefault(a => a.IsChecked == "10").Name;
-                CarSource.OilType = result.Result.Model.Oil.FirstOrDefault(a => a.IsChecked == "10").Name;
-                CarSource.Gallery = new System.Collections.ObjectModel.ObservableCollection<ImageGallery>(result.Result.Basic.Gallery);
-                CarSource.CarSourceGroup = result.Result.Basic.CarSourceGroup;
-                CarSource.Brand = result.Result.Model.Brand;
-                CarSource.IsSale = result.Result.Basic.IsSale ? "上架" : "下架";
-                CarSource.CarResource = result.Result.CarSourceParameter.CarResource.FirstOrDefault(a => a.IsChecked == "10").Name;
-                CarSource.ArrivalTime = result.Result.Basic.ResourceTime;
-                CarSource.CarYear = result.Result.Model.Year;
-                CarSource.Ocolor = result.Result.Model.Ocolor;
-                CarSource.Icolor = result.Result.Model.Icolor;
-                CarSource.GoodsName = result.Result.Basic.GoodsName;
-                CarSource.CarsCommand = result.Result.Model.Model;
-                CarSource.GoodsNumber = result.Result.Basic.BodyNum;
-                CarSource.GuidePrice = result.Result.Model.GuidePrice;
-                CarSource.MyPrice = result.Result.Basic.MyPrice;
-                CarSource.Quotation = result.Result.Basic.Quotation;
-                CarSource.GoodsPort = result.Result.Procedure.GoodsPort;
-                CarSource.ProductTime = result.Result.Basic.ProductDate;
-                CarSource.SendPort = result.Result.Procedure.SendPort;
-                CarSource.Procedure = result.Result.Procedure.Remarks;
-                // The colour ids are filled from the same Model fields as the colour names above.
-                CarSource.IcolorId = result.Result.Model.Icolor;
-                CarSource.OcolorId = result.Result.Model.Ocolor;
-                CarSource.SellerPrice = result.Result.Basic.PriceClient;
-                CarSource.CarResourceId =result.Result.Basic.Resource;
-                // Uses the same rule as the resource state handler: the checked state with id "1"
-                // shows the procedure field.
-                IsShowProcedure = result.Result.CarSourceParameter.ResourceState.FirstOrDefault(a => a.IsChecked == "10").Id == "1";
+                // The server's goods_info is the listing itself, ids and names alike.
+                CarSource = result.Value.GoodInfo;
+                // The date pickers show the loaded production and arrival dates.
+                MessagingCenter.Send(this, MessageConstant.MSG_ID_UPDATE_TIME, new string[] { CarSource.ProductTime, CarSource.ArrivalTime });
+                // Uses the same rule as the resource state handler: state id "1" shows the
+                // procedure field.
+                IsShowProcedure = CarSource.ResourceStateId == "1";
             }
         }
         #endregion

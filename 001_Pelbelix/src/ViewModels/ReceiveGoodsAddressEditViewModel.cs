@@ -182,10 +182,10 @@ namespace Pelbelix.ViewModels
 			{
 				return new Command(async () =>
 					{
-						ServiceResponse<bool> reponse = await _service.DeleteAddress(Address.Id);
+						ServiceResponse<bool> reponse = await _service.AddressDelete(Address.Id);
 						// Both the call and the returned flag must succeed. Otherwise the service
 						// error code is shown.
-						if (reponse.Success && reponse.Data)
+						if (reponse.Message == null && reponse.Value)
 						{
 							// The message is sent before popping so subscribers hear of the change
 							// first.
@@ -193,7 +193,7 @@ namespace Pelbelix.ViewModels
 								this,
 								MessageConstant.MSG_ID_MEMBER_EDIT_ADDRESS,
 								MessageConstant.MSG_VALUE_DELETE);
-							await NavigationService.PopToRootAsync();
+							await Navigation.PopAsync();
 						}
 						else
 						{
@@ -213,16 +213,16 @@ namespace Pelbelix.ViewModels
 						// Every type other than Add goes through the edit call.
 						if (EditAddressType == EnumEditAddressType.Add)
 						{
-							ServiceResponse<AddressItem> reponse = await _service.AddAddress(Address);
-							if (reponse.Success && reponse.Data != null)
+							ServiceResponse<AddressItem> reponse = await _service.AddressAdd(Address);
+							if (reponse.Message == null && reponse.Value != null)
 							{
 								// Add passes the item returned by the service, while edit and
 								// delete send only a string value.
-								MessagingCenter.Send<object, AddressItem>(
+								MessagingCenter.Send<ReceiveGoodsAddressEditViewModel, AddressItem>(
 									this,
-									MessageConstant.MSG_ID_MEMBER_ADD_ADDRESS,
-									reponse.Data);
-								await NavigationService.PopToRootAsync();
+									MessageConstant.MSG_ID_ADD_ADDRESS,
+									reponse.Value);
+								await Navigation.PopAsync();
 							}
 							else
 							{
@@ -231,14 +231,14 @@ namespace Pelbelix.ViewModels
 						}
 						else
 						{
-							ServiceResponse<bool> editReponse = await _service.EditAddress(Address);
-							if (editReponse.Success && editReponse.Data)
+							ServiceResponse<bool> editReponse = await _service.AddressEdit(Address);
+							if (editReponse.Message == null && editReponse.Value)
 							{
 								MessagingCenter.Send<object, string>(
 									this,
 									MessageConstant.MSG_ID_MEMBER_EDIT_ADDRESS,
 									MessageConstant.MSG_VALUE_EDIT);
-								await NavigationService.PopToRootAsync();
+								await Navigation.PopAsync();
 							}
 							else
 							{

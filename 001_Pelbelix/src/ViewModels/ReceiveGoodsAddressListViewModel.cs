@@ -60,6 +60,11 @@ namespace Pelbelix.ViewModels
 			}
 		}
 
+		/// <summary>
+		/// Set by the order page that asks for an address; only then does a tap send it back.
+		/// </summary>
+		public bool IsSelectMode { get; set; }
+
 		ICommand selectedCommand;
 		public ICommand SelectedCommand
 		{
@@ -70,6 +75,8 @@ namespace Pelbelix.ViewModels
 					{
 						// A parameter that is not an AddressItem becomes null, and null is still
 						// sent before going back.
+						if (!IsSelectMode)
+							return;
 						var address = obj as AddressItem;
 
 						MessagingCenter.Send<ReceiveGoodsAddressListViewModel, AddressItem>(this,
@@ -84,11 +91,11 @@ namespace Pelbelix.ViewModels
 			var response = new ServiceResponse<List<AddressItem>>();
 
 			response = await _service.GetAddressList();
-			if (response.IsSuccessful)
+			if (response.Message == null)
 			{
 				// The whole collection is replaced so the change notice fires; on failure the
 				// previous list stays.
-				AddressList = new ObservableCollection<AddressItem>(response.Data);
+				AddressList = new ObservableCollection<AddressItem>(response.Value);
 			}
 
 		}

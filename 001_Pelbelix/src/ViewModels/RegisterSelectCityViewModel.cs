@@ -123,8 +123,9 @@ namespace Pelbelix.ViewModels
         {
             // Loads at most once per instance; a list already set is kept on later appearances.
             if (_CityList == null) {
-                // SiteId must hold a numeric id before the page appears, or int.Parse throws.
-                var result = await _service.GetCityList (int.Parse (SiteId));
+                // SiteId must hold the province id before the page appears.
+                var result = await _service.GetSiteList (SiteId);
+                CityList = result.Value;
             }
         }
 

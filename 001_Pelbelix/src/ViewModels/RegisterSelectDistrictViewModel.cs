@@ -86,9 +86,9 @@ namespace Pelbelix.ViewModels
 
         public async Task LoadDistrictList ()
         {
-            // SiteId must be a numeric string before the page appears, since int.Parse throws on
-            // null or other text.
-            ServiceResponse<List<SiteItem>> result = await _service.GetDistrictList (int.Parse (SiteId));
+            // SiteId must hold the city id before the page appears.
+            ServiceResponse<List<SiteItem>> result = await _service.GetSiteList (SiteId);
+            DistrictList = result.Value;
         }
 
         public override void OnAppearing ()

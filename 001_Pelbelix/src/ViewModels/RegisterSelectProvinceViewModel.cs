@@ -112,7 +112,8 @@ namespace Pelbelix.ViewModels
 
         public async Task LoadProvinceList ()
         {
-            ServiceResponse<List<SiteItem>> result = await _service.GetProvinceList ();
+            ServiceResponse<List<SiteItem>> result = await _service.GetSiteList ("0");
+            ProvinceList = result.Value;
         }
 
         public override void OnAppearing ()

@@ -115,7 +115,7 @@ namespace Pelbelix.ViewModels
         {
             get
             {
-                return Settings.UserRoleSettings == (int)Roles.Buyer ? (int)Roles.Buyer : (int)Roles.Seller;
+                return Settings.UserRoleSettings == (int)EnumUserRole.Buyer ? (int)EnumUserRole.Buyer : (int)EnumUserRole.Seller;
             }
             set
             {
@@ -512,14 +512,14 @@ namespace Pelbelix.ViewModels
             IsShowBuyerRegisterPage = true;
             IsShowSellerRegisterPage = false;
 
-            UserRole = (int)Roles.Buyer;
+            UserRole = (int)EnumUserRole.Buyer;
         }
         public void ExecuteShowSellerRegisterPageCommand()
         {
             IsShowBuyerRegisterPage = false;
             IsShowSellerRegisterPage = true;
 
-            UserRole = (int)Roles.Seller;
+            UserRole = (int)EnumUserRole.Seller;
         }
 
         /// <summary>
@@ -660,36 +660,27 @@ namespace Pelbelix.ViewModels
         /// <returns></returns>
         private async Task RegisterBuyer()
         {
-            var result = await _service.PostRegister(new User
+            var result = await _service.Register(new User
             {
-                searchPhone = PhoneNumber,
-                userName = Account,
-                password = Password,
-                qq = QQ,
-                email = Email,
-                sysCode = "1",
-                role = (int)Roles.Buyer
+                PhoneNumber = PhoneNumber,
+                UserName = Account,
+                Password = Password,
+                QQNumber = QQ,
+                Email = Email,
+                UserRole = MessageConstant.NETWORK_ROLE_BUYER + (int)EnumUserRole.Buyer
             });
 
-            if (result.Data != null)
+            if (result.Value != null)
             {
                 if (result.Message != null)
-                {
-                    DisplayMessageToastWithTitle(result.Message);
-                    //清除原有OAuth Token
-                    Plugin.Settings.CrossSettings.Current.AddOrUpdateValue("OAuthToken", string.Empty);
-                    //清除原有OAuth Code
-                    Plugin.Settings.CrossSettings.Current.AddOrUpdateValue("OAuthCode", string.Empty);
-                    //添加new OAuth Token
-                    Plugin.Settings.CrossSettings.Current.AddOrUpdateValue("OAuthToken", result.Data.accessToken);
-                    //添加new OAuth Code
-                    Plugin.Settings.CrossSettings.Current.AddOrUpdateValue("OAuthCode", result.Data.authCode);
-                    //添加Back Navigation
-                    await Navigation.PushAsync<Page_Buyer_Main_Index>(false);
-                    //清除RegisterView Navigation Stack
-                    Navigation.RemovePage(Navigation.NavigationStack[Navigation.NavigationStack.Count - 1]);
-                    base.OnBackButtonPressed();
-                }
+                    DisplaySuccessToast(result.Message);
+                //添加new Token、用户Id及资料
+                Settings.SaveUser(result.Value);
+                //添加Back Navigation
+                await Navigation.PushAsync<BuyerHomeViewModel>(false);
+                //清除RegisterView Navigation Stack
+                Navigation.RemovePage(Navigation.NavigationStack[Navigation.NavigationStack.Count - 2]);
+                base.OnBackButtonPressed();
             }
             else
             {
@@ -708,44 +699,36 @@ namespace Pelbelix.ViewModels
             UploadShopImageCommand.Execute(null);//上传商铺图片
             if (ImageData != null)
             {
-                var registerSellerResult = await _service.PostRegister(new User
+                var registerSellerResult = await _service.Register(new User
                 {
-                    searchPhone = PhoneNumber,
-                    userName = Account,
-                    password = Password,
-                    qq = QQ,
-                    email = Email,
-                    sysCode = "1",
-                    role = (int)Roles.Seller,
-                    carShop = new CarShopItem
-                    {
-                        carShopName = ShopName,
-                        introduce = CompanyAddress,
-                        tel = ShopPhone,
-                        companyName = CompanyName,
-                        taxNumber = UnifiedCode,
-                        legalPerson = LegalPersonName,
-                        marketArea = ProvinceId,
-                        marketAddress = CompanyAddress,
-                        image = ShopImageUrl
-                    }
+                    PhoneNumber = PhoneNumber,
+                    UserName = Account,
+                    Password = Password,
+                    QQNumber = QQ,
+                    Email = Email,
+                    UserRole = MessageConstant.NETWORK_ROLE_BUYER + (int)EnumUserRole.Seller,
+                    ShopName = ShopName,
+                    CompanyIntroduction = CompanyAddress,
+                    CompanyTel = ShopPhone,
+                    CompanyName = CompanyName,
+                    UnifiedCode = UnifiedCode,
+                    LegalPersonName = LegalPersonName,
+                    ProvinceId = ProvinceId,
+                    CityId = CityId,
+                    DistrictId = DistrictId,
+                    CompanyAddress = CompanyAddress,
+                    ShopImage = ShopImageUrl
                 });
-                if (registerSellerResult.Data != null)
+                if (registerSellerResult.Value != null)
                 {
-                    //清除原有OAuth Token
-                    Plugin.Settings.CrossSettings.Current.AddOrUpdateValue("OAuthToken", string.Empty);
-                    //清除原有OAuth Code
-                    Plugin.Settings.CrossSettings.Current.AddOrUpdateValue("OAuthCode", string.Empty);
-                    //添加new OAuth Token
-                    Plugin.Settings.CrossSettings.Current.AddOrUpdateValue("OAuthToken", registerSellerResult.Data.accessToken);
-                    //添加new OAuth Code
-                    Plugin.Settings.CrossSettings.Current.AddOrUpdateValue("OAuthCode", registerSellerResult.Data.authCode);
+                    //添加new Token、用户Id及资料
+                    Settings.SaveUser(registerSellerResult.Value);
                     //回退累计
                     int count = 0;
 
                     if (registerSellerResult.Message != null)
                     {
-                        DisplayMessageToastWithTitle(registerSellerResult.Message);
+                        DisplaySuccessToast(registerSellerResult.Message);
                         count++;
                     }
 
@@ -755,32 +738,32 @@ namespace Pelbelix.ViewModels
                     Plugin.Settings.CrossSettings.Current.AddOrUpdateValue("SellerShopUrl", string.Empty);
 
                     //添加new ShopName
-                    Plugin.Settings.CrossSettings.Current.AddOrUpdateValue("SellerShopName", registerSellerResult.Data.carShop.carShopName.ToString());
+                    Plugin.Settings.CrossSettings.Current.AddOrUpdateValue("SellerShopName", registerSellerResult.Value.ShopName);
                     //添加new ShopUrl
-                    Plugin.Settings.CrossSettings.Current.AddOrUpdateValue("SellerShopUrl", registerSellerResult.Data.carShop.image.ToString());
+                    Plugin.Settings.CrossSettings.Current.AddOrUpdateValue("SellerShopUrl", registerSellerResult.Value.ShopImage);
 
                     #region Upload Seller Personal Auth Info
 
-                    var postCarShopResult = await _service.PostSaveUserCarShop(ShopImageUrl);
+                    var postCarShopResult = await _service.UpdateRegisterInfo(new User { ShopImage = ShopImageUrl });
 
                     if (postCarShopResult.Message != null)
                     {
                         if (count == 0)
                         {
-                            DisplayMessageToastWithTitle(postCarShopResult.Message);
+                            DisplaySuccessToast(postCarShopResult.Message);
                         }
                         else
                         {
-                            DisplayMessageToast(postCarShopResult.Message);
+                            DisplayInfoToast(postCarShopResult.Message);
                         }
                     }
 
                     #endregion
 
                     //添加Back Navigation
-                    await Navigation.PushAsync<Page_Seller_CertificationSuccessPage>(false);
+                    await Navigation.PushAsync<SellerHomeViewModel>(false);
                     //清除RegisterView Navigation Stack
-                    Navigation.RemovePage(Navigation.NavigationStack[Navigation.NavigationStack.Count - 1]);
+                    Navigation.RemovePage(Navigation.NavigationStack[Navigation.NavigationStack.Count - 2]);
                     base.OnBackButtonPressed();
 
                 }
@@ -797,13 +780,13 @@ namespace Pelbelix.ViewModels
         protected async Task ExecuteRegisterCommand()
         {
             if (!CanTap) return;
-            if (UserRole == (int)Roles.Buyer)
+            if (UserRole == (int)EnumUserRole.Buyer)
             {
-                await RegisterBuyer();
+                if (IsInputValid()) await RegisterBuyer();
             }
             else
             {
-                await RegisterSeller();
+                if (IsSellerInputValid()) await RegisterSeller();
             }
         }
 
@@ -954,19 +937,15 @@ namespace Pelbelix.ViewModels
                         if (ImageData != null)
                         {
                             //添加图片到服务器
-                            var resultPath = await _service.PostFileProduce(new FileProduceItem
-                            {
-                                Platform = "iOS",
-                                ImageData = ImageData
-                            });
+                            var resultPath = await _service.UpLoadImage(ImageData, EnumImageType.商铺头像);
 
                             if (resultPath.Message != null)
                                 DisplayInfoToast(resultPath.Message);
 
-                            if (resultPath.Data != null)
+                            if (resultPath.Value != null)
                             {
                                 //记录返回路径
-                                ShopImageUrl = resultPath.Data.path;
+                                ShopImageUrl = resultPath.Value.uri;
                                 return;
                             }
                             else

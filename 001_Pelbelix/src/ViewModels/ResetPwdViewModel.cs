@@ -267,12 +267,12 @@ namespace Pelbelix.ViewModels
         {
             if (IsInputValid())
             {
-                userDialogs.ShowLoading(MessageConstant.TOAST_INFO_PROGRESSING, MaskType.Clear);
+                IsBusy = true;
 
                 try
                 {
-                    var response = await _service.PutResetPassword(false, ValidateCode, new User { Cellphone = PhoneNumber, Pressword = Password });
-                    userDialogs.HideLoading();
+                    var response = await _service.ResetPassword(new ResetPwdItem { phoneNumber = PhoneNumber, newPassword = Password, newRePassword = ConfirmPassword });
+                    IsBusy = false;
 
                     if (response.Message != null)
                     {

@@ -75,21 +75,18 @@ namespace Pelbelix.ViewModels
 		{
 			ServiceResponse<List<FactorItem>> dat = await _service.GetBookTimesList();
 
-			if (dat.ValidateResult())
+			if (dat.ErrorCode == null)
 			{
 				// The list is refilled only on a valid result. Clearing first stops repeated loads
 				// from duplicating entries, and a failed load leaves the old list.
 				BookTimesList.Clear();
-				// A null priority sorts ahead of any number here and is stored below as 0.
-				var tempData = dat.response.Where(x => (x.FactorItemGroup == 6)).OrderBy(x => (x.FactorItemPriority));
+				var tempData = dat.Value;
 				foreach (var current in tempData)
 				{
 					BookTimesList.Add(new FactorItem()
 						{
-							FactorItemId = current.FactorItemId,
-							Name = current.FactorItemName,
-							Priority = current.FactorItemPriority.HasValue ? (int)current.FactorItemPriority : 0,
-							ValueOfFactor = (int)current.FactorItemValue
+							Id = current.Id,
+							Name = current.Name
 						});
 				}
 			}

@@ -206,15 +206,15 @@ namespace Pelbelix.ViewModels
                     if (!isValid())
                         return;
 
-                    SeekCarFactor.BuyerId = _accountService.CurrentAccount.Id;
-                    var response = await _service.PostCarFactorAsync(SeekCarFactor);
-                    if (response.Error.HasValue)
+                    SeekCarFactor.BuyerId = Settings.UserIdSettings;
+                    var response = await _service.PostSeekCarFactor(SeekCarFactor);
+                    if (response.ErrorCode != null)
                     {
                         DisplayErrorToast(response.Message);
                         return;
                     }
 
-                    if (response.Result)
+                    if (response.Value)
                     {
                         DisplaySuccessToast(MessageConstant.MSG_SUCCESS_SEEK_CAR);
                         UnRegisterMessager();

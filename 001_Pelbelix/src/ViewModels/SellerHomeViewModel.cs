@@ -332,21 +332,21 @@ namespace Pelbelix.ViewModels
 
         private async Task LoadSlidingImages()
         {
-            var result = await this._service_news.GetSlidingImages();
+            var result = await this._service_news.GetHomeSlidingImages();
             // Images is filled only once: when Images is already set, a later result is ignored.
             // An empty or failed result leaves Images null.
-            if (result.Success && result.Data.Any() && this.Images == null)
+            if (result.ErrorCode == null && result.Value.Any() && this.Images == null)
             {
-                this.Images = result.Data;
+                this.Images = result.Value;
             }
         }
 
         private async Task LoadHotCars()
         {
-            var result = await this._service_car.GetHotCars();
+            var result = await this._service_car.GetHotCarList();
             // On failure HotCars keeps its previous value.
-            if (result.Success)
-                this.HotCars = result.Data;
+            if (result.ErrorCode == null)
+                this.HotCars = result.Value;
         }
         #endregion
 

@@ -51,6 +51,13 @@ namespace Pelbelix.ViewModels
             }
         }
 
+        public async Task GetServiceDetail()
+        {
+            var response = await _service.GetServiceDetailById(webItem.Id);
+            if (response.ErrorCode == null)
+                Content = response.Value.Content;
+        }
+
         public double WebViewHeight
         {
             get

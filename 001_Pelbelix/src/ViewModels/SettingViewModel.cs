@@ -107,10 +107,12 @@ namespace Pelbelix.ViewModels
 
         public async Task ExecuteExitCommand()
         {
-            ServiceResponse<bool> response = await _service.Logout();
-            // The stored token is removed whatever the logout response holds, once Logout
-            // completes, so the device ends signed out before returning to the first page.
-            SimpleDataStore.GetDefault().RemoveAccessToken();
+            ServiceResponse<bool> response = await _service.LogOff();
+            // The stored user is removed whatever the logout response holds, once LogOff
+            // completes, so the device ends signed out before returning to the landing page,
+            // which goes in beneath the root as App's redirect handler puts it.
+            Settings.ResetSettings();
+            App.Navigation.InsertPageBefore(XLabs.Forms.Mvvm.ViewFactory.CreatePage<LandingViewModel, Views.LandingPage>(), App.Navigation.NavigationStack[0]);
             await Navigation.PopToRootAsync();
             return;
         }

@@ -91,10 +91,10 @@ namespace Pelbelix.ViewModels
 
 		public async Task GetShopInfo()
 		{
-			var result = await _service.GetShopInfo();
-			if(result.Code == AppConstant.ServerSuccessCode)
+			var result = await _service.GetMyCarShop();
+			if(result.Message == null)
 			{
-				ShopDetail = result.Data;
+				ShopDetail = result.Value;
 				// Once today's received orders reach the limit, the contact area grows from 45 to
 				// 100. No path here sets it back to 45.
 				if(ShopDetail.SellerReceivedToday >= AppConstant.MaxSellerReceived)
@@ -103,7 +103,7 @@ namespace Pelbelix.ViewModels
 				}
 			}else
 			{
-				ShowAlert(result.Msg);
+				DisplayErrorToast(result.Message);
 			}
 		}
 
@@ -157,11 +157,10 @@ namespace Pelbelix.ViewModels
 					var file = await SelectPicture();
 					if(file != null)
 					{
-						var formData = new MultipartFormDataContent();
-						var result = await _service.UploadShopAvatar(formData, "avatar");
-						if(result.Code == AppConstant.ServerSuccessCode)
+						var result = await _service.UpLoadImage(ImageData, EnumImageType.商铺头像);
+						if(result.Message == null)
 						{
-							ShopImageUrl = result.Data.FileUrl;
+							ShopImageUrl = result.Value.uri;
 						}
 					}
 				});

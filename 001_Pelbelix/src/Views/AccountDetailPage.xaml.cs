@@ -39,39 +39,16 @@ namespace Pelbelix.Views
             TapGestureRecognizer saveButtonRecognizer = new TapGestureRecognizer();
             saveButtonRecognizer.Tapped += async (sender, e) =>
             {
-                DisplayAlertOptions displayAlertOptionsConfirm = new DisplayAlertOptions()
-                {
-                    Title = MessageConstant.TITLE_DIALOG_CONFIRM,
-                    Message = MessageConstant.MESSAGE_DIALOG_CONFIRM_WANT_TO_SAVE,
-                    ConfirmButton = MessageConstant.TEXT_BUTTON_YES,
-                    DismissButton = MessageConstant.TEXT_BUTTON_NO,
-                };
-
-                // Answering No or dismissing leaves the handler here, before the loading indicator
-                // ever appears.
-                if (!(await DisplayAlert(displayAlertOptionsConfirm)).IsConfirm)
+                // Answering No or dismissing leaves the handler here, before anything is saved.
+                if (!await DisplayAlert(MessageConstant.TITLE_DIALOG_CONFIRM, MessageConstant.MESSAGE_DIALOG_CONFIRM_WANT_TO_SAVE,
+                    MessageConstant.TEXT_BUTTON_YES, MessageConstant.TEXT_BUTTON_NO))
                 {
                     return;
                 }
 
-
-                DisplayAlertOptions displayAlertOptionsSuccess = new DisplayAlertOptions()
-                {
-                    Title = MessageConstant.TITLE_DIALOG_SUCCESS,
-                    Message = MessageConstant.MESSAGE_DIALOG_CONFIRM_SAVE_SUCCESSFULLY,
-                    ConfirmButton = MessageConstant.TEXT_BUTTON_OK,
-                };
-
-
-                // Blocks the screen for a fixed one second.
-                BlockLoadingHUD.ShowLoadingHUD();
-                await Task.Delay(1000);
-                // Hidden before the success alert, so the indicator is already gone when the
-                // result is shown.
-                BlockLoadingHUD.HideLoadingHUD();
-
-
-                await DisplayAlert(displayAlertOptionsSuccess);
+                // Uploads the picked avatar and the details, and stores them once the server accepts.
+                if (await ((AccountDetaiViewModel)BindingContext).UpDateAccountDetail())
+                    await DisplayAlert(MessageConstant.TITLE_DIALOG_SUCCESS, MessageConstant.MESSAGE_DIALOG_CONFIRM_SAVE_SUCCESSFULLY, MessageConstant.TEXT_BUTTON_OK);
             };
 
             saveButton.GestureRecognizers.Add(saveButtonRecognizer);
@@ -84,6 +61,14 @@ namespace Pelbelix.Views
         protected override void OnDisappearing()
         {
             base.OnDisappearing();
+        }
+
+        /// <summary>
+        /// Event handlers must return void, so the raiser does not wait for the refresh.
+        /// </summary>
+        private async void userInfoTableView_ItemSelected(object sender, SelectedItemChangedEventArgs e) {
+            var viewModel = BindingContext as AccountDetaiViewModel;
+            await viewModel.UpDateAccountDetail();
         }
 
 

@@ -15,6 +15,7 @@ namespace Pelbelix.Views
 
 			// Runs after InitializeComponent, which creates searchBox.
 			searchBox.IsVisible = true;
+			scrollView.Scrolled += (o, e) => Scrolled (o, new Rectangle (e.ScrollX, e.ScrollY, scrollView.Width, scrollView.Height));
 		}
 
 		public void Scrolled (object o,Rectangle r)

@@ -3,6 +3,8 @@ using Plugin.Connectivity;
 using Pelbelix.CustomControls;
 using Pelbelix.Helpers;
 using Pelbelix.Models;
+using Pelbelix.ViewModels;
+using System;
 
 namespace Pelbelix.Views
 {
@@ -12,6 +14,22 @@ namespace Pelbelix.Views
         private Label activeProduct;
         private Label pendingProduct;
         private Label inactiveProduct;
+        private MyCarSourceViewModel _viewmodel;
+
+        /// <summary>
+        /// Every time the page appears, the view model requests its current tab again from page 1.
+        /// </summary>
+        public MyCarSourcePage()
+        {
+            InitializeComponent();
+            this.Appearing += OnAppearing;
+        }
+
+        private void OnAppearing(object sender, EventArgs e)
+        {
+            _viewmodel = BindingContext as MyCarSourceViewModel;
+            _viewmodel.ProductStatusSelectedCommand.Execute(_viewmodel.CurrentTab);
+        }
 
         private void InitializeComponent()
         {

@@ -5,11 +5,16 @@ using Pelbelix.Models;
 using Pelbelix.Helpers;
 using Pelbelix.ViewModels;
 using Pelbelix.CustomControls;
+using Pelbelix.Converters;
 
 namespace Pelbelix.Views
 {
     public partial class MySeekCarListPage : BaseContentPage
     {
+        const double DEFAULT_PADDING = 10;
+
+        MySeekCarListViewModel _viewModel;
+
         /// <summary>
         /// Builds a three-tab strip above the request list. Each tab tap sends its
         /// EnumCustomizeType value to CustomizeTypeSelectedCommand, which highlights that tab and
@@ -23,8 +28,7 @@ namespace Pelbelix.Views
             // The strip starts hidden. The binding then shows it only while the view model is not
             // busy, so the tabs cannot be tapped again while a tab change is loading.
             grid.IsVisible = false;
-            grid.SetBinding<MySeekCarListViewModel>(Grid.IsVisibleProperty, vm => vm.IsBusy, BindingMode.OneWay,
-                convert: (isBusy) => !isBusy);
+            grid.SetBinding(Grid.IsVisibleProperty, new Binding("IsBusy", BindingMode.OneWay, new NegateBooleanConverter()));
             // Three equal star columns, one per tab, filled as columns 0, 1 and 2 below.
             grid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Star });
             grid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Star });
@@ -178,6 +182,15 @@ namespace Pelbelix.Views
                 Orientation = StackOrientation.Vertical,
             };
             this.Content = this.ConfigureViewWithLoadStatus(_viewModel, mainStack);
+        }
+
+        /// <summary>
+        /// The page factory binds its own view model after the constructor, so the taps follow it.
+        /// </summary>
+        protected override void OnBindingContextChanged()
+        {
+            base.OnBindingContextChanged();
+            _viewModel = BindingContext as MySeekCarListViewModel;
         }
     }
 }

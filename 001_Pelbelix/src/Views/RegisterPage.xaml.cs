@@ -1,5 +1,9 @@
 using System;
+using Pelbelix.Converters;
+using Pelbelix.Helpers;
+using Pelbelix.ViewModels;
 using Xamarin.Forms;
+using XLabs.Forms.Mvvm;
 
 namespace Pelbelix.Views
 {
@@ -11,12 +15,17 @@ namespace Pelbelix.Views
 		}
 
         /// <summary>
-        /// Every call pushes a new LocationPage; async void, so callers cannot await it.
+        /// Every call pushes a new region picker; async void, so callers cannot await it.
         /// </summary>
         async public void LocationFocused(object sender, EventArgs e)
         {
-            await Navigation.PushAsync(new LocationPage());
+            await Navigation.PushAsync(ViewFactory.CreatePage<RegisterSelectProvinceViewModel, RegisterSelectProvincePage>());
         }
 
+		private async void OnSelectProvinceClicked (object sender, EventArgs e)
+		{
+			// Pushing keeps the sign-up page underneath, so going back returns to it.
+			await Navigation.PushAsync(ViewFactory.CreatePage<RegisterSelectProvinceViewModel, RegisterSelectProvincePage>());
+		}
     }
 }

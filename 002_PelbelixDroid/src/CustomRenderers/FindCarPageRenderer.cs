@@ -1,7 +1,7 @@
 using Android.Runtime;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
-using FindCarPage = Pelbelix.Views.BuyerFindCarPage;
+using FindCarPage = Pelbelix.Views.FindCarPage;
 using FindCarPageRenderer = Pelbelix.Droid.CustomRenderers.FindCarPageRenderer;
 
 [assembly: ExportRenderer(typeof(FindCarPage), typeof(FindCarPageRenderer))]

@@ -10,6 +10,8 @@ using Pelbelix.CustomControls;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(SlidingImageLayout), typeof(Pelbelix.Droid.CustomRenderers.SlidingImageLayoutRenderer))]
+
 namespace Pelbelix.Droid.CustomRenderers
 {
     public class SlidingImageLayoutRenderer : ScrollViewRenderer

@@ -9,6 +9,8 @@ using Pelbelix.CustomControls;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(SlidingViewLayout), typeof(Pelbelix.Droid.CustomRenderers.SlidingViewLayoutRenderer))]
+
 
 namespace Pelbelix.Droid.CustomRenderers
 {

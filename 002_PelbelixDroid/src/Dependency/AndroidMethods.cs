@@ -5,7 +5,7 @@ using Xamarin.Forms;
 [assembly: Dependency(typeof(AndroidMethods))]
 namespace Pelbelix.Droid.Dependency
 {
-    public class AndroidMethods
+    public class AndroidMethods : IAndroidMethods
     {
         public AndroidMethods()
         {

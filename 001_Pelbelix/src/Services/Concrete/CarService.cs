@@ -104,29 +104,8 @@ namespace Pelbelix.Services.Concrete
         {
             using (var httpClient = new HttpClient())
             {
-                // Each flag below is 0 only for the one value named and 1 for every other value.
-                // For example, proxy purchase sends purchaseType 0, and any other purchase sends
-                // 1. Car and Province are dereferenced, so they must be set, or the call throws
-                // before any request is sent. The car name is sent twice, as carName and as
-                // goodsName.
-                return await httpClient.PostAsyncJson<bool>(new
-                {
-                    carName = carSource.Car.carName,
-                    parkingPosition = carSource.CarParkingPosition,
-                    purchaseType = carSource.IsProxyPurchase ? 0 : 1,
-                    priceType = carSource.PriceType == PriceType.Custom ? 0 : 1,
-                    bidPrice = carSource.CarMoney,
-                    goodsPrice = carSource.CarPrice,
-                    carAmount = carSource.Amount,
-                    provinceCode = carSource.Province.Id,
-                    goodsState = carSource.CarState == CarState.New ? 0 : 1,
-                    goodsSource = carSource.CarSource == Models.CarSource.NotTransfer ? 0 : 1,
-                    goodsCarModel = carSource.Car.carModelId,
-                    goodsName = carSource.Car.carName,
-                    paymentType = carSource.PaymentType == PaymentType.DepositPayment ? 0 : 1,
-                    contactNumber = carSource.ContactNumber,
-                    licensePlate = carSource.LicensePlate,
-                }, NetworkConstant.BASEURL + PUT_CAR_SOURCE);
+                // The listing goes out under CarSourceItem's own JSON names.
+                return await httpClient.PostAsyncJson<bool>(carSource, NetworkConstant.BASEURL + PUT_CAR_SOURCE);
             }
         }
 

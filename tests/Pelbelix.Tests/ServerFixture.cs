@@ -1,0 +1,73 @@
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using Microsoft.AspNetCore.Builder;
+using Pelbelix.Helpers;
+using Pelbelix.Models;
+using Pelbelix.NetWork;
+using Pelbelix.Services.Concrete;
+using Plugin.Settings;
+
+namespace Pelbelix.Tests
+{
+    // The backend stand-in (stubs/Server) started once in this process on a free loopback port, with the
+    // app pointed at it and its settings kept in a file of its own.
+    public static class TestServer
+    {
+        static readonly object gate = new object();
+        static WebApplication app;
+        static int phones;
+
+        public static string Api
+        {
+            get
+            {
+                lock (gate)
+                {
+                    if (app == null)
+                    {
+                        CrossSettings.FilePath = Path.Combine(Path.GetTempPath(), "pelbelix-tests-" + Path.GetRandomFileName() + ".json");
+                        app = ServerHost.Start("http://127.0.0.1:0");
+                        NetworkConstant.BASEURL = app.Urls.First() + "/Api/";
+                    }
+                    return NetworkConstant.BASEURL;
+                }
+            }
+        }
+
+        // The seeded seller of seed.json.
+        public const string SellerPhone = "13800000001";
+        public const string SellerPassword = "123456";
+
+        public static string NewPhone()
+        {
+            return "139" + (System.Environment.ProcessId % 10000).ToString("D4") + Interlocked.Increment(ref phones).ToString("D4");
+        }
+
+        // Registers a new user on the server and stores the session the way the app does after signing in.
+        public static async Task<User> SignUp(EnumUserRole role, string shopName = null)
+        {
+            _ = Api;
+            var phone = NewPhone();
+            var response = await new AccountService().Register(new User { PhoneNumber = phone, Password = "pass123", UserRole = (int)role + MessageConstant.NETWORK_ROLE_BUYER, ShopName = shopName });
+            Store(response.Value, role);
+            return response.Value;
+        }
+
+        public static async Task<User> SignIn(string phone, string password)
+        {
+            _ = Api;
+            var response = await new AccountService().Login(new WxLoginModel { userPhone = phone, password = password });
+            Store(response.Value, (EnumUserRole)(response.Value.UserRole - MessageConstant.NETWORK_ROLE_BUYER));
+            return response.Value;
+        }
+
+        static void Store(User user, EnumUserRole role)
+        {
+            Settings.UserIdSettings = user.UserId;
+            Settings.TokenSettings = user.Token;
+            Settings.UserRoleSettings = (int)role;
+        }
+    }
+}

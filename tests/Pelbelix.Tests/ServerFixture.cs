@@ -4,6 +4,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Builder;
 using Pelbelix.Helpers;
+using Pelbelix.Host;
 using Pelbelix.Models;
 using Pelbelix.NetWork;
 using Pelbelix.Services.Concrete;
@@ -34,6 +35,12 @@ namespace Pelbelix.Tests
                     return NetworkConstant.BASEURL;
                 }
             }
+        }
+
+        // The app started the way the phone starts it, through the host's own set-up (stubs/Host).
+        public static App App
+        {
+            get { return HostSetup.Start(Api); }
         }
 
         // The seeded seller of seed.json.

@@ -231,6 +231,7 @@ namespace Pelbelix.ViewModels
                     var data = await LoadQueryResults();
                     if(data != null)
                         FindCarItemList = new ObservableCollection<FindCarResultItem>(data);
+                    NoItems = FindCarItemList == null || FindCarItemList.Count == 0;
                 });
 			}
 		}

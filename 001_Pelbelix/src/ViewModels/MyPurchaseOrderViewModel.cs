@@ -277,7 +277,7 @@ namespace Pelbelix.ViewModels
 
         void UnRegisterMessaging()
         {
-            MessagingCenter.Unsubscribe<MyOrderItemViewCell>(this, MessageConstant.MSG_ID_ORDER_RECEIVED);
+            MessagingCenter.Unsubscribe<MyOrderItemViewCell, MyOrderItem>(this, MessageConstant.MSG_ID_ORDER_RECEIVED);
         }
 
         /// <summary>

@@ -783,6 +783,7 @@ namespace Pelbelix.ViewModels
                         // unchanged.
                         param.PersonalAttr = CarSource.PersonalAttr == string.Empty ? "[]" : CarSource.PersonalAttr;
                         param.UserAttr = CarSource.UserAttr == string.Empty ? "[]" : CarSource.UserAttr;
+                        param.CarsCommandId = CarSource.CarsCommandId;
                         param.TemplateId = CarSource.TemplateId;
                         param.Gallery = CarSource.Gallery;
                         param.DeleteGallery = CarSource.DeleteGallery;

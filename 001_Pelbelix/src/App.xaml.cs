@@ -82,9 +82,9 @@ namespace Pelbelix
                         if (result.Message != null)
                             return;
 
-                        // The refreshed role is read from the returned user (1 buyer, 2 seller) and
-                        // stored as the app's role (0 buyer, 1 seller).
-                        Settings.UserRoleSettings = result.Value.UserRole - MessageConstant.NETWORK_ROLE_BUYER;
+                        // The refreshed session and role are stored from the returned user, so the
+                        // calls after it are signed in again.
+                        Settings.SaveUser(result.Value);
                     }
                 });
             });

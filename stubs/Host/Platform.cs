@@ -115,7 +115,7 @@ namespace Pelbelix.Host
         /// Waits until nothing is queued, no HTTP request is in flight and no async handler runs (or
         /// waitingForUser says the ones left wait for an answer), for quietMs on end. False on timeout.
         /// </summary>
-        public bool WaitQuiet(Func<bool> waitingForUser, int quietMs = 100, int timeoutMs = 15000)
+        public bool WaitQuiet(Func<bool> waitingForUser, int quietMs = 250, int timeoutMs = 15000)
         {
             var start = Environment.TickCount64;
             while (Environment.TickCount64 - start < timeoutMs)

@@ -231,6 +231,9 @@ namespace Pelbelix.Host
                         (input as Entry)?.SendCompleted();
                     });
                     return null;
+                case "type" when target.Element is DatePicker date && words.Length > 2 && DateTime.TryParse(words[2], out var day):
+                    Focus(date, () => date.Date = day);
+                    return null;
                 case "pick" when target.Element is Picker picker && words.Length > 2 && int.TryParse(words[2], out var index):
                     picker.SelectedIndex = index;
                     return null;
@@ -306,8 +309,16 @@ namespace Pelbelix.Host
                     Add(text, indent, picker, () => Focus(picker, null), "picker \"" + picker.Title + "\" = \"" + picker.Items.ElementAtOrDefault(picker.SelectedIndex)
                         + "\" [" + string.Join(" | ", picker.Items.Select((item, i) => i + " " + item)) + "]");
                     break;
+                case DatePicker date:
+                    Add(text, indent, date, () => Focus(date, null), "date = \"" + date.Date.ToString("yyyy-MM-dd") + "\"");
+                    break;
                 case Switch toggle:
                     Add(text, indent, toggle, () => toggle.IsToggled = !toggle.IsToggled, "switch " + (toggle.IsToggled ? "on" : "off"));
+                    break;
+                case WebView web:
+                    Add(text, indent, web, null, "web \"" + (web.Source is HtmlWebViewSource html
+                        ? System.Net.WebUtility.HtmlDecode(System.Text.RegularExpressions.Regex.Replace(html.Html ?? "", "<[^>]*>", " ")).Trim()
+                        : (web.Source as UrlWebViewSource)?.Url) + "\"");
                     break;
                 case Image image:
                     Add(text, indent, image, null, "image " + SourceText(image.Source));

@@ -72,6 +72,9 @@ namespace Pelbelix.Tests
 
         static void Store(User user, EnumUserRole role)
         {
+            // What an earlier test left running answers first, so it can't clear the new session.
+            if (HostSetup.App != null)
+                HostSetup.Settle();
             Settings.UserIdSettings = user.UserId;
             Settings.TokenSettings = user.Token;
             Settings.UserRoleSettings = (int)role;

@@ -295,6 +295,7 @@ namespace Pelbelix.ViewModels
         {
             // Drives the pull-to-refresh indicator and is cleared once the new list is assigned.
             IsRefresh = true;
+            PageNumber = 1;
             // The collection is replaced rather than cleared, so the setter raises its notices and
             // the old items and their marks are dropped.
             MyFavoriteItemList = new ObservableCollection<MyFavoriteItem>(await GetMyFavoriteItemList());
@@ -356,6 +357,7 @@ namespace Pelbelix.ViewModels
                 // unmarked.
                 SelectAll = false;
                 IsEditMode = false;
+                RightLabelText = MessageConstant.TEXT_RIGHT_EDIT;
 
                 await ExecuteRefreshCommand();
             }

@@ -184,7 +184,7 @@ namespace Pelbelix.ViewModels
 					{
 						ServiceResponse<bool> reponse = await _service.AddressDelete(Address.Id);
 						// Both the call and the returned flag must succeed. Otherwise the service
-						// error code is shown.
+						// error message is shown.
 						if (reponse.Message == null && reponse.Value)
 						{
 							// The message is sent before popping so subscribers hear of the change
@@ -197,7 +197,7 @@ namespace Pelbelix.ViewModels
 						}
 						else
 						{
-							DisplayErrorToast(reponse.ErrorCode);
+							DisplayErrorToast(reponse.Message);
 						}
 					});
 
@@ -210,6 +210,8 @@ namespace Pelbelix.ViewModels
 			{
 				return new Command(async () =>
 					{
+						if (!IsValidateInput())
+							return;
 						// Every type other than Add goes through the edit call.
 						if (EditAddressType == EnumEditAddressType.Add)
 						{
@@ -226,7 +228,7 @@ namespace Pelbelix.ViewModels
 							}
 							else
 							{
-								DisplayErrorToast(reponse.ErrorCode);
+								DisplayErrorToast(reponse.Message);
 							}
 						}
 						else
@@ -242,7 +244,7 @@ namespace Pelbelix.ViewModels
 							}
 							else
 							{
-								DisplayErrorToast(editReponse.ErrorCode);
+								DisplayErrorToast(editReponse.Message);
 							}
 						}
 					});

@@ -27,21 +27,25 @@ namespace Pelbelix.Tests
             Settings.ResetSettings();
         }
 
-        // A new seller publishes a car; a new buyer signs in and the app starts on the buyer home.
-        static async Task<(BuyerHomeViewModel Home, string GoodsId, string Seller)> StartAsBuyer()
+        // A new seller with a shop publishes cars (on sale or off the shelf); their ids and the seller's session.
+        static async Task<(System.Collections.Generic.List<string> Ids, string Seller)> Publish(int count, string isSale)
         {
             await TestServer.SignUp(EnumUserRole.Seller, "买家测试车行" + TestServer.NewPhone());
-            var name = "订购测试" + TestServer.NewPhone();
-            await new CarService().PublishCarSource(new CarSourceItem
-            {
-                GoodsName = name, SellerPrice = "60", IsSaleId = "1", BrandId = "1", CarsCommandId = "11", CarResourceId = "4",
-                CarYearId = "2018", OcolorId = "1", IcolorId = "4", OilTypeId = "0", ResourceStateId = "1", GoodsPort = "天津港"
-            });
-            var seller = Settings.TokenSettings;
-            var goodsId = (await new CarService().GetShopCars(0, 1, 20)).Value.Cars.Single(c => c.Title == name).Id;
+            for (int i = 0; i < count; i++)
+                await new CarService().PublishCarSource(new CarSourceItem
+                {
+                    GoodsName = "订购测试" + i, SellerPrice = "60", IsSaleId = isSale, BrandId = "1", CarsCommandId = "11", CarResourceId = "4",
+                    CarYearId = "2018", OcolorId = "1", IcolorId = "4", OilTypeId = "0", ResourceStateId = "1", GoodsPort = "天津港"
+                });
+            return ((await new CarService().GetShopCars(0, 1, 30)).Value.Cars.Select(c => c.Id).ToList(), Settings.TokenSettings);
+        }
+
+        // A new buyer signs in and the app starts on the buyer home.
+        static async Task<BuyerHomeViewModel> StartAsBuyer()
+        {
             await TestServer.SignUp(EnumUserRole.Buyer);
             HostSetup.Run(() => new App());
-            return (Current<BuyerHomeViewModel>(), goodsId, seller);
+            return Current<BuyerHomeViewModel>();
         }
 
         // Pages load on worker tasks that the main loop does not see: settles until done holds.
@@ -109,7 +113,8 @@ namespace Pelbelix.Tests
         [Fact]
         public async Task OrderFromACarTakesAnAddressPayAndTransportAndOpensTheSuccessPage()
         {
-            var (_, goodsId, _) = await StartAsBuyer();
+            var goodsId = (await Publish(1, "1")).Ids.Single();
+            await StartAsBuyer();
             HostSetup.Run(() => HostSetup.CurrentPage.Navigation.PushAsync(ViewFactory.CreatePage<CarDetailInfoViewModel, CarDetailInfoPage>((v, p) => v.CarId = goodsId)));
             Do(Current<CarDetailInfoViewModel>().PushToConfirmOrderPageCommand);
             var order = Current<ConfirmOrderViewModel>();
@@ -149,7 +154,9 @@ namespace Pelbelix.Tests
         [Fact]
         public async Task PurchaseOrdersListByTabOpenTheDetailAndConfirmReceiptOfADeliveredOrder()
         {
-            var (_, goodsId, seller) = await StartAsBuyer();
+            var (ids, seller) = await Publish(1, "1");
+            var goodsId = ids.Single();
+            await StartAsBuyer();
             var buyer = Settings.TokenSettings;
             await new OrderService().SubmitConfirmOrder(new SubmitOrderItem { code = goodsId, isself = "1", payway = "1" });
             var orderId = (await new OrderService().GetMyOrderItemList((int)EnumPurchaseOrderStatus.全部, 1, 20)).Value.Single().OrderId;
@@ -182,13 +189,9 @@ namespace Pelbelix.Tests
         [Fact]
         public async Task FavouritesOpenACarLoadTheNextPageAndDeleteTheSelectedOnes()
         {
-            var (_, goodsId, seller) = await StartAsBuyer();
-            var buyer = Settings.TokenSettings;
-            Settings.TokenSettings = seller;
-            for (int i = 0; i < 20; i++)
-                await new CarService().PublishCarSource(new CarSourceItem { GoodsName = "收藏测试" + i, SellerPrice = "50", IsSaleId = "1", BrandId = "1", CarYearId = "2018", OilTypeId = "0", CarResourceId = "4" });
-            var ids = (await new CarService().GetShopCars(0, 1, 30)).Value.Cars.Select(c => c.Id).ToList();
-            Settings.TokenSettings = buyer;
+            // Off the shelf, so they stay out of the other tests' lists.
+            var ids = (await Publish(21, "0")).Ids;
+            await StartAsBuyer();
             foreach (var id in ids)
                 await new AccountService().AddFavorite(id);
 
@@ -252,8 +255,7 @@ namespace Pelbelix.Tests
         [Fact]
         public async Task CustomiseChecksTheSmsCodeSavesOnTheServerAndListsInMyCustomisations()
         {
-            var (home, _, _) = await StartAsBuyer();
-            Do(home.PushToCustomizeCarCommand);
+            Do((await StartAsBuyer()).PushToCustomizeCarCommand);
             var find = Current<FindCarViewModel>();
             Do(find.PushToExteriorColorPageCommand);
             var colours = Current<FindCarByColorViewModel>();
@@ -286,8 +288,7 @@ namespace Pelbelix.Tests
         [Fact]
         public async Task SeekCarSavesOnTheServerReturnsHomeAndListsInMySeekCars()
         {
-            var (home, _, _) = await StartAsBuyer();
-            Do(home.PushToSeekCarCommand);
+            Do((await StartAsBuyer()).PushToSeekCarCommand);
             var seek = Current<SeekCarViewModel>();
             Do(seek.PushToBookTimesPageCommand);
             var times = Current<SeekCarByBookTimeViewModel>();
@@ -312,8 +313,7 @@ namespace Pelbelix.Tests
         [Fact]
         public async Task BuyerServicesListTheCompaniesOfAKindAndOpenOne()
         {
-            var (home, _, _) = await StartAsBuyer();
-            Do(home.TransportServiceCommand);
+            Do((await StartAsBuyer()).TransportServiceCommand);
             var services = Current<BuyerServiceViewModel>();
             Until(() => services.ServiceSource != null);
             Assert.Equal("物流运输", services.Title);

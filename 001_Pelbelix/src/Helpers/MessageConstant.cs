@@ -31,7 +31,6 @@ namespace Pelbelix.Helpers
         public const string MSG_ID_FINDCAR_PRODUCTYEAR = "MSG_ID_FINDCAR_PRODUCTYEAR";
         public const string MSG_ID_FINDCAR_SOURCE = "MSG_ID_FINDCAR_SOURCE";
         public const string MSG_ID_HOTCAR_SELECTED = "MSG_ID_HOTCAR_SELECTED";
-        public const string MSG_ID_MEMBER_ADD_ADDRESS = "MSG_ID_MEMBER_ADD_ADDRESS";
         public const string MSG_ID_MEMBER_EDIT_ADDRESS = "MSG_ID_MEMBER_EDIT_ADDRESS";
         public const string MSG_ID_MYCARSTORE_ID = "MSG_ID_MYCARSTORE_ID";
         public const string MSG_ID_ORDER_DELIVER = "MSG_ID_ORDER_DELIVER";

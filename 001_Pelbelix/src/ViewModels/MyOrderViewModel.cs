@@ -376,9 +376,9 @@ namespace Pelbelix.ViewModels
         /// </summary>
         private void UnRegisterMessaging()
         {
-            MessagingCenter.Unsubscribe<MyOrderItemViewCell>(this, MessageConstant.MSG_ID_ORDER_PROCESS);
-            MessagingCenter.Unsubscribe<MyOrderItemViewCell>(this, MessageConstant.MSG_ID_ORDER_PREPARE);
-            MessagingCenter.Unsubscribe<MyOrderItemViewCell>(this, MessageConstant.MSG_ID_ORDER_DELIVER);
+            MessagingCenter.Unsubscribe<MyOrderItemViewCell, MyOrderItem>(this, MessageConstant.MSG_ID_ORDER_PROCESS);
+            MessagingCenter.Unsubscribe<MyOrderItemViewCell, MyOrderItem>(this, MessageConstant.MSG_ID_ORDER_PREPARE);
+            MessagingCenter.Unsubscribe<MyOrderItemViewCell, MyOrderItem>(this, MessageConstant.MSG_ID_ORDER_DELIVER);
         }
 
         public override bool OnBackButtonPressed()

@@ -297,7 +297,7 @@ namespace Pelbelix.ViewModels
         }
 
         /// <summary>
-        /// Sets the order to 已确认 and leaves the page only when the service returns true. Otherwise
+        /// Confirms receipt on the server and leaves the page only when the service returns true. Otherwise
         /// the page stays open.
         /// </summary>
         public async Task ReceiveOrder(MyOrderItem item)

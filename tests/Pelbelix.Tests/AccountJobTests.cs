@@ -21,16 +21,9 @@ namespace Pelbelix.Tests
 {
     // Area A, account and common jobs: the app started as the host starts it, driven through its own view
     // models and pages against the server stand-in.
-    public class AccountJobTests : IDisposable
+    public class AccountJobTests : JobTests
     {
         static readonly string Photo = Path.Combine(Path.GetTempPath(), "pelbelix-account-photo.png");
-        readonly App started = TestServer.App;
-
-        public void Dispose()
-        {
-            HostSetup.Run(() => Application.Current = started);
-            Settings.ResetSettings();
-        }
 
         // Starts the app the way the phone does, for the user stored in Settings (none: the landing page).
         static T Start<T>() where T : class
@@ -39,45 +32,7 @@ namespace Pelbelix.Tests
             return Current<T>();
         }
 
-        static T Current<T>() where T : class
-        {
-            Until(() => HostSetup.CurrentPage.BindingContext is T);
-            return Assert.IsType<T>(HostSetup.CurrentPage.BindingContext);
-        }
-
-        // Some pages load on a worker task that the main loop does not see: settles until done holds.
-        static void Until(Func<bool> done)
-        {
-            HostSetup.Settle();
-            for (var i = 0; i < 50 && !done(); i++)
-            {
-                System.Threading.Thread.Sleep(50);
-                HostSetup.Settle();
-            }
-        }
-
         static IReadOnlyList<Page> Stack => HostSetup.CurrentPage.Navigation.NavigationStack;
-
-        static void Do(ICommand command, object parameter = null)
-        {
-            HostSetup.Run(() => command.Execute(parameter));
-        }
-
-        // What the app printed (toasts, dialled numbers) while the action ran.
-        static string Output(Action action)
-        {
-            var was = Console.Out;
-            var output = new StringWriter();
-            Console.SetOut(output);
-            try { action(); HostSetup.Settle(); }
-            finally { Console.SetOut(was); }
-            return output.ToString();
-        }
-
-        static IEnumerable<Element> All(Element element)
-        {
-            return new[] { element }.Concat(((IElementController)element).LogicalChildren.SelectMany(All));
-        }
 
         static void Tap(View view)
         {

@@ -17,16 +17,8 @@ namespace Pelbelix.Tests
 {
     // Area C, buyer jobs after choosing a car: the app started as the host starts it, signed in as a buyer,
     // driven through its own view models and pages against the server stand-in.
-    public class BuyerJobTests : IDisposable
+    public class BuyerJobTests : JobTests
     {
-        readonly App started = TestServer.App;
-
-        public void Dispose()
-        {
-            HostSetup.Run(() => Application.Current = started);
-            Settings.ResetSettings();
-        }
-
         // A new seller with a shop publishes cars (on sale or off the shelf); their ids and the seller's session.
         static async Task<(System.Collections.Generic.List<string> Ids, string Seller)> Publish(int count, string isSale)
         {
@@ -46,28 +38,6 @@ namespace Pelbelix.Tests
             await TestServer.SignUp(EnumUserRole.Buyer);
             HostSetup.Run(() => new App());
             return Current<BuyerHomeViewModel>();
-        }
-
-        // Pages load on worker tasks that the main loop does not see: settles until done holds.
-        static void Until(Func<bool> done)
-        {
-            HostSetup.Settle();
-            for (var i = 0; i < 50 && !done(); i++)
-            {
-                System.Threading.Thread.Sleep(50);
-                HostSetup.Settle();
-            }
-        }
-
-        static T Current<T>() where T : class
-        {
-            Until(() => HostSetup.CurrentPage.BindingContext is T);
-            return Assert.IsType<T>(HostSetup.CurrentPage.BindingContext);
-        }
-
-        static void Do(ICommand command, object parameter = null)
-        {
-            HostSetup.Run(() => command.Execute(parameter));
         }
 
         // Checks that the app printed the text (a toast, a dialled number) after the action.

@@ -18,17 +18,10 @@ namespace Pelbelix.Tests
 {
     // Area B, buyer jobs for finding a car: the app started as the host starts it, signed in as a buyer,
     // driven through its own view models and pages against the server stand-in.
-    public class FindCarJobTests : IDisposable
+    public class FindCarJobTests : JobTests
     {
         const string Name = "巡洋舰测试";
         static readonly Lazy<Task> shop = new Lazy<Task>(OpenShopWithCars);
-        readonly App started = TestServer.App;
-
-        public void Dispose()
-        {
-            HostSetup.Run(() => Application.Current = started);
-            Settings.ResetSettings();
-        }
 
         // A Tianjin seller publishes 21 cars (奔驰 GLE, 加版, 2018, black on brown, 51 to 71 万) through the app's car service.
         static async Task OpenShopWithCars()
@@ -55,43 +48,6 @@ namespace Pelbelix.Tests
             await TestServer.SignUp(EnumUserRole.Buyer);
             HostSetup.Run(() => new App());
             return Current<BuyerHomeViewModel>(home => home.HotCars != null);
-        }
-
-        // The page on top once settled; pages that load on a worker task are waited for until ready says so.
-        static T Current<T>(Func<T, bool> ready = null) where T : class
-        {
-            for (var tries = 0; ; tries++)
-            {
-                HostSetup.Settle();
-                var model = Assert.IsAssignableFrom<T>(HostSetup.CurrentPage.BindingContext);
-                if (ready == null || ready(model) || tries == 50)
-                {
-                    HostSetup.Settle();
-                    return model;
-                }
-                System.Threading.Thread.Sleep(100);
-            }
-        }
-
-        static void Do(ICommand command, object parameter = null)
-        {
-            HostSetup.Run(() => command.Execute(parameter));
-        }
-
-        // What the app printed (toasts, dialled numbers) while the action ran.
-        static string Output(Action action)
-        {
-            var was = Console.Out;
-            var output = new StringWriter();
-            Console.SetOut(output);
-            try { action(); HostSetup.Settle(); }
-            finally { Console.SetOut(was); }
-            return output.ToString();
-        }
-
-        static IEnumerable<Element> All(Element element)
-        {
-            return new[] { element }.Concat(((IElementController)element).LogicalChildren.SelectMany(All));
         }
 
         // Taps the row of that name in the picker page on top (a factor, or a region).

@@ -18,16 +18,9 @@ namespace Pelbelix.Tests
 {
     // Area D, seller jobs: the app started as the host starts it, signed in as a seller with a shop, driven
     // through its own view models and pages against the server stand-in.
-    public class SellerJobTests : IDisposable
+    public class SellerJobTests : JobTests
     {
         static readonly string Photo = Path.Combine(Path.GetTempPath(), "pelbelix-seller-photo.png");
-        readonly App started = TestServer.App;
-
-        public void Dispose()
-        {
-            HostSetup.Run(() => Application.Current = started);
-            Settings.ResetSettings();
-        }
 
         // Signs a new seller with a shop in and starts the app the way the phone does: it opens on the seller home.
         static async Task<SellerHomeViewModel> StartAsSeller()
@@ -38,33 +31,6 @@ namespace Pelbelix.Tests
             await TestServer.SignUp(EnumUserRole.Seller, "卖家测试车行" + TestServer.NewPhone());
             HostSetup.Run(() => new App());
             return Current<SellerHomeViewModel>();
-        }
-
-        static T Current<T>() where T : class
-        {
-            HostSetup.Settle();
-            return Assert.IsType<T>(HostSetup.CurrentPage.BindingContext);
-        }
-
-        static void Do(ICommand command, object parameter = null)
-        {
-            HostSetup.Run(() => command.Execute(parameter));
-        }
-
-        // What the app printed (toasts) while the action ran.
-        static string Output(Action action)
-        {
-            var was = Console.Out;
-            var output = new StringWriter();
-            Console.SetOut(output);
-            try { action(); HostSetup.Settle(); }
-            finally { Console.SetOut(was); }
-            return output.ToString();
-        }
-
-        static System.Collections.Generic.IEnumerable<Element> All(Element element)
-        {
-            return new[] { element }.Concat(((IElementController)element).LogicalChildren.SelectMany(All));
         }
 
         // Taps the one view in the element that reacts to a tap, as a finger would.

@@ -1,0 +1,66 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Input;
+using Pelbelix.Helpers;
+using Pelbelix.Host;
+using Xamarin.Forms;
+using Xunit;
+
+namespace Pelbelix.Tests
+{
+    // What the job tests share: the app started as the host starts it, and the ways they drive its view models
+    // and pages. Each test leaves the started app current and no one signed in.
+    public abstract class JobTests : IDisposable
+    {
+        readonly App started = TestServer.App;
+
+        public void Dispose()
+        {
+            HostSetup.Run(() => Application.Current = started);
+            Settings.ResetSettings();
+        }
+
+        // Some pages load on a worker task that the main loop does not see: settles until done holds.
+        protected static void Until(Func<bool> done)
+        {
+            HostSetup.Settle();
+            for (var i = 0; i < 50 && !done(); i++)
+            {
+                System.Threading.Thread.Sleep(50);
+                HostSetup.Settle();
+            }
+        }
+
+        // The view model of the page on top once settled; with ready, once it says the page has loaded.
+        protected static T Current<T>(Func<T, bool> ready = null) where T : class
+        {
+            Until(() => HostSetup.CurrentPage.BindingContext is T model && (ready == null || ready(model)));
+            if (ready != null)
+                HostSetup.Settle();
+            return Assert.IsAssignableFrom<T>(HostSetup.CurrentPage.BindingContext);
+        }
+
+        protected static void Do(ICommand command, object parameter = null)
+        {
+            HostSetup.Run(() => command.Execute(parameter));
+        }
+
+        // What the app printed (toasts, dialled numbers) while the action ran.
+        protected static string Output(Action action)
+        {
+            var was = Console.Out;
+            var output = new StringWriter();
+            Console.SetOut(output);
+            try { action(); HostSetup.Settle(); }
+            finally { Console.SetOut(was); }
+            return output.ToString();
+        }
+
+        protected static IEnumerable<Element> All(Element element)
+        {
+            return new[] { element }.Concat(((IElementController)element).LogicalChildren.SelectMany(All));
+        }
+    }
+}

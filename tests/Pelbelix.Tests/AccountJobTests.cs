@@ -23,8 +23,6 @@ namespace Pelbelix.Tests
     // models and pages against the server stand-in.
     public class AccountJobTests : JobTests
     {
-        static readonly string Photo = Path.Combine(Path.GetTempPath(), "pelbelix-account-photo.png");
-
         // Starts the app the way the phone does, for the user stored in Settings (none: the landing page).
         static T Start<T>() where T : class
         {
@@ -48,14 +46,6 @@ namespace Pelbelix.Tests
         {
             HostSetup.Answer(answer);
             HostSetup.Settle();
-        }
-
-        static void PickPhoto(ICommand command)
-        {
-            File.WriteAllBytes(Photo, Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAIAAACQd1PeAAAADElEQVR4nGP4//8/AAX+Av4N70a4AAAAAElFTkSuQmCC"));
-            Do(command);
-            Assert.StartsWith("photo:", HostSetup.Prompt);
-            Answer(Photo);
         }
 
         static async Task<bool> CanLogIn(string phone, string password)

@@ -58,6 +58,18 @@ namespace Pelbelix.Tests
             return output.ToString();
         }
 
+        // Picks a photo from the gallery: the host asks for a file and the answer is the file.
+        protected static readonly string Photo = Path.Combine(Path.GetTempPath(), "pelbelix-test-photo.png");
+
+        protected static void PickPhoto(ICommand command)
+        {
+            File.WriteAllBytes(Photo, Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAIAAACQd1PeAAAADElEQVR4nGP4//8/AAX+Av4N70a4AAAAAElFTkSuQmCC"));
+            Do(command);
+            Assert.StartsWith("photo:", HostSetup.Prompt);
+            HostSetup.Answer(Photo);
+            HostSetup.Settle();
+        }
+
         protected static IEnumerable<Element> All(Element element)
         {
             return new[] { element }.Concat(((IElementController)element).LogicalChildren.SelectMany(All));

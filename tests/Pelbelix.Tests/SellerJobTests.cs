@@ -20,14 +20,10 @@ namespace Pelbelix.Tests
     // through its own view models and pages against the server stand-in.
     public class SellerJobTests : JobTests
     {
-        static readonly string Photo = Path.Combine(Path.GetTempPath(), "pelbelix-seller-photo.png");
-
         // Signs a new seller with a shop in and starts the app the way the phone does: it opens on the seller home.
         static async Task<SellerHomeViewModel> StartAsSeller()
         {
             _ = TestServer.App;
-            // Lets the requests of the page before end first: one answered "not logged in" clears the token.
-            HostSetup.Settle();
             await TestServer.SignUp(EnumUserRole.Seller, "卖家测试车行" + TestServer.NewPhone());
             HostSetup.Run(() => new App());
             return Current<SellerHomeViewModel>();
@@ -62,16 +58,6 @@ namespace Pelbelix.Tests
             var input = Current<PublishCarSourceInputViewModel>();
             HostSetup.Run(() => input.InputText = text);
             Do(input.SaveCommand);
-        }
-
-        // Picks a photo from the gallery: the host asks for a file and the answer is the file.
-        static void PickPhoto(ICommand command)
-        {
-            File.WriteAllBytes(Photo, Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAIAAACQd1PeAAAADElEQVR4nGP4//8/AAX+Av4N70a4AAAAAElFTkSuQmCC"));
-            Do(command);
-            Assert.StartsWith("photo:", HostSetup.Prompt);
-            HostSetup.Answer(Photo);
-            HostSetup.Settle();
         }
 
         // Publishes a car through the car service, signed in as the current seller.

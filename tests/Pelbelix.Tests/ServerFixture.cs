@@ -58,7 +58,7 @@ namespace Pelbelix.Tests
             _ = Api;
             var phone = NewPhone();
             var response = await new AccountService().Register(new User { PhoneNumber = phone, Password = "pass123", UserRole = (int)role + MessageConstant.NETWORK_ROLE_BUYER, ShopName = shopName });
-            Store(response.Value, role);
+            Store(response.Value);
             return response.Value;
         }
 
@@ -66,18 +66,16 @@ namespace Pelbelix.Tests
         {
             _ = Api;
             var response = await new AccountService().Login(new WxLoginModel { userPhone = phone, password = password });
-            Store(response.Value, (EnumUserRole)(response.Value.UserRole - MessageConstant.NETWORK_ROLE_BUYER));
+            Store(response.Value);
             return response.Value;
         }
 
-        static void Store(User user, EnumUserRole role)
+        static void Store(User user)
         {
             // What an earlier test left running answers first, so it can't clear the new session.
             if (HostSetup.App != null)
                 HostSetup.Settle();
-            Settings.UserIdSettings = user.UserId;
-            Settings.TokenSettings = user.Token;
-            Settings.UserRoleSettings = (int)role;
+            Settings.SaveUser(user);
         }
     }
 }

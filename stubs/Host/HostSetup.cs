@@ -29,6 +29,7 @@ namespace Pelbelix.Host
             if (App != null)
                 return App;
             NetworkConstant.BASEURL = apiBaseUrl;
+            NetworkConstant.IMAGEURL = new Uri(new Uri(apiBaseUrl), "/").ToString();
             StartForms(() =>
             {
                 DependencyService.Register<HostToastNotificator>();

@@ -139,10 +139,10 @@ namespace Pelbelix.Tests
             var orders = Current<MyPurchaseOrderViewModel>();
             Do(orders.OrderStatusSelectedCommand, EnumPurchaseOrderStatus.待发货);
             Until(() => !orders.IsBusy);
-            Assert.Empty(orders.ItemSource);
+            Assert.Equal((0, true), (orders.ItemSource.Count, orders.NoItems));
             Do(orders.OrderStatusSelectedCommand, EnumPurchaseOrderStatus.待确认);
             Until(() => !orders.IsBusy);
-            Assert.Equal("配送中", orders.ItemSource.Single().OrderStatus);
+            Assert.Equal(("配送中", false), (orders.ItemSource.Single().OrderStatus, orders.NoItems));
 
             Do(orders.SelectedCommand, orders.ItemSource.Single());
             var detail = Current<MyOrderDetailViewModel>();

@@ -216,6 +216,13 @@ namespace Pelbelix.Tests
 
             Do(store.SelectedCommand, store.CarList.First());
             Assert.Equal(store.CarList.First().Id, Current<CarDetailInfoViewModel>().CarId);
+            // Back on the store page, and on a refresh, the list loads again from the first page.
+            HostSetup.Execute("back");
+            Until(() => store.CarList.Count == 21);
+            Assert.Equal((21, 3), (store.CarList.Count, store.PageNumber));
+            Do(store.RefreshCommand);
+            Until(() => store.CarList.Count == 21);
+            Assert.Equal(21, store.CarList.Count);
         }
 
         [Fact]
@@ -225,6 +232,9 @@ namespace Pelbelix.Tests
             HostSetup.Run(() => new App());
             Do(Current<SellerHomeViewModel>().PushToOverseasStorageCommand);
             var storage = Current<OverseasStorageViewModel>(list => list.OverseasStorageItemList != null);
+            Assert.Contains(storage.OverseasStorageItemList, car => car.Title.Contains("海外仓"));
+            Do(storage.RefreshCommand);
+            Until(() => storage.OverseasStorageItemList.Count > 0);
             Assert.Contains(storage.OverseasStorageItemList, car => car.Title.Contains("海外仓"));
             storage.QueryKeyword = Name;
             Do(storage.SearchCommand);

@@ -67,7 +67,8 @@ namespace Pelbelix.Tests
             {
                 GoodsName = name, SellerPrice = "60", IsSaleId = isSale, BrandId = "1", CarsCommandId = "11", CarResourceId = "4",
                 CarYearId = "2018", OcolorId = "1", IcolorId = "4", OilTypeId = "0", ResourceStateId = "1", ProductTime = "2018-01",
-                GoodsPort = "天津港", Displacement = "3.0T"
+                GoodsPort = "天津港", Displacement = "3.0T",
+                Gallery = new System.Collections.ObjectModel.ObservableCollection<ImageGallery> { new ImageGallery { GoodsImg = "images/car1.png" } }
             });
             return name;
         }
@@ -141,6 +142,7 @@ namespace Pelbelix.Tests
             Do(publish.EditImageCommand, 0);
             var shown = Current<DisplayPictureViewModel>();
             Assert.Equal(publish.CarSource.Gallery[0].ImagePath, shown.SelectedImgeSource);
+            Assert.Equal(File.ReadAllBytes(Photo), await new HttpClient().GetByteArrayAsync(shown.SelectedImgeSource));
             Do(shown.DeleteCommand);
             Assert.Single(Current<PublishCarSourceViewModel>().CarSource.Gallery);
 
@@ -182,6 +184,7 @@ namespace Pelbelix.Tests
             Do(Current<MyAccountViewModel>().PushToMyCarSourcePageCommand);
             var mine = Current<MyCarSourceViewModel>();
             Assert.Equal(new[] { offSale, onSale }, mine.MyCarSourceItemList.Select(car => car.Title));
+            Assert.False(mine.NoItems);
             Do(mine.ProductStatusSelectedCommand, EnumProductStatus.下架);
             Assert.Equal(offSale, mine.MyCarSourceItemList.Single().Title);
             Do(mine.ProductStatusSelectedCommand, EnumProductStatus.出售中);
@@ -190,6 +193,7 @@ namespace Pelbelix.Tests
             Tap(Cell<MyCarSourceItemViewCell>().View);
             var publish = Current<PublishCarSourceViewModel>();
             Assert.Equal((onSale, "60", "GLE"), (publish.CarSource.GoodsName, publish.CarSource.SellerPrice, publish.CarSource.CarsCommand));
+            Assert.StartsWith(new Uri(new Uri(TestServer.Api), "/images/").ToString(), publish.CarSource.Gallery[0].ImagePath);
             Input(publish.PushToCarPricePageCommand, "58");
             PickPhoto(publish.AddImageCommand);
             Do(publish.PublishCarSourceCommand);
@@ -235,6 +239,10 @@ namespace Pelbelix.Tests
             Assert.StartsWith("卖家测试车行", shop.ShopDetail.ShopName);
             PickPhoto(shop.UploadShopImageCommand);
             Assert.Equal(File.ReadAllBytes(Photo), await new HttpClient().GetByteArrayAsync(shop.ShopImageUrl));
+            // The server keeps it as the shop's picture.
+            HostSetup.Execute("back");
+            Do(Current<MyAccountViewModel>().PushToStoreInfoPageCommand);
+            Assert.Equal(shop.ShopImageUrl, Current<ShopInfoViewModel>(reopened => reopened != shop && reopened.ShopDetail != null).ShopDetail.ShopImg);
         }
 
         [Fact]
@@ -244,7 +252,7 @@ namespace Pelbelix.Tests
             var services = Current<ServiceViewModel>();
             Assert.Equal("运输", services.Title);
             Do(services.ServiceSelectedCommand, EnumSellerService.报关报检);
-            HostSetup.Settle();
+            Until(() => services.ServiceSource?.FirstOrDefault()?.Title == "报关报检代理");
             var company = services.ServiceSource.Single();
             Assert.Equal("报关报检代理", company.Title);
             Do(services.SelectedCommand, company);

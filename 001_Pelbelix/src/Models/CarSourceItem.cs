@@ -7,6 +7,7 @@ using Newtonsoft.Json;
 using Plugin.Connectivity;
 using Xamarin.Forms;
 using Pelbelix.Helpers;
+using Pelbelix.NetWork;
 
 namespace Pelbelix.Models
 {
@@ -479,12 +480,12 @@ namespace Pelbelix.Models
 			get
 			{
 				// A path that already contains the host anywhere is returned unchanged.
-				if (GoodsImg.Contains ("http://carimages.example/")) 
+				if (GoodsImg.Contains (NetworkConstant.IMAGEURL)) 
 				{
 					return GoodsImg;
 				}
 					
-				return "http://carimages.example/" + GoodsImg;
+				return NetworkConstant.IMAGEURL + GoodsImg;
 			}
 		}
 	}

@@ -146,13 +146,13 @@ namespace Pelbelix.ViewModels
             var datalist = new List<CarInfo>();
             if (response.ErrorCode == null)
             {
-                // A null or empty car list sets NoItems, and the returned list is empty.
+                // A null or empty first page sets NoItems; a later empty page only returns an empty list.
                 if (response.Value.Cars != null && response.Value.Cars.Count > 0)
                 {
                     datalist.AddRange(response.Value.Cars);
                     NoItems = false;
                 }
-                else
+                else if (PageNumber == 1)
                 {
                     IsBusy = NoItems = true;
                 }

@@ -197,6 +197,7 @@ namespace Pelbelix.ViewModels
                 return refreshCommand ??
                   (refreshCommand = new Command(async () =>
                   {
+                      this.PageNumber = 1;
                       var itemList = await GetCarStoreItemById();
                       var tempList = new ObservableCollection<MyFavoriteItem>(itemList);
                       // A new collection instance is assigned rather than cleared, so the setter's
@@ -238,6 +239,7 @@ namespace Pelbelix.ViewModels
             // reach the list view there.
             Device.BeginInvokeOnMainThread(async () =>
             {
+                PageNumber = 1;
                 var itemList = await GetCarStoreItemById();
                 var tempList = new ObservableCollection<MyFavoriteItem>(itemList);
                 CarList = tempList;

@@ -177,12 +177,9 @@ namespace Pelbelix.ViewModels
                 list = response.Value;
             else
                 Debug.WriteLine(response.Message);
-            // NoItems depends only on the page just fetched, so an empty later page also sets it
-            // to true.
-            if (list.Count == 0)
-                NoItems = true;
-            else
-                NoItems = false;
+            // NoItems tells whether the list is empty, so only the first page sets it.
+            if (PageNumber == 1)
+                NoItems = list.Count == 0;
             return list;
         }
 

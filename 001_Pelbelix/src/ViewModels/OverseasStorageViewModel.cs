@@ -239,6 +239,7 @@ namespace Pelbelix.ViewModels
             {
                 return refreshCommand ?? (refreshCommand = new Command(async () =>
                 {
+                    LoadPageNumber = 1;
                     this.OverseasStorageItemList = new ObservableCollection<OverseasStorageItem>(await GetLoadOverseasStorageItemList());
                 }));
             }

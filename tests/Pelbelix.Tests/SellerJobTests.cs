@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
@@ -46,8 +47,10 @@ namespace Pelbelix.Tests
         {
             Do(open);
             var list = All(HostSetup.CurrentPage).OfType<BindableListView>().First();
-            var rows = list.ItemsSource.Cast<object>().SelectMany(row => row is FactorItemGroup group ? group.Cast<object>() : new[] { row });
-            Do(list.ItemClickCommand, rows.First(row => ((FactorItem)row).Name == name));
+            IEnumerable<object> Rows() => (list.ItemsSource ?? new object[0]).Cast<object>().SelectMany(row => row is FactorItemGroup group ? group.Cast<object>() : new[] { row });
+            // Some pickers load their rows on a worker task.
+            Until(() => Rows().Any(row => ((FactorItem)row).Name == name));
+            Do(list.ItemClickCommand, Rows().First(row => ((FactorItem)row).Name == name));
             HostSetup.Settle();
         }
 

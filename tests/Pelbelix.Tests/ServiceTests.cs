@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Threading.Tasks;
 using Pelbelix.Helpers;
@@ -9,11 +10,17 @@ namespace Pelbelix.Tests
 {
     // One test for each service class, through the app's own service code against the server stand-in,
     // then the rules the jobs rest on.
-    public class ServiceTests
+    public class ServiceTests : IDisposable
     {
         public ServiceTests()
         {
             _ = TestServer.Api;
+            Settings.ResetSettings();
+        }
+
+        // The job tests after these start with no one signed in.
+        public void Dispose()
+        {
             Settings.ResetSettings();
         }
 

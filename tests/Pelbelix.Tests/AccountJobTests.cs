@@ -227,7 +227,7 @@ namespace Pelbelix.Tests
                 Do(input.TappedCommand);
             }
             Do(detail.PushToAlterSexPageCommand);
-            var sex = Current<AlterSexViewModel>();
+            var sex = Current<AlterSexViewModel>(model => model.SexList != null);
             Do(sex.SelectedCommand, sex.SexList[1]);
             PickPhoto(detail.SelectPictureCommand);
 

@@ -258,11 +258,12 @@ static class Api
                 name ??= file.FileName;
             }
             var r = new Req { St = st, Token = h["token"].FirstOrDefault() };
+            var type = h["type"].FirstOrDefault();
             return ServerHost.Answer(ctx, st, r, _ =>
             {
-                var img = st.SaveImage(ms.ToArray(), name, h["fileSize"].FirstOrDefault(), h["type"].FirstOrDefault(), h["fileExts"].FirstOrDefault());
+                var img = st.SaveImage(ms.ToArray(), name, h["fileSize"].FirstOrDefault(), type, h["fileExts"].FirstOrDefault());
                 // A shop picture (type 1) uploaded by a signed-in seller becomes that seller's shop picture.
-                if (h["type"].FirstOrDefault() == "1" && st.ShopOf(J.S(r.User, "userId")) is { } shop) shop["shopImg"] = J.S(img, "url");
+                if (type == "1" && st.ShopOf(J.S(r.User, "userId")) is { } shop) shop["shopImg"] = J.S(img, "url");
                 return img;
             });
         });

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
@@ -48,17 +47,6 @@ namespace Pelbelix.Tests
             await TestServer.SignUp(EnumUserRole.Buyer);
             HostSetup.Run(() => new App());
             return Current<BuyerHomeViewModel>(home => home.HotCars != null);
-        }
-
-        // Taps the row of that name in the picker page on top (a factor, or a region).
-        static void Pick(string name)
-        {
-            IEnumerable<object> Rows(BindableListView list) => (list.ItemsSource ?? new object[0]).Cast<object>()
-                .SelectMany(row => row is FactorItemGroup group ? group.Cast<object>() : new[] { row });
-            bool Named(object row) => (row as FactorItem)?.Name == name || (row as SiteItem)?.areaName == name;
-            Current<BaseViewModel>(page => Rows(All(HostSetup.CurrentPage).OfType<BindableListView>().First()).Any(Named));
-            var picker = All(HostSetup.CurrentPage).OfType<BindableListView>().First();
-            Do(picker.ItemClickCommand, Rows(picker).First(Named));
         }
 
         static FindCarResultViewModel Search(BuyerHomeViewModel home, string keyword)

@@ -3,8 +3,11 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Input;
+using Pelbelix.CustomControls;
 using Pelbelix.Helpers;
 using Pelbelix.Host;
+using Pelbelix.Models;
+using Pelbelix.ViewModels;
 using Xamarin.Forms;
 using Xunit;
 
@@ -68,6 +71,17 @@ namespace Pelbelix.Tests
             Assert.StartsWith("photo:", HostSetup.Prompt);
             HostSetup.Answer(Photo);
             HostSetup.Settle();
+        }
+
+        // Taps the row of that name in the picker page on top (a factor, or a region).
+        protected static void Pick(string name)
+        {
+            IEnumerable<object> Rows(BindableListView list) => (list.ItemsSource ?? new object[0]).Cast<object>()
+                .SelectMany(row => row is FactorItemGroup group ? group.Cast<object>() : new[] { row });
+            bool Named(object row) => (row as FactorItem)?.Name == name || (row as SiteItem)?.areaName == name;
+            Current<BaseViewModel>(page => Rows(All(HostSetup.CurrentPage).OfType<BindableListView>().First()).Any(Named));
+            var picker = All(HostSetup.CurrentPage).OfType<BindableListView>().First();
+            Do(picker.ItemClickCommand, Rows(picker).First(Named));
         }
 
         protected static IEnumerable<Element> All(Element element)

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
@@ -46,11 +45,7 @@ namespace Pelbelix.Tests
         static void Pick(ICommand open, string name)
         {
             Do(open);
-            var list = All(HostSetup.CurrentPage).OfType<BindableListView>().First();
-            IEnumerable<object> Rows() => (list.ItemsSource ?? new object[0]).Cast<object>().SelectMany(row => row is FactorItemGroup group ? group.Cast<object>() : new[] { row });
-            // Some pickers load their rows on a worker task.
-            Until(() => Rows().Any(row => ((FactorItem)row).Name == name));
-            Do(list.ItemClickCommand, Rows().First(row => ((FactorItem)row).Name == name));
+            Pick(name);
             HostSetup.Settle();
         }
 

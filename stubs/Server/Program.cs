@@ -112,7 +112,7 @@ public sealed class Req
 
 static class Api
 {
-    static readonly string[] NotCopied = { "userId", "password", "rePassword", "token", "protocol", "userRole", "_" };
+    static readonly string[] NotCopied = { "userId", "password", "rePassword", "token", "protocol", "userRole", "validateCode", "_" };
     static readonly string[] ShopKeys = { "shopName", "shopTel", "shopAddress", "shopCompany", "shopLicence", "shopImg" };
     static readonly string[] AddressKeys = { "userName", "userPhone", "userTel", "areaId1", "areaId2", "areaId3", "areaName1", "areaName2", "areaName3", "address", "isDefault" };
 
@@ -163,6 +163,7 @@ static class Api
             if (r.S("rePassword") is { } re && re != pwd) throw Err("两次输入的密码不一致");
             if (st.UserByAccount(phone) != null) throw Err("该手机号已注册");
             if (login != null && st.UserByAccount(login) != null) throw Err("该账号已被注册");
+            st.UseSmsCode(phone, "1", r.S("validateCode"));
             var u = new JsonObject();
             J.Copy(r.Body, u, null, NotCopied);
             u["userId"] = st.NewId();
@@ -195,6 +196,7 @@ static class Api
             var u = st.Users.FirstOrDefault(x => J.S(x, "userPhone") == r.S("phoneNumber", "userPhone")) ?? throw Err("该手机号未注册");
             var pwd = r.S("newPassword") ?? throw Err("请填写新密码");
             if (r.S("newRePassword") is { } re && re != pwd) throw Err("两次输入的密码不一致");
+            st.UseSmsCode(J.S(u, "userPhone"), "2", r.S("validateCode"));
             u["password"] = pwd;
             st.EndSessions(J.S(u, "userId")!);
             return Done;
@@ -229,12 +231,14 @@ static class Api
         // ---- utility ----
         On("utilityService/sendSMS", r =>
         {
-            string? phone = r.S("phoneNumber"), code = r.S("validateCode"), kind = r.S("sysCode");
-            if (phone == null || code == null) throw Err("请填写手机号");
+            string? phone = r.S("phoneNumber"), kind = r.S("sysCode");
+            if (phone == null) throw Err("请填写手机号");
             var known = st.Users.Any(x => J.S(x, "userPhone") == phone);
             if (kind == "1" && known) throw Err("该手机号已注册");
             if (kind == "2" && !known) throw Err("该手机号未注册");
             var purpose = kind switch { "1" => "注册", "2" => "找回密码", "3" => "定制车", "4" => "寻车", _ => "验证" };
+            var code = Random.Shared.Next(1000000).ToString("D6");
+            st.SmsCodes[kind + ":" + phone] = code;
             Console.WriteLine($"[短信] 发往 {phone}（{purpose}）：您的验证码是 {code}");
             return Done;
         });
@@ -635,6 +639,7 @@ static class Api
         string? Pick(string name, string list) => st.RefName(list, r.S(name + "Id")) ?? r.S(name);
         string? low = r.S("CustomizeCarByExceptPriceLow"), high = r.S("CustomizeCarByExceptPriceHigh");
         if (r.S("CustomizeCarUserName") == null || r.S("CustomizeCarPhoneNumber") == null) throw Err("请填写联系人和联系电话");
+        st.UseSmsCode(r.S("CustomizeCarPhoneNumber"), kind == "made" ? "3" : "4", r.S("validateCode"));
         st.Customs.Add(new JsonObject
         {
             ["userId"] = uid, ["kind"] = kind,

@@ -90,6 +90,8 @@ public sealed class Store
     public readonly List<JsonObject> Addresses = new(), Favorites = new(), Orders = new(), Messages = new(), Customs = new(), Feedback = new();
     public readonly Dictionary<string, string> Tokens = new();
     public readonly Dictionary<string, (byte[] Data, string Type)> Images = new();
+    /// <summary>The code last texted to each phone, under sysCode:phone (1 register, 2 reset, 3 customise, 4 seek).</summary>
+    public readonly Dictionary<string, string> SmsCodes = new();
     /// <summary>scheme://host/ of the request being answered, for image addresses.</summary>
     public string Base = "/";
     int seq = 1000;
@@ -125,6 +127,12 @@ public sealed class Store
     public string NewId() => (++seq).ToString();
     public static string Now => DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
     public static ApiError Err(string message) => new(Failed, message);
+
+    /// <summary>Takes the code texted to the phone for that purpose; any code sent uses it up, and a wrong one is refused.</summary>
+    public void UseSmsCode(string? phone, string kind, string? code)
+    {
+        if (code == null || !SmsCodes.Remove(kind + ":" + phone, out var sent) || sent != code) throw Err("验证码不正确");
+    }
 
     public string? Abs(string? path) => path != null && path.StartsWith("images/") ? Base + path : path;
     public string? Rel(string? address) => address != null && address.StartsWith(Base + "images/") ? address[Base.Length..] : address;

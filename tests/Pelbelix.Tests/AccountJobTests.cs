@@ -101,8 +101,10 @@ namespace Pelbelix.Tests
             Do(register.ShowBuyerRegisterPageCommand);
             var buyerPhone = TestServer.NewPhone();
             register.PhoneNumber = buyerPhone;
-            Do(register.SendValidateCodeCommand);
-            (register.ValidateCode, register.Account, register.Password, register.ConfirmPassword) = (register.GeneratedCode, "买家", "pw1234", "pw1234");
+            var code = SmsCode(register.SendValidateCodeCommand);
+            (register.ValidateCode, register.Account, register.Password, register.ConfirmPassword) = (code == "000000" ? "111111" : "000000", "买家", "pw1234", "pw1234");
+            Assert.Contains("验证码不正确", Output(() => Do(register.RegisterCommand)));
+            register.ValidateCode = await TestServer.SmsCode(buyerPhone, "1"); // the wrong code used up the one sent
             Do(register.RegisterCommand);
             Current<BuyerHomeViewModel>();
             Assert.Equal((buyerPhone, 0), (Settings.PhoneNumberSettings, Settings.UserRoleSettings));
@@ -115,8 +117,7 @@ namespace Pelbelix.Tests
             register = Current<RegisterViewModel>();
             Assert.True(register.IsShowSellerRegisterPage);
             register.PhoneNumber = TestServer.NewPhone();
-            Do(register.SendValidateCodeCommand);
-            (register.ValidateCode, register.Account, register.Password, register.ConfirmPassword) = (register.GeneratedCode, "卖家", "pw1234", "pw1234");
+            (register.ValidateCode, register.Account, register.Password, register.ConfirmPassword) = (SmsCode(register.SendValidateCodeCommand), "卖家", "pw1234", "pw1234");
             (register.ShopName, register.ShopPhone, register.CompanyName) = ("注册测试车行" + register.PhoneNumber, "022-1234", "注册测试公司");
             (register.UnifiedCode, register.LegalPersonName, register.CompanyAddress) = ("91120000MA05A1B2C3", "张三", "保税区1号");
             PickPhoto(register.UploadShopImageCommand);
@@ -147,10 +148,9 @@ namespace Pelbelix.Tests
             Assert.Contains(MessageConstant.TOAST_WARN_PHONENUMBER_NULL, Output(() => Do(register.RegisterCommand)));
             register.PhoneNumber = "1380000";
             Assert.Contains(MessageConstant.TOAST_WARN_PHONENUMBER_WRONG_LEN, Output(() => Do(register.SendValidateCodeCommand)));
-            (register.PhoneNumber, register.ValidateCode) = (TestServer.NewPhone(), "000000x");
-            Assert.Contains(MessageConstant.TOAST_WARN_VALIDATECODE_ERROR, Output(() => Do(register.RegisterCommand)));
-            Do(register.SendValidateCodeCommand);
-            (register.ValidateCode, register.Account, register.Password, register.ConfirmPassword) = (register.GeneratedCode, "卖家", "pw1", "pw2");
+            register.PhoneNumber = TestServer.NewPhone();
+            Assert.Contains(MessageConstant.TOAST_WARN_VALIDATECODE_NULL, Output(() => Do(register.RegisterCommand)));
+            (register.ValidateCode, register.Account, register.Password, register.ConfirmPassword) = (SmsCode(register.SendValidateCodeCommand), "卖家", "pw1", "pw2");
             Assert.Contains(MessageConstant.TOAST_WARN_COMFIRMPASSWORD_INCORRECT, Output(() => Do(register.RegisterCommand)));
             (register.Password, register.ConfirmPassword, register.ShopName, register.ShopPhone, register.CompanyName, register.UnifiedCode) =
                 ("pw1", "pw1", "店", "1", "公司", "123");
@@ -186,9 +186,10 @@ namespace Pelbelix.Tests
             Do(Start<LandingViewModel>().SellingClickCommand);
             Do(Current<LoginViewModel>().ForgetPasswordCommand);
             var reset = Current<ResetPwdViewModel>();
+            // Only the code the server texted resets the password.
+            Assert.Equal("验证码不正确", (await new AccountService().ResetPassword(new ResetPwdItem { phoneNumber = user.PhoneNumber, newPassword = "x1", newRePassword = "x1", validateCode = "123456" })).Message);
             reset.PhoneNumber = user.PhoneNumber;
-            Do(reset.SendValidateCodeCommand);
-            (reset.ValidateCode, reset.Password, reset.ConfirmPassword) = (reset.GeneratedCode, "reset99", "reset99");
+            (reset.ValidateCode, reset.Password, reset.ConfirmPassword) = (SmsCode(reset.SendValidateCodeCommand), "reset99", "reset99");
             Do(reset.ResetPasswordCommand);
 
             Do(Current<LandingViewModel>().SellingClickCommand);
@@ -302,7 +303,7 @@ namespace Pelbelix.Tests
         public async Task AnExpiredSessionClearsTheTokenAndReturnsToTheLandingPage()
         {
             var (user, hub) = await OpenHubAsBuyer();
-            await new AccountService().ResetPassword(new ResetPwdItem { phoneNumber = user.PhoneNumber, newPassword = "pass123", newRePassword = "pass123" });
+            await new AccountService().ResetPassword(new ResetPwdItem { phoneNumber = user.PhoneNumber, newPassword = "pass123", newRePassword = "pass123", validateCode = await TestServer.SmsCode(user.PhoneNumber, "2") });
             Do(hub.PushToMessageListPageCommand);
             Current<LandingViewModel>();
             Assert.Equal(1, Stack.Count);

@@ -234,10 +234,10 @@ namespace Pelbelix.Tests
             Assert.Equal("黑色", Current<FindCarViewModel>().CustomizeFactor.CustomizeCarByOutterColor);
             find.CustomizeFactor.CustomizeCarUserName = "定制人";
             find.CustomizeFactor.CustomizeCarPhoneNumber = "13900002222";
-            Do(find.SendValidateCodeCommand);
-            find.ValidateCode = "000000" == find.GeneratedCode ? "111111" : "000000";
-            Says("请输入正确的验证码", () => Do(find.SaveAndSubmitCommand));
-            find.ValidateCode = find.GeneratedCode;
+            Says(MessageConstant.TEXT_WARNING_VALIDATECODE, () => Do(find.SaveAndSubmitCommand));
+            find.ValidateCode = "000000" == SmsCode(find.SendValidateCodeCommand) ? "111111" : "000000";
+            Says("验证码不正确", () => Do(find.SaveAndSubmitCommand));
+            find.ValidateCode = await TestServer.SmsCode("13900002222", "3"); // the wrong code used up the one sent
             Do(find.SaveAndSubmitCommand);
             Until(() => new AccountService().GetMyCustomizeitems(EnumCustomizeType.全部, 1, 20).Result.Value.Count == 1);
 
@@ -267,8 +267,8 @@ namespace Pelbelix.Tests
             Assert.Equal("一个月内", Current<SeekCarViewModel>().SeekCarFactor.SeeKCarByBookTime);
             seek.SeekCarFactor.CustomizeCarUserName = "寻车人";
             seek.SeekCarFactor.CustomizeCarPhoneNumber = "13900003333";
-            Do(seek.SendValidateCodeCommand);
-            seek.ValidateCode = seek.GeneratedCode;
+            Says("验证码不正确", () => Do(seek.SaveAndSubmitCommand));
+            seek.ValidateCode = SmsCode(seek.SendValidateCodeCommand);
             Says("寻车信息提交成功", () => Do(seek.SaveAndSubmitCommand));
             Current<BuyerHomeViewModel>();
 

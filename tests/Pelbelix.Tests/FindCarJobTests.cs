@@ -25,9 +25,10 @@ namespace Pelbelix.Tests
         // A Tianjin seller publishes 21 cars (奔驰 GLE, 加版, 2018, black on brown, 51 to 71 万) through the app's car service.
         static async Task OpenShopWithCars()
         {
+            var phone = TestServer.NewPhone();
             var seller = await new AccountService().Register(new User
             {
-                PhoneNumber = TestServer.NewPhone(), Password = "pass123", UserRole = (int)EnumUserRole.Seller + MessageConstant.NETWORK_ROLE_BUYER,
+                PhoneNumber = phone, ValidateCode = await TestServer.SmsCode(phone, "1"), Password = "pass123", UserRole = (int)EnumUserRole.Seller + MessageConstant.NETWORK_ROLE_BUYER,
                 ShopName = Name + "车行", CompanyTel = "022-12345678", ProvinceId = "120000", CityId = "120100"
             });
             Settings.TokenSettings = seller.Value.Token;

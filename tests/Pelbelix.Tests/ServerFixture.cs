@@ -1,5 +1,7 @@
+using System;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Builder;
@@ -57,9 +59,27 @@ namespace Pelbelix.Tests
         {
             _ = Api;
             var phone = NewPhone();
-            var response = await new AccountService().Register(new User { PhoneNumber = phone, Password = "pass123", UserRole = (int)role + MessageConstant.NETWORK_ROLE_BUYER, ShopName = shopName });
+            var response = await new AccountService().Register(new User { PhoneNumber = phone, ValidateCode = await SmsCode(phone, "1"), Password = "pass123", UserRole = (int)role + MessageConstant.NETWORK_ROLE_BUYER, ShopName = shopName });
             Store(response.Value);
             return response.Value;
+        }
+
+        // Asks the server to text a code to the phone (sysCode: 1 register, 2 reset, 3 customise, 4 seek) and
+        // reads it from what the server prints.
+        public static async Task<string> SmsCode(string phone, string sysCode)
+        {
+            _ = Api;
+            var was = Console.Out;
+            var output = new StringWriter();
+            Console.SetOut(output);
+            try { await new AccountService().PostSendSMS(new SendSmsItem { phoneNumber = phone, sysCode = sysCode }); }
+            finally { Console.SetOut(was); }
+            return PrintedCode(output.ToString());
+        }
+
+        public static string PrintedCode(string printed)
+        {
+            return Regex.Match(printed, @"验证码是 (\d{6})").Groups[1].Value;
         }
 
         public static async Task<User> SignIn(string phone, string password)

@@ -68,5 +68,7 @@ namespace Pelbelix.Models
         public string OtherRequest { get { return Get(); } set { Set(value); } }
 
         public string BuyerId { get { return Get(); } set { Set(value); } }
+
+        public string ValidateCode { get { return Get(); } set { Set(value); } }
     }
 }

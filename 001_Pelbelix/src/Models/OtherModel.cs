@@ -14,6 +14,8 @@ namespace Pelbelix.Models
         public string newPassword{ get; set; }
 
         public string newRePassword{ get; set; }
+
+        public string validateCode{ get; set; }
     }
 
     public class SendSmsItem

@@ -57,6 +57,12 @@ namespace Pelbelix.Models
         /// </summary>
         [JsonProperty(PropertyName = "rePassword")]
         public string ConfirmPassword { get; set; }
+        /// <summary>
+        /// 短信验证码
+        /// 注册时必填，服务端校验
+        /// </summary>
+        [JsonProperty(PropertyName = "validateCode")]
+        public string ValidateCode { get; set; }
 
         /// <summary>
         /// 登录协议类型

@@ -178,14 +178,14 @@ namespace Pelbelix.ViewModels
             else
             {
                 // A state of -2 ends the session through a logout message. Any other failure
-                // starts the load again through OnAppearing.
+                // is shown; the page loads again when it next appears.
                 if (serviceResponse.ErrorCode == MessageConstant.TOKEN_EXPIRE_ERROR_CODE)
                 {
                     IsBusy = false;
                     MessagingCenter.Send(this, MessageConstant.MSG_ID_TOKEN_INVALID_LOGOUT);
                     return;
                 }
-                OnAppearing();
+                DisplayErrorToast(serviceResponse.Message);
                 return;
             }
         }

@@ -37,7 +37,6 @@ namespace Pelbelix.ViewModels
             ResetConditions();
             RegisterMessager();
             EnableFetchCode = true;
-            GeneratedCode = Pelbelix.Helpers.Utility.GenerateRandomNumber(6);
             FetchValidateCodeButtonText = MessageConstant.TEXT_BUTTON_FETCHVALIDATECODE;
         }
 
@@ -195,21 +194,6 @@ namespace Pelbelix.ViewModels
                 if (this.enableFetchCode == value)
                 { return; }
                 enableFetchCode = value;
-                NotifyPropertyChanged();
-            }
-        }
-
-        private string generatedCode;
-        public string GeneratedCode
-        {
-            get { return generatedCode; }
-            set
-            {
-                if (string.Equals(this.generatedCode, value, System.StringComparison.OrdinalIgnoreCase))
-                {
-                    return;
-                }
-                generatedCode = value;
                 NotifyPropertyChanged();
             }
         }
@@ -603,11 +587,12 @@ namespace Pelbelix.ViewModels
                  {
                      return;
                  }
-                 if (string.IsNullOrEmpty(ValidateCode) || ValidateCode != GeneratedCode)
+                 if (string.IsNullOrEmpty(ValidateCode))
                  {
                      DisplayWarningToast(MessageConstant.TEXT_WARNING_VALIDATECODE);
                      return;
                  }
+                 CustomizeFactor.ValidateCode = ValidateCode;
                  var response = await _service.PostCustomizeFactor(CustomizeFactor);
                  if (response.Message != null)
                  {
@@ -694,7 +679,6 @@ namespace Pelbelix.ViewModels
                         var response = await _accountService.PostSendSMS(new SendSmsItem
                         {
                             phoneNumber = CustomizeFactor.CustomizeCarPhoneNumber,
-                            validateCode = this.GeneratedCode,
                             sysCode = "3"
                         });
                         if (response.Message != null)
@@ -724,7 +708,6 @@ namespace Pelbelix.ViewModels
             if (EnableFetchCode)
             {
                 int count = 60;
-                GeneratedCode = Pelbelix.Helpers.Utility.GenerateRandomNumber(6);
                 Device.StartTimer(TimeSpan.FromSeconds(1), () =>
                 {
                     FetchValidateCodeButtonText = MessageConstant.TEXT_BUTTON_FETCHVALIDATEAGAIN;

@@ -35,7 +35,6 @@ namespace Pelbelix.ViewModels
         private string _validateCode;
         private string _time;
         private bool _enableFetchCode;
-        private string _generatedCode;
         private string _fetchValidateCodeButtonText;
         private string _shopName;
         private string _shopPhone;
@@ -62,7 +61,6 @@ namespace Pelbelix.ViewModels
             _device = Resolver.Resolve<IDevice>();
 
             EnableFetchCode = true;
-            GeneratedCode = Utility.GenerateRandomNumber(6);
             Title = MessageConstant.TEXT_TITLE_REGISTER;
             Telephone = "400-000-0000";
 
@@ -246,16 +244,6 @@ namespace Pelbelix.ViewModels
             {
                 if (_enableFetchCode == value) return;
                 _enableFetchCode = value;
-                NotifyPropertyChanged();
-            }
-        }
-        public string GeneratedCode
-        {
-            get { return _generatedCode; }
-            set
-            {
-                if (string.Equals(_generatedCode, value, StringComparison.Ordinal)) return;
-                _generatedCode = value;
                 NotifyPropertyChanged();
             }
         }
@@ -591,12 +579,6 @@ namespace Pelbelix.ViewModels
                 DisplayWarningToast(MessageConstant.TOAST_WARN_VALIDATECODE_NULL);
                 return false;
             }
-            if (ValidateCode != GeneratedCode)
-            {
-                DisplayWarningToast(MessageConstant.TOAST_WARN_VALIDATECODE_ERROR);
-                GeneratedCode = string.Empty;
-                return false;
-            }
             if (string.IsNullOrEmpty(Account))
             {
                 DisplayWarningToast(MessageConstant.TOAST_WARN_ACCOUNT_NULL);
@@ -663,6 +645,7 @@ namespace Pelbelix.ViewModels
             var result = await _service.Register(new User
             {
                 PhoneNumber = PhoneNumber,
+                ValidateCode = ValidateCode,
                 UserName = Account,
                 Password = Password,
                 QQNumber = QQ,
@@ -702,6 +685,7 @@ namespace Pelbelix.ViewModels
                 var registerSellerResult = await _service.Register(new User
                 {
                     PhoneNumber = PhoneNumber,
+                    ValidateCode = ValidateCode,
                     UserName = Account,
                     Password = Password,
                     QQNumber = QQ,
@@ -812,7 +796,6 @@ namespace Pelbelix.ViewModels
                         var result = await _service.PostSendSMS(new SendSmsItem
                         {
                             phoneNumber = PhoneNumber,
-                            validateCode = GeneratedCode,
                             sysCode = "1"
                         });
 
@@ -859,7 +842,6 @@ namespace Pelbelix.ViewModels
             {
                 return;
             }
-            GeneratedCode = Utility.GenerateRandomNumber(6);
             int count = 60;
             Device.StartTimer(TimeSpan.FromSeconds(1), () =>
             {

@@ -22,14 +22,12 @@ namespace Pelbelix.ViewModels
         private string validateCode;
         private string time;
         private bool enableFetchCode;
-        private string generatedCode;
 
         #region Constructors
         public ResetPwdViewModel()
         {
             _service = Resolver.Resolve<IAccountService>();
             EnableFetchCode = true;
-            GeneratedCode = Utility.GenerateRandomNumber(6);
             Title = MessageConstant.TEXT_TITLE_RESETPASSWORD;
             FetchValidateCodeButtonText = MessageConstant.TEXT_BUTTON_FETCHVALIDATECODE;
         }
@@ -162,24 +160,6 @@ namespace Pelbelix.ViewModels
             }
         }
 
-        public string GeneratedCode
-        {
-            get
-            {
-                return generatedCode;
-            }
-            set
-            {
-                if (String.Equals(this.generatedCode, value, StringComparison.Ordinal))
-                {
-                    return;
-                }
-
-                this.generatedCode = value;
-                NotifyPropertyChanged();
-            }
-        }
-
         #endregion
 
         #region Private Methods
@@ -195,13 +175,6 @@ namespace Pelbelix.ViewModels
             if (String.IsNullOrEmpty(ValidateCode))
             {
                 DisplayWarningToast(MessageConstant.TOAST_WARN_VALIDATECODE_NULL);
-                return false;
-            }
-
-            if (ValidateCode != GeneratedCode)
-            {
-                DisplayWarningToast(MessageConstant.TOAST_WARN_VALIDATECODE_ERROR);
-                GeneratedCode = String.Empty;
                 return false;
             }
 
@@ -271,7 +244,7 @@ namespace Pelbelix.ViewModels
 
                 try
                 {
-                    var response = await _service.ResetPassword(new ResetPwdItem { phoneNumber = PhoneNumber, newPassword = Password, newRePassword = ConfirmPassword });
+                    var response = await _service.ResetPassword(new ResetPwdItem { phoneNumber = PhoneNumber, newPassword = Password, newRePassword = ConfirmPassword, validateCode = ValidateCode });
                     IsBusy = false;
 
                     if (response.Message != null)
@@ -311,7 +284,7 @@ namespace Pelbelix.ViewModels
                     if (EnableFetchCode)
                     {
                         this.StartTimer();
-                        var response = await _service.PostSendSMS(new SendSmsItem { phoneNumber = PhoneNumber, validateCode = GeneratedCode, sysCode = "2" });
+                        var response = await _service.PostSendSMS(new SendSmsItem { phoneNumber = PhoneNumber, sysCode = "2" });
                         if (response.Message != null)
                         {
                             DisplayErrorToast(response.Message);
@@ -340,8 +313,6 @@ namespace Pelbelix.ViewModels
             if (EnableFetchCode)
 		    {
                 var count = 60;
-
-			    GeneratedCode = Utility.GenerateRandomNumber(6);
 
                 Device.StartTimer(TimeSpan.FromSeconds(1), () =>
                 {

@@ -22,7 +22,6 @@ namespace Pelbelix.ViewModels
             ResetConditions();
             RegisterMessager();
             EnableFetchCode = true;
-            GeneratedCode = Utility.GenerateRandomNumber(6);
             FetchValidateCodeButtonText = MessageConstant.TEXT_BUTTON_FETCHVALIDATECODE;
         }
 
@@ -74,18 +73,6 @@ namespace Pelbelix.ViewModels
                 if (String.Equals(validateCode, value, StringComparison.Ordinal))
                     return;
                 validateCode = value;
-                NotifyPropertyChanged();
-            }
-        }
-        private string generatedCode;
-        public string GeneratedCode
-        {
-            get { return generatedCode; }
-            set
-            {
-                if (String.Equals(generatedCode, value, StringComparison.Ordinal))
-                    return;
-                generatedCode = value;
                 NotifyPropertyChanged();
             }
         }
@@ -207,6 +194,7 @@ namespace Pelbelix.ViewModels
                         return;
 
                     SeekCarFactor.BuyerId = Settings.UserIdSettings;
+                    SeekCarFactor.ValidateCode = ValidateCode;
                     var response = await _service.PostSeekCarFactor(SeekCarFactor);
                     if (response.ErrorCode != null)
                     {
@@ -316,7 +304,7 @@ namespace Pelbelix.ViewModels
                 {
                     StartTimer();
 
-                    var response = await _accountService.PostSendSMS(new SendSmsItem() { phoneNumber = SeekCarFactor.CustomizeCarPhoneNumber, validateCode = GeneratedCode, sysCode = "4" });
+                    var response = await _accountService.PostSendSMS(new SendSmsItem() { phoneNumber = SeekCarFactor.CustomizeCarPhoneNumber, sysCode = "4" });
                     if (response.Message != null)
                         DisplayErrorToast(response.Message);
                 }
@@ -341,7 +329,6 @@ namespace Pelbelix.ViewModels
             if (EnableFetchCode)
             {
                 int count = 60;
-                GeneratedCode = Utility.GenerateRandomNumber(6);
                 Device.StartTimer(TimeSpan.FromSeconds(1), () =>
                 {
                     FetchValidateCodeButtonText = MessageConstant.TEXT_BUTTON_FETCHVALIDATEAGAIN;

@@ -189,7 +189,10 @@ namespace Pelbelix.Tests
             // Only the code the server texted resets the password.
             Assert.Equal("验证码不正确", (await new AccountService().ResetPassword(new ResetPwdItem { phoneNumber = user.PhoneNumber, newPassword = "x1", newRePassword = "x1", validateCode = "123456" })).Message);
             reset.PhoneNumber = user.PhoneNumber;
-            (reset.ValidateCode, reset.Password, reset.ConfirmPassword) = (SmsCode(reset.SendValidateCodeCommand), "reset99", "reset99");
+            (reset.ValidateCode, reset.Password, reset.ConfirmPassword) = ("123456", "reset99", "reset99");
+            Assert.Contains("toast error", Offline(() => Do(reset.ResetPasswordCommand)));
+            Assert.False(reset.IsBusy);
+            reset.ValidateCode = SmsCode(reset.SendValidateCodeCommand);
             Do(reset.ResetPasswordCommand);
 
             Do(Current<LandingViewModel>().SellingClickCommand);

@@ -144,6 +144,13 @@ namespace Pelbelix.Tests
             Until(() => !orders.IsBusy);
             Assert.Equal(("配送中", false), (orders.ItemSource.Single().OrderStatus, orders.NoItems));
 
+            // An order whose details could not load dials nothing.
+            Assert.DoesNotContain("dial:", Offline(() =>
+            {
+                Do(orders.SelectedCommand, orders.ItemSource.Single());
+                Do(Current<MyOrderDetailViewModel>().TelephoneCommand);
+            }));
+            HostSetup.Execute("back");
             Do(orders.SelectedCommand, orders.ItemSource.Single());
             var detail = Current<MyOrderDetailViewModel>();
             Until(() => detail.PaymentInfo != null);
@@ -165,7 +172,20 @@ namespace Pelbelix.Tests
             foreach (var id in ids)
                 await new AccountService().AddFavorite(id);
 
-            Do(OpenMyAccount().PushToMyFavoritePageCommand);
+            // With the list not loaded, edit and select-all have nothing to mark, and a failed refresh stops.
+            var account = OpenMyAccount();
+            Offline(() =>
+            {
+                Do(account.PushToMyFavoritePageCommand);
+                var offline = Current<MyFavoriteViewModel>();
+                Do(offline.RightTapCommand);
+                Do(offline.SelectAllCommand);
+                Do(offline.RefreshCommand);
+                Assert.False(offline.IsRefresh);
+            });
+            HostSetup.Execute("back");
+
+            Do(account.PushToMyFavoritePageCommand);
             // The host shows every row, as scrolling down does, and the last one of a full page loads the next.
             var favourites = Current<MyFavoriteViewModel>();
             Until(() => favourites.MyFavoriteItemList?.Count == 21);

@@ -87,6 +87,12 @@ namespace Pelbelix.Tests
             Assert.Equal((21, 3), (results.FindCarItemList.Count, results.PageNumber));
             Assert.All(results.FindCarItemList, car => Assert.StartsWith(Name, car.Title));
             Assert.False(results.NoItems);
+
+            // A pull to refresh reloads the list and then stops its indicator.
+            var list = All(HostSetup.CurrentPage).OfType<BindableListView>().Single();
+            HostSetup.Run(() => list.BeginRefresh());
+            Until(() => !list.IsRefreshing);
+            Assert.False(results.IsRefresh);
         }
 
         [Fact]
@@ -193,7 +199,25 @@ namespace Pelbelix.Tests
         [Fact]
         public async Task StorePageListsTheShopCarsPagedOpensOneAndDials()
         {
-            var car = await OpenFirstCar();
+            // A car or a store that could not load opens nothing and dials nothing.
+            var results = Search(await StartAsBuyer(), Name + "21");
+            Assert.DoesNotContain("NullReferenceException", Offline(() =>
+            {
+                Do(results.SelectedCommand, results.FindCarItemList.Single());
+                Do(Current<CarDetailInfoViewModel>().PushToStorePageCommand);
+            }));
+            Assert.IsType<CarDetailInfoPage>(HostSetup.CurrentPage);
+            HostSetup.Execute("back");
+            Do(results.SelectedCommand, results.FindCarItemList.Single());
+            var car = Current<CarDetailInfoViewModel>(detail => detail.CarSource != null);
+            Assert.DoesNotContain("NullReferenceException", Offline(() =>
+            {
+                Do(car.PushToStorePageCommand);
+                Do(Current<MyCarStoreViewModel>().TelephoneCommand);
+            }));
+            Assert.Null(HostSetup.Prompt);
+            HostSetup.Execute("back");
+
             Do(car.PushToStorePageCommand);
             var store = Current<MyCarStoreViewModel>();
             Assert.Equal(Name + "车行", store.CarStore.ShopName);

@@ -7,6 +7,7 @@ using Pelbelix.CustomControls;
 using Pelbelix.Helpers;
 using Pelbelix.Host;
 using Pelbelix.Models;
+using Pelbelix.NetWork;
 using Pelbelix.ViewModels;
 using Xamarin.Forms;
 using Xunit;
@@ -59,6 +60,16 @@ namespace Pelbelix.Tests
             try { action(); HostSetup.Settle(); }
             finally { Console.SetOut(was); }
             return output.ToString();
+        }
+
+        // Runs the action with the server out of reach, as when the phone has lost its network, and returns
+        // what the app printed meanwhile.
+        protected static string Offline(Action action)
+        {
+            var api = NetworkConstant.BASEURL;
+            NetworkConstant.BASEURL = "http://127.0.0.1:9/Api/";
+            try { return Output(action); }
+            finally { NetworkConstant.BASEURL = api; }
         }
 
         // Taps the page's button that asks for an SMS code and reads the code the server prints as its text.

@@ -62,9 +62,8 @@ namespace Pelbelix.CustomControls
         {
             if (e.Item == null)
                 return;
-            // CanExecute receives the event args while Execute receives the item itself, so a
-            // command sees different parameter types in its two methods.
-            if (ItemClickCommand != null && ItemClickCommand.CanExecute(e))
+            // CanExecute and Execute both receive the tapped item.
+            if (ItemClickCommand != null && ItemClickCommand.CanExecute(e.Item))
             {
                 ItemClickCommand.Execute(e.Item);
                 // The selection is cleared only when the command runs. Otherwise the highlight
@@ -80,8 +79,8 @@ namespace Pelbelix.CustomControls
             {
                 return;
             }
-            // As with taps, CanExecute gets the event args and Execute gets the item.
-            if (ItemAppearingCommand != null && ItemAppearingCommand.CanExecute(e))
+            // As with taps, CanExecute and Execute both get the item.
+            if (ItemAppearingCommand != null && ItemAppearingCommand.CanExecute(e.Item))
             {
                 ItemAppearingCommand.Execute(e.Item);
             }

@@ -63,6 +63,8 @@ namespace Pelbelix.CustomControls
                 return;
             }
 
+            // A new list replaces the cells of the old one.
+            this.Children.Clear();
             var i = 0;
             foreach (HotCar car in ItemSource)
             {

@@ -22,6 +22,9 @@ namespace Pelbelix.CustomControls
 
         public event EventHandler Elapsed;
 
+        // Counts the starts, so a loop left from an earlier start ends instead of running beside the new one.
+        private int starts;
+
         protected virtual void OnTimerElapsed()
         {
             if (Elapsed != null)
@@ -33,9 +36,10 @@ namespace Pelbelix.CustomControls
         public async void Start()
         {
             int sec = 0;
+            int start = ++starts;
             IsRunning = true;
 
-            while (IsRunning)
+            while (IsRunning && start == starts)
             {
                 // WaitTime must be above zero, or the modulo throws.
                 if (sec != 0 && sec % WaitTime == 0)

@@ -26,7 +26,7 @@ namespace Pelbelix.Models
         /// </summary>
         public string Summary {
             get {
-                string des = System.Net.WebUtility.HtmlDecode (Content);
+                string des = System.Net.WebUtility.HtmlDecode (Content ?? string.Empty);
                 // Only the exact Environment.NewLine sequence is removed. Trim then strips any
                 // whitespace left at either end.
                 des = des.Replace (Environment.NewLine, string.Empty);

@@ -130,9 +130,11 @@ namespace Pelbelix.NetWork
             return result;
         }
         /// <summary>
-        /// Returns the body text whatever the status code, with no envelope check.
+        /// Returns the body text whatever the status code, with no envelope check. Its name differs
+        /// from HttpClient.GetStringAsync, which would be called in its place and throws on a failed
+        /// status.
         /// </summary>
-        public static async Task<string> GetStringAsync(this HttpClient client, string url) 
+        public static async Task<string> GetAsyncString(this HttpClient client, string url) 
         {
             string result = null;
             var httpRequestMessage = new CustomHttpRequest(HttpMethod.Get, url);

@@ -64,34 +64,42 @@ namespace Pelbelix.NetWork
             var body = response.Content.ReadAsStringAsync().Result;
             var definition = new { Message = string.Empty, ModelState = new Dictionary<string, string[]>() };
 
-            var content = JsonConvert.DeserializeAnonymousType(body, definition);
-
             var exception = new ApiException(response);
 
-            if (content != null && content.ModelState != null)
+            try
             {
-                // Each field's messages are joined with ". " and stored under keys 0, 1, 2 and so
-                // on. For example, {"Email":["Required","Too long"]} gives Data[0] = "Required.
-                // Too long".
-                var errors = content.ModelState.Select(kvp => string.Join(". ", kvp.Value));
-                for (int i = 0; i < errors.Count(); i++)
-                {
-                    exception.Data.Add(i, errors.ElementAt(i));
-                }
-            }
-            else
-            {
-                // A body without ModelState, including one holding only Message, is read as a flat
-                // string map, so Message lands under the key "Message".
-                var deserializedObject = JsonConvert.DeserializeObject<Dictionary<string, string>>(body);
+                var content = JsonConvert.DeserializeAnonymousType(body, definition);
 
-                if (deserializedObject != null)
+                if (content != null && content.ModelState != null)
                 {
-                    foreach (var item in deserializedObject)
+                    // Each field's messages are joined with ". " and stored under keys 0, 1, 2 and so
+                    // on. For example, {"Email":["Required","Too long"]} gives Data[0] = "Required.
+                    // Too long".
+                    var errors = content.ModelState.Select(kvp => string.Join(". ", kvp.Value));
+                    for (int i = 0; i < errors.Count(); i++)
                     {
-                        exception.Data.Add(item.Key, item.Value);
+                        exception.Data.Add(i, errors.ElementAt(i));
                     }
                 }
+                else
+                {
+                    // A body without ModelState, including one holding only Message, is read as a flat
+                    // string map, so Message lands under the key "Message".
+                    var deserializedObject = JsonConvert.DeserializeObject<Dictionary<string, string>>(body);
+
+                    if (deserializedObject != null)
+                    {
+                        foreach (var item in deserializedObject)
+                        {
+                            exception.Data.Add(item.Key, item.Value);
+                        }
+                    }
+                }
+            }
+            catch (JsonException)
+            {
+                // A body that is not such JSON (plain text, an HTML page) is kept whole as the message.
+                exception.Data.Add("Message", body);
             }
 
             return exception;

@@ -454,8 +454,8 @@ namespace Pelbelix.ViewModels
                 return new Command(async () =>
                 {
                     // Only buyers may open the store page, and it is keyed by the ShopInfo of the
-                    // loaded car.
-                    if (!IsBuyer)
+                    // loaded car, so nothing opens before the car has loaded or without a shop.
+                    if (!IsBuyer || CarSource?.ShopInfo == null)
                         return;
                     await Navigation.PushAsync<MyCarStoreViewModel>((v, d) =>
                     {

@@ -329,6 +329,7 @@ namespace Pelbelix.ViewModels
                     // notification.
                     var items = new ObservableCollection<FindCarResultItem>(await LoadQueryResults());
                     FindCarItemList = items;
+                    IsRefresh = false;
                 }));
             }
         }

@@ -154,7 +154,7 @@ namespace Pelbelix.ViewModels
                 }
                 else if (PageNumber == 1)
                 {
-                    IsBusy = NoItems = true;
+                    NoItems = true;
                 }
             }
             else

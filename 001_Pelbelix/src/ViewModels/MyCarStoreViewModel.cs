@@ -128,8 +128,10 @@ namespace Pelbelix.ViewModels
                     (telephoneCommand = new Command(() =>
                     {
                         // The phone numbers are handed off through MessagingCenter under this
-                        // message key; a subscriber does the calling.
-                        MessagingCenter.Send<MyCarStoreViewModel, string[]>(this, MessageConstant.MSG_ID_MYCARSTORE_ID,
+                        // message key; a subscriber does the calling. Before the shop has loaded
+                        // there are none.
+                        if (this.CarStore != null)
+                            MessagingCenter.Send<MyCarStoreViewModel, string[]>(this, MessageConstant.MSG_ID_MYCARSTORE_ID,
                             this.CarStore.PhoneList);
                     }));
             }

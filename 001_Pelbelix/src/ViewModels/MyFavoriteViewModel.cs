@@ -186,6 +186,8 @@ namespace Pelbelix.ViewModels
             NoItems = false;
             // Pages are 1-based.
             PageNumber = 1;
+            // Empty until the first page arrives, so edit and select-all have a list to walk.
+            MyFavoriteItemList = new ObservableCollection<MyFavoriteItem>();
 
             // Fetch data
             Task.Factory.StartNew(async () =>
@@ -297,9 +299,15 @@ namespace Pelbelix.ViewModels
             IsRefresh = true;
             PageNumber = 1;
             // The collection is replaced rather than cleared, so the setter raises its notices and
-            // the old items and their marks are dropped.
-            MyFavoriteItemList = new ObservableCollection<MyFavoriteItem>(await GetMyFavoriteItemList());
-            IsRefresh = false;
+            // the old items and their marks are dropped. A failed fetch still stops the indicator.
+            try
+            {
+                MyFavoriteItemList = new ObservableCollection<MyFavoriteItem>(await GetMyFavoriteItemList());
+            }
+            finally
+            {
+                IsRefresh = false;
+            }
         }
 
         private void ExecuteSelectAllCommand()

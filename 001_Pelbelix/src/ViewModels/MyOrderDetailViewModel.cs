@@ -119,8 +119,9 @@ namespace Pelbelix.ViewModels
                     (telephoneCommand = new Command(() =>
                     {
                         var device = Resolver.Resolve<IDevice>();
-                        // When the device offers no phone service, the command does nothing.
-                        if (device.PhoneService != null)
+                        // When the device offers no phone service, or the details have not loaded,
+                        // the command does nothing.
+                        if (device.PhoneService != null && PaymentInfo != null)
                         {
                             device.PhoneService.DialNumber(PaymentInfo.PelbelixTelephone);
                         }

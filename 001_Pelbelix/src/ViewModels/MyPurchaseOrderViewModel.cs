@@ -268,7 +268,7 @@ namespace Pelbelix.ViewModels
         void RegisterMessaging()
         {
             // This instance stays subscribed until UnRegisterMessaging runs, which both back paths
-            // call.
+            // and a confirmed receipt call.
             MessagingCenter.Subscribe<MyOrderItemViewCell, MyOrderItem>(this, MessageConstant.MSG_ID_ORDER_RECEIVED, async (sender, arg) => await ReceiveOrder(arg));
         }
 
@@ -278,7 +278,7 @@ namespace Pelbelix.ViewModels
         }
 
         /// <summary>
-        /// Both ways of leaving unsubscribe, so a later received message is not handled by this
+        /// Every way of leaving unsubscribes, so a later received message is not handled by this
         /// view model.
         /// </summary>
         public override bool OnBackButtonPressed()
@@ -301,7 +301,10 @@ namespace Pelbelix.ViewModels
         {
             ServiceResponse<bool> result = await _service.ReceiveOrder(item.OrderId);
             if (result.Value)
+            {
+                UnRegisterMessaging();
                 await Navigation.PopAsync();
+            }
         }
     }
 }

@@ -257,6 +257,7 @@ namespace Pelbelix.ViewModels
                 }
                 catch (Exception ex)
                 {
+                    IsBusy = false;
                     DisplayErrorToast(ex.Message);
                 }
             }

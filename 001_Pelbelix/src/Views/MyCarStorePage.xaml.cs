@@ -39,9 +39,9 @@ namespace Pelbelix.Views {
                 var action = await this.DisplayActionSheet("拨打电话", "取消", null, arg);
 
                 // 点击的是取消按钮
-                if ("取消" == action) {
-                    // The action sheet returns the text of the tapped button, so matching the
-                    // cancel label passed above means no number was picked and nothing is dialed.
+                if ("取消" == action || null == action) {
+                    // The action sheet returns the text of the tapped button, or null when it is
+                    // dismissed without one; then no number was picked and nothing is dialed.
                     return;
                 }
 

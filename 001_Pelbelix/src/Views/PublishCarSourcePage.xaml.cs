@@ -69,11 +69,19 @@ namespace Pelbelix.Views
 			MessagingCenter.Unsubscribe<PublishCarSourceViewModel, string[]> (this, MessageConstant.MSG_ID_UPDATE_TIME);
 		}
 
+		protected override void OnAppearing ()
+		{
+			base.OnAppearing ();
+			// Subscribed again on coming back from a page opened from here; unsubscribing first
+			// keeps the constructor's subscription from being doubled on the first appearance.
+			UnRegisterMessaging ();
+			RegisterMessaging ();
+		}
+
 		protected override void OnDisappearing ()
 		{
 			base.OnDisappearing ();
-			// The subscription is made only in the constructor, so date messages stop once the
-			// page disappears.
+			// Date messages stop while another page is on top; OnAppearing subscribes again.
 			UnRegisterMessaging ();
 		}
 	}

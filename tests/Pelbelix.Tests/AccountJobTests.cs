@@ -284,6 +284,14 @@ namespace Pelbelix.Tests
                 Assert.IsType(viewModel, HostSetup.CurrentPage.BindingContext);
                 HostSetup.Run(() => HostSetup.CurrentPage.Navigation.PopAsync());
             }
+
+            // A list that can't load says so.
+            foreach (var list in new[] { hub.PushToMyFavoritePageCommand, hub.PushToReceiveGoodsAddressPageCommand, hub.PushToMyCustomizesPageCommand,
+                hub.PushToMySeekCarListCommand, hub.PushToMessageListPageCommand })
+            {
+                Assert.Contains("toast error", Offline(() => Do(list)));
+                HostSetup.Run(() => HostSetup.CurrentPage.Navigation.PopAsync());
+            }
         }
 
         [Fact]

@@ -280,6 +280,8 @@ namespace Pelbelix.Tests
         {
             Do((await StartAsBuyer()).PushToSeekCarCommand);
             var seek = Current<SeekCarViewModel>();
+            Assert.Contains("toast error", Offline(() => Do(seek.PushToBookTimesPageCommand)));
+            HostSetup.Execute("back");
             Do(seek.PushToBookTimesPageCommand);
             var times = Current<SeekCarByBookTimeViewModel>();
             Until(() => times.BookTimesList.Count > 0);

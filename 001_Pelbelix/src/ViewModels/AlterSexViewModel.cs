@@ -16,9 +16,9 @@ namespace Pelbelix.ViewModels
 		public AlterSexViewModel ()
 		{
 			this.Title = MessageConstant.TEXT_TITLE_ALTERSEX;
-			// The list is built off the calling thread, so SexList stays null until InitSexList
-			// finishes. The setter's change notification lets a bound list fill in then.
-			Task.Factory.StartNew (InitSexList);
+			// The list is built later on the main thread, so SexList stays null until InitSexList
+			// runs. The setter's change notification lets a bound list fill in then.
+			Device.BeginInvokeOnMainThread (InitSexList);
 		}
 
 		string _sex;

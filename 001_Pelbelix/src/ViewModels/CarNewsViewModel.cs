@@ -25,9 +25,9 @@ namespace Pelbelix.ViewModels
 
 			PageNumber = 1;
 
-			// Loads page one without blocking the constructor. Replacing the whole collection
-			// raises a NewsSource change, so the bound list picks up the new instance.
-			Task.Factory.StartNew (async () =>{
+			// Loads page one on the main thread without blocking the constructor. Replacing the
+			// whole collection raises a NewsSource change, so the bound list picks up the new instance.
+			Device.BeginInvokeOnMainThread (async () =>{
 				var data = await LoadData(PageNumber, _page_size);
 				NewsSource = new ObservableCollection<News>(data);
 			});

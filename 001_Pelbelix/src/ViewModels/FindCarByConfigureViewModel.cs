@@ -195,8 +195,8 @@ namespace Pelbelix.ViewModels
         {
             base.OnAppearing();
 
-            // The load runs on a background task and is not awaited.
-            Task.Factory.StartNew(async () =>
+            // The load is not awaited. It runs on the main thread, where the bound list may change.
+            Device.BeginInvokeOnMainThread(async () =>
             {
                 await GetCarConfigureList();
             });

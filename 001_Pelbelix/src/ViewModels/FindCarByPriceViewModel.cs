@@ -25,8 +25,8 @@ namespace Pelbelix.ViewModels
             Title = MessageConstant.TEXT_CONDITION_PRICE;
             CarPriceItemList = new ObservableCollection<FactorItem>() {  };
             // This is not awaited: the constructor returns at once, and the price ranges appear
-            // when the server responds.
-            Task.Factory.StartNew(async () =>
+            // when the server responds, added on the main thread.
+            Device.BeginInvokeOnMainThread(async () =>
             {
                 await GetCarPriceItemList();
             });

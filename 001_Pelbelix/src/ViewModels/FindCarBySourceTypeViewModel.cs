@@ -25,8 +25,8 @@ namespace Pelbelix.ViewModels
             Title = MessageConstant.TEXT_CONDITION_CAR_SOURCE;
             CarSourceTypeItemList = new ObservableCollection<FactorItem>() {  };
             // The constructor does not wait for the load. The page opens with an empty list that
-            // fills in once the server answers.
-            Task.Factory.StartNew(async () =>
+            // fills in on the main thread once the server answers.
+            Device.BeginInvokeOnMainThread(async () =>
             {
                 await GetCarSourceTypeItemList();
             });

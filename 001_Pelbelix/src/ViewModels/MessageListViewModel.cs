@@ -98,11 +98,19 @@ namespace Pelbelix.ViewModels
 			this.Title = MessageConstant.TEXT_TITLE_MESSAGE;
 			this._service = Resolver.Resolve<IMessageService>();
 			this.PageNumber = 1;
-			// MessageList stays null until the first page arrives on this background task.
-			Task.Factory.StartNew(async () =>
+			// MessageList stays null until the first page arrives, on the main thread. A failed load
+			// is shown.
+			Device.BeginInvokeOnMainThread(async () =>
 			{
-				ObservableCollection<MessageItem> messageList = new ObservableCollection<MessageItem>(await LoadMessageList());
-				this.MessageList = messageList;
+				try
+				{
+					ObservableCollection<MessageItem> messageList = new ObservableCollection<MessageItem>(await LoadMessageList());
+					this.MessageList = messageList;
+				}
+				catch (Exception ex)
+				{
+					this.DisplayErrorToast(ex.Message);
+				}
 			});
 		}
 
@@ -135,18 +143,23 @@ namespace Pelbelix.ViewModels
 					}
 					catch (Exception ex)
 					{
-
+						// The page that failed is asked for again when the last row next appears.
+						this.PageNumber--;
+						this.DisplayErrorToast(ex.Message);
 					}
 				}));
 			}
 		}
 
 		/// <summary>
-		/// Fetches the page held in PageNumber and returns the response Value.
+		/// Fetches the page held in PageNumber and returns the response Value. The service gives no
+		/// Value when the request fails; that failure is thrown with the service message.
 		/// </summary>
 		public async Task<IEnumerable<MessageItem>> LoadMessageList()
 		{
 			ServiceResponse<List<MessageItem>> response = await this._service.GetMessages(this.PageNumber, _page_size);
+			if (response.Value == null)
+				throw new Exception(response.Message ?? MessageConstant.TOAST_ERROR_NETWORK);
 			return response.Value;
 		}
 

@@ -44,9 +44,9 @@ namespace Pelbelix.ViewModels
             PageNumber = 1;
 
             CurrentTab = EnumProductStatus.全部;
-            // The first load starts on a background task. It sets the same colors as choosing the
-            // All tab: all gray, then All blue.
-            Task.Factory.StartNew(async () =>
+            // The first load is queued on the main thread, where the bound values may change. It
+            // sets the same colors as choosing the All tab: all gray, then All blue.
+            Device.BeginInvokeOnMainThread(async () =>
             {
                 AllProduct = ActiveProduct = PendingProduct = InactiveProduct = ColorConstant.THEME_GRAY_TEXT_COLOR;
                 AllProduct = ColorConstant.THEME_BLUE;

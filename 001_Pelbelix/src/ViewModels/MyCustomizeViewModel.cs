@@ -26,9 +26,9 @@ namespace Pelbelix.ViewModels
 			_service = XLabs.Ioc.Resolver.Resolve<IAccountService> ();
 			Title = MessageConstant.TEXT_MY_CAR_CUSTOM_MADE;
 			PageNumber = 1;
-			// The first page loads on a started task, so the constructor returns before
-			// MyCustomizeList is set; until then the list is null.
-			Task.Factory.StartNew(async () =>
+			// The first page loads later on the main thread, so the constructor returns before
+			// MyCustomizeList is set; until then the list is null. A failed load is shown.
+			Device.BeginInvokeOnMainThread(async () =>
 				{
 					// Every tab is reset to gray and hidden before All is marked, so exactly one
 					// tab is highlighted.
@@ -41,8 +41,15 @@ namespace Pelbelix.ViewModels
 					AllColor = ColorConstant.THEME_BLUE;
 					AllBoxShow = true;
 					NoItems = false;
-					var list = await GetMyCustomizeItems ();
-					MyCustomizeList = new ObservableCollection<MyCustomizeItem>(list);
+					try
+					{
+						var list = await GetMyCustomizeItems ();
+						MyCustomizeList = new ObservableCollection<MyCustomizeItem>(list);
+					}
+					catch (Exception ex)
+					{
+						DisplayErrorToast(ex.Message);
+					}
 				});
 		}
 

@@ -189,10 +189,17 @@ namespace Pelbelix.ViewModels
             // Empty until the first page arrives, so edit and select-all have a list to walk.
             MyFavoriteItemList = new ObservableCollection<MyFavoriteItem>();
 
-            // Fetch data
-            Task.Factory.StartNew(async () =>
+            // Fetch data on the main thread; a failed fetch is shown.
+            Device.BeginInvokeOnMainThread(async () =>
             {
-                MyFavoriteItemList = new ObservableCollection<MyFavoriteItem>(await GetMyFavoriteItemList());
+                try
+                {
+                    MyFavoriteItemList = new ObservableCollection<MyFavoriteItem>(await GetMyFavoriteItemList());
+                }
+                catch (Exception ex)
+                {
+                    DisplayErrorToast(ex.Message);
+                }
             });
         }
         #endregion
@@ -204,7 +211,10 @@ namespace Pelbelix.ViewModels
             // Uses whatever PageNumber holds at call time; callers set it before calling.
             var response = await _service.GetMyFavoriteItemList(PageNumber, _page_size);
             isUpToSize = response.Value != null && response.Value.Count >= _page_size;
-            return response.Value;
+            // A refused request shows the service message and gives no items.
+            if (response.Message != null)
+                DisplayErrorToast(response.Message);
+            return response.Value ?? new List<MyFavoriteItem>();
         }
         #endregion
 

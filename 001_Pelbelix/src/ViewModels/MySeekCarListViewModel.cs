@@ -253,18 +253,25 @@ namespace Pelbelix.ViewModels
             // Set before the background load below reads it.
             this.PageNumber = 1;
 
-            // The first load runs in a started task, so construction does not wait for the
+            // The first load is queued on the main thread, so construction does not wait for the
             // network. It marks the 全部 tab as CustomizeTypeSelectedCommand would, but
-            // SelectedCustomizeType keeps its default value.
-            Task.Factory.StartNew(async () => 
+            // SelectedCustomizeType keeps its default value. A failed load is shown.
+            Device.BeginInvokeOnMainThread(async () => 
             {
                 PassedColor = PendingColor = AllColor = ColorConstant.THEME_GRAY_TEXT_COLOR;
                 PassedBoxShow = PendingBoxShow = AllBoxShow = false;
                 AllColor = ColorConstant.THEME_BLUE;
                 AllBoxShow = true;
                 NoItems = false;
-                var items = await GetMySeekCarItems();
-                this.MySeekCarList = new ObservableCollection<MyCustomizeItem>(items);
+                try
+                {
+                    var items = await GetMySeekCarItems();
+                    this.MySeekCarList = new ObservableCollection<MyCustomizeItem>(items);
+                }
+                catch (Exception ex)
+                {
+                    DisplayErrorToast(ex.Message);
+                }
             });
         }
     }

@@ -118,11 +118,18 @@ namespace Pelbelix.ViewModels
 		public override void OnAppearing()
 		{
 			base.OnAppearing();
-			// The load is started without being awaited, so the page shows before the list arrives
-			// and reloads on every appearance.
-			Task.Factory.StartNew(async () =>
+			// The load is queued on the main thread without being awaited, so the page shows before
+			// the list arrives and reloads on every appearance. A failed load is shown.
+			Device.BeginInvokeOnMainThread(async () =>
 			{
-				await this.GetAddressList();
+				try
+				{
+					await this.GetAddressList();
+				}
+				catch (Exception ex)
+				{
+					DisplayErrorToast(ex.Message);
+				}
 			});
 		}
 

@@ -64,9 +64,13 @@ namespace Pelbelix.ViewModels
 			Title = MessageConstant.TEXT_CONDITION_BOOK_TIME;
 			BookTimesList = new ObservableCollection<FactorItem>();
 
-			// Loading runs in the background, so the list stays empty until GetBookTimeList fills
-			// it.
-			Task.Factory.StartNew(async () => { await GetBookTimeList(); });
+			// Loading is queued on the main thread, so the list stays empty until GetBookTimeList
+			// fills it. A failed load is shown.
+			Device.BeginInvokeOnMainThread(async () =>
+			{
+				try { await GetBookTimeList(); }
+				catch (Exception ex) { DisplayErrorToast(ex.Message); }
+			});
 		}
 		#endregion
 

@@ -22,8 +22,12 @@ namespace Pelbelix.Droid.CustomRenderers
 
         protected override void OnElementChanged(ElementChangedEventArgs<Page> e)
         {
+            base.OnElementChanged(e);
             //don't move this
             BuyerHomePage page = e.NewElement as BuyerHomePage;
+            // A renderer that is let go gets no new element.
+            if (page == null)
+                return;
 
             page.Appearing += (object sender, EventArgs arg) => {
                 //Show the status bar

@@ -20,8 +20,12 @@ namespace Pelbelix.Droid.CustomRenderers
 
         protected override void OnElementChanged(ElementChangedEventArgs<Page> e)
         {
+            base.OnElementChanged(e);
             //don't move this
             CarDetailImagePage page = e.NewElement as CarDetailImagePage;
+            // A renderer that is let go gets no new element.
+            if (page == null)
+                return;
 
             page.Appearing += (object sender, EventArgs args) =>
             {

@@ -15,6 +15,7 @@ namespace Pelbelix.Droid.CustomRenderers
 
         protected override void OnElementChanged(ElementChangedEventArgs<Page> e)
         {
+            base.OnElementChanged(e);
         }
     }
 }

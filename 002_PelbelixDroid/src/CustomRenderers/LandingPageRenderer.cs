@@ -19,8 +19,12 @@ namespace Pelbelix.Droid.CustomRenderers
 
         protected override void OnElementChanged(ElementChangedEventArgs<Page> e)
         {
+            base.OnElementChanged(e);
             //don't move this
             LandingPage page = e.NewElement as LandingPage;
+            // A renderer that is let go gets no new element.
+            if (page == null)
+                return;
 
             page.Appearing += (object sender, EventArgs args) =>
             {

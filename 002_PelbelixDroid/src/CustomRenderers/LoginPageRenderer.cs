@@ -19,7 +19,11 @@ namespace Pelbelix.Droid.CustomRenderers
 
         protected override void OnElementChanged(ElementChangedEventArgs<Page> e)
         {
+            base.OnElementChanged(e);
             LoginPage page = e.NewElement as LoginPage;
+            // A renderer that is let go gets no new element.
+            if (page == null)
+                return;
 
             page.Appearing += (object sender, EventArgs arg) =>
             {

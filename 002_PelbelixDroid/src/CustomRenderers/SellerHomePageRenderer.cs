@@ -20,7 +20,11 @@ namespace Pelbelix.Droid.CustomRenderers
 
         protected override void OnElementChanged(ElementChangedEventArgs<Page> e)
         {
+            base.OnElementChanged(e);
             var page = e.NewElement;
+            // A renderer that is let go gets no new element.
+            if (page == null)
+                return;
 
             page.Appearing += (object sender, EventArgs arg) => {
                 //Show the status bar

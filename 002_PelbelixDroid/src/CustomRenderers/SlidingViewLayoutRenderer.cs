@@ -96,8 +96,9 @@ namespace Pelbelix.Droid.CustomRenderers
                 return;
             _initialized = true;
             SlidingViewLayout view = (SlidingViewLayout)Element;
+            // The selected panel stays in view on the first draw and after a width change.
             if (_scrollView != null)
-                _scrollView.ScrollTo(0,0);
+                _scrollView.ScrollTo((view.SelectedIndex - 1) * _scrollView.Width, 0);
         }
 
         protected override void OnSizeChanged(int w, int h, int oldw, int oldh)

@@ -132,7 +132,7 @@ namespace Pelbelix.Tests
             Assert.Equal("天津市 市辖区 滨海新区", Current<RegisterViewModel>().CompanyLocation);
 
             Do(register.RegisterCommand);
-            Answer("no"); // registering opens the gallery once more; the photo already uploaded stands
+            Assert.Null(HostSetup.Prompt); // the photo already uploaded stands, the gallery stays shut
             Current<SellerHomeViewModel>();
             Assert.Equal(1, Settings.UserRoleSettings);
             var shop = (await new AccountService().GetMyCarShop()).Value;

@@ -117,7 +117,7 @@ namespace Pelbelix.Tests
             Pick(publish.PushToResourceStatePageCommand, "现货");
             Pick(publish.PushToCarYearPageCommand, "2018");
             Do(publish.PushToCarConfigurePageCommand);
-            var configure = Current<PublishCarSourceConfigureViewModel>();
+            var configure = Current<PublishCarSourceConfigureViewModel>(list => list.CarConfigureList?.Count > 0);
             Do(configure.SelectedCommand, configure.CarConfigureList.First(item => item.Name == "全景天窗"));
             Do(configure.OKCommand);
             Input(publish.PushToGoodsNamePageCommand, name);

@@ -679,7 +679,7 @@ namespace Pelbelix.ViewModels
         /// <returns></returns>
         private async Task RegisterSeller()
         {
-            UploadShopImageCommand.Execute(null);//上传商铺图片
+            if (string.IsNullOrEmpty(ShopImageUrl)) UploadShopImageCommand.Execute(null);//上传商铺图片，已上传的不再选择
             if (ImageData != null)
             {
                 var registerSellerResult = await _service.Register(new User

@@ -237,8 +237,7 @@ static class Api
             if (kind == "1" && known) throw Err("该手机号已注册");
             if (kind == "2" && !known) throw Err("该手机号未注册");
             var purpose = kind switch { "1" => "注册", "2" => "找回密码", "3" => "定制车", "4" => "寻车", _ => "验证" };
-            var code = Random.Shared.Next(1000000).ToString("D6");
-            st.SmsCodes[kind + ":" + phone] = code;
+            var code = st.NewSmsCode(phone, kind);
             Console.WriteLine($"[短信] 发往 {phone}（{purpose}）：您的验证码是 {code}");
             return Done;
         });

@@ -128,6 +128,9 @@ public sealed class Store
     public static string Now => DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
     public static ApiError Err(string message) => new(Failed, message);
 
+    /// <summary>Picks the code to text to the phone for that purpose, in place of any sent before.</summary>
+    public string NewSmsCode(string? phone, string? kind) => SmsCodes[kind + ":" + phone] = Random.Shared.Next(1000000).ToString("D6");
+
     /// <summary>Takes the code texted to the phone for that purpose; any code sent uses it up, and a wrong one is refused.</summary>
     public void UseSmsCode(string? phone, string kind, string? code)
     {

@@ -75,12 +75,7 @@ namespace Pelbelix.Tests
         // Taps the page's button that asks for an SMS code and reads the code the server prints as its text.
         protected static string SmsCode(ICommand send)
         {
-            var was = Console.Out;
-            var output = new StringWriter();
-            Console.SetOut(output);
-            try { Do(send); Until(() => TestServer.PrintedCode(output.ToString()).Length > 0); }
-            finally { Console.SetOut(was); }
-            return TestServer.PrintedCode(output.ToString());
+            return TestServer.PrintedCode(Output(() => Do(send)));
         }
 
         // Picks a photo from the gallery: the host asks for a file and the answer is the file.

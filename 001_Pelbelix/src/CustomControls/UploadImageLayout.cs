@@ -115,13 +115,14 @@ namespace Pelbelix.CustomControls
 
 			// This is ceiling division. 0 photos give 0 rows, 3 give 1 and 4 give 2. A null
 			// ItemSource counts as no photos.
-			int maxRowIndex = ((ItemSource?.Count ?? 0) + 3 - 1) / 3;
+			var items = ItemSource ?? new ObservableCollection<ImageGallery> ();
+			int maxRowIndex = (items.Count + 3 - 1) / 3;
 
 			for (int i = 0; i < maxRowIndex; i++)
 				grid.RowDefinitions.Add (new RowDefinition { Height = new GridLength (ImageCellHeight, GridUnitType.Absolute) });
 
 			int count = 0;
-			foreach (var item in ItemSource ?? new ObservableCollection<ImageGallery> ()) {
+			foreach (var item in items) {
 				var image = new CachedImage() {
 					CacheDuration=TimeSpan.FromDays(SizeConstant.CACHE_DAY_NUM),
 					DownsampleToViewSize=true,

@@ -117,11 +117,9 @@ namespace Pelbelix.Tests
             register = Current<RegisterViewModel>();
             Assert.True(register.IsShowSellerRegisterPage);
             register.PhoneNumber = TestServer.NewPhone();
-            (register.ValidateCode, register.Account, register.Password, register.ConfirmPassword) = (SmsCode(register.SendValidateCodeCommand), "卖家", "pw1234", "pw1234");
+            (register.ValidateCode, register.Account, register.Password, register.ConfirmPassword) = (SmsCode(register.SendValidateCodeCommand) == "000000" ? "111111" : "000000", "卖家", "pw1234", "pw1234");
             (register.ShopName, register.ShopPhone, register.CompanyName) = ("注册测试车行" + register.PhoneNumber, "022-1234", "注册测试公司");
             (register.UnifiedCode, register.LegalPersonName, register.CompanyAddress) = ("91120000MA05A1B2C3", "张三", "保税区1号");
-            PickPhoto(register.UploadShopImageCommand);
-            Assert.StartsWith("http", register.ShopImageUrl);
             HostSetup.Run(() => All(HostSetup.CurrentPage).OfType<Button>().Single(b => b.Text == "选择").SendClicked());
             foreach (var (name, picker) in new[] { ("天津市", typeof(RegisterSelectProvinceViewModel)), ("市辖区", typeof(RegisterSelectCityViewModel)), ("滨海新区", typeof(RegisterSelectDistrictViewModel)) })
             {
@@ -131,6 +129,9 @@ namespace Pelbelix.Tests
             }
             Assert.Equal("天津市 市辖区 滨海新区", Current<RegisterViewModel>().CompanyLocation);
 
+            Assert.Contains("验证码不正确", Output(() => PickPhoto(register.RegisterCommand))); // no photo yet: 注册 asks for one, uploads it, then registers
+            Assert.StartsWith("http", register.ShopImageUrl);
+            register.ValidateCode = await TestServer.SmsCode(register.PhoneNumber, "1");
             Do(register.RegisterCommand);
             Assert.Null(HostSetup.Prompt); // the photo already uploaded stands, the gallery stays shut
             Current<SellerHomeViewModel>();

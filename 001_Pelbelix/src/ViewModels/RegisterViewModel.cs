@@ -679,7 +679,7 @@ namespace Pelbelix.ViewModels
         /// <returns></returns>
         private async Task RegisterSeller()
         {
-            if (string.IsNullOrEmpty(ShopImageUrl)) UploadShopImageCommand.Execute(null);//上传商铺图片，已上传的不再选择
+            if (ImageData == null) await ExecuteUploadShopImageCommand();//上传商铺图片，已选择的不再选择
             if (ImageData != null)
             {
                 var registerSellerResult = await _service.Register(new User
@@ -905,46 +905,51 @@ namespace Pelbelix.ViewModels
             });
         }
 
+        /// <summary>
+        /// 选择并上传商铺图片
+        /// </summary>
+        protected async Task ExecuteUploadShopImageCommand()
+        {
+            //选择图片Service
+            var result = await SelectPicture();
+
+            if (result != null)
+            {
+                if (ImageData != null)
+                {
+                    //添加图片到服务器
+                    var resultPath = await _service.UpLoadImage(ImageData, EnumImageType.商铺头像);
+
+                    if (resultPath.Message != null)
+                        DisplayInfoToast(resultPath.Message);
+
+                    if (resultPath.Value != null)
+                    {
+                        //记录返回路径
+                        ShopImageUrl = resultPath.Value.uri;
+                        return;
+                    }
+                    else
+                    {
+                        if (resultPath.Message != null)
+                            DisplayErrorToast(resultPath.Message);
+                        return;
+                    }
+                }
+                else
+                {
+                    DisplayInfoToast("读取数据出错,请重新上传!");
+                    return;
+                }
+            }
+            DisplayInfoToast("已取消上传");
+        }
+
         public Command UploadShopImageCommand
         {
             get
             {
-                return new Command(async () =>
-                {
-                    //选择图片Service
-                    var result = await SelectPicture();
-
-                    if (result != null)
-                    {
-                        if (ImageData != null)
-                        {
-                            //添加图片到服务器
-                            var resultPath = await _service.UpLoadImage(ImageData, EnumImageType.商铺头像);
-
-                            if (resultPath.Message != null)
-                                DisplayInfoToast(resultPath.Message);
-
-                            if (resultPath.Value != null)
-                            {
-                                //记录返回路径
-                                ShopImageUrl = resultPath.Value.uri;
-                                return;
-                            }
-                            else
-                            {
-                                if (resultPath.Message != null)
-                                    DisplayErrorToast(resultPath.Message);
-                                return;
-                            }
-                        }
-                        else
-                        {
-                            DisplayInfoToast("读取数据出错,请重新上传!");
-                            return;
-                        }
-                    }
-                    DisplayInfoToast("已取消上传");
-                });
+                return new Command(async () => await ExecuteUploadShopImageCommand());
             }
         }
 

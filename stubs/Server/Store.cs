@@ -131,9 +131,11 @@ public sealed class Store
     /// <summary>Picks the code to text to the phone for that purpose, in place of any sent before.</summary>
     public string NewSmsCode(string? phone, string? kind) => SmsCodes[kind + ":" + phone] = Random.Shared.Next(1000000).ToString("D6");
 
-    /// <summary>Takes the code texted to the phone for that purpose; any code sent uses it up, and a wrong one is refused.</summary>
+    /// <summary>Takes the code texted to the phone for that purpose; a wrong one is refused. Registering and resetting use
+    /// the code up on any attempt; customising and seeking keep it through a wrong one.</summary>
     public void UseSmsCode(string? phone, string kind, string? code)
     {
+        if (kind is "3" or "4" && SmsCodes.GetValueOrDefault(kind + ":" + phone) != code) throw Err("验证码不正确");
         if (code == null || !SmsCodes.Remove(kind + ":" + phone, out var sent) || sent != code) throw Err("验证码不正确");
     }
 

@@ -255,9 +255,10 @@ namespace Pelbelix.Tests
             find.CustomizeFactor.CustomizeCarUserName = "定制人";
             find.CustomizeFactor.CustomizeCarPhoneNumber = "13900002222";
             Says(MessageConstant.TEXT_WARNING_VALIDATECODE, () => Do(find.SaveAndSubmitCommand));
-            find.ValidateCode = "000000" == SmsCode(find.SendValidateCodeCommand) ? "111111" : "000000";
+            var code = SmsCode(find.SendValidateCodeCommand);
+            find.ValidateCode = "000000" == code ? "111111" : "000000";
             Says("验证码不正确", () => Do(find.SaveAndSubmitCommand));
-            find.ValidateCode = await TestServer.SmsCode("13900002222", "3"); // the wrong code used up the one sent
+            find.ValidateCode = code; // a typo leaves the code sent usable
             Do(find.SaveAndSubmitCommand);
             Until(() => new AccountService().GetMyCustomizeitems(EnumCustomizeType.全部, 1, 20).Result.Value.Count == 1);
 

@@ -87,10 +87,10 @@ namespace Pelbelix.Models
 		[ JsonProperty(PropertyName = "is_checked" ) ]
 		public string IsChecked
 		{
-			get {  return isSelected; }
+			get {  return isChecked; }
 			set
-			{ if (string.Equals (isSelected, value, StringComparison.Ordinal)) { return; } 
-				isSelected = value;
+			{ if (string.Equals (isChecked, value, StringComparison.Ordinal)) { return; } 
+				isChecked = value;
 				// IsSelected is computed from IsChecked and has no setter of its own, so this is
 				// its only notification.
 				OnPropertyChanged ("IsSelected");
@@ -115,7 +115,7 @@ namespace Pelbelix.Models
 
 		#region Private Variables
 		[ DebuggerBrowsable (DebuggerBrowsableState.Never) ]
-		private string id, name, imageUrl, isSelected = "0", wrd;
+		private string id, name, imageUrl, isChecked = "0", wrd;
 		#endregion
 	}
 }

@@ -28,7 +28,7 @@ namespace Pelbelix.ViewModels
         private readonly IAccountService _service;
         private readonly ICarService _car_service;
 
-        private CarSourceItem cdr;
+        private CarSourceItem carSource;
         /// <summary>
         /// ShopName is built from CarSource, so replacing the whole object must also raise
         /// ShopName. Changing a single property of CarSource goes through CarSourceItem's own
@@ -36,26 +36,26 @@ namespace Pelbelix.ViewModels
         /// </summary>
         public CarSourceItem CarSource
         {
-            get { return cdr; }
+            get { return carSource; }
             set
             {
-                if (cdr == value)
+                if (carSource == value)
                     return;
-                cdr = value;
+                carSource = value;
                 NotifyPropertyChanged("ShopName");
                 NotifyPropertyChanged("CarSource");
             }
         }
 
-        private bool cds;
+        private bool isShowProcedure;
         public bool IsShowProcedure
         {
-            get { return cds; }
+            get { return isShowProcedure; }
             set
             {
-                if (cds == value)
+                if (isShowProcedure == value)
                     return;
-                cds = value;
+                isShowProcedure = value;
                 NotifyPropertyChanged("IsShowProcedure");
             }
         }
@@ -153,14 +153,14 @@ namespace Pelbelix.ViewModels
             CarSource.ArrivalTime = DateTime.MinValue.ToString("yyyy-MM-dd");
         }
 
-        private byte[] cdt;
+        private byte[] imageData;
         public byte[] ImageData
         {
-            get { return cdt; }
+            get { return imageData; }
             set
             {
                 // Holds the resized bytes of the last picked photo. It is replaced on every pick.
-                cdt = value;
+                imageData = value;
                 NotifyPropertyChanged();
             }
         }

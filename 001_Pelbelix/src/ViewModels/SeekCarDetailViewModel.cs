@@ -12,13 +12,13 @@ namespace Pelbelix.ViewModels
 			this.Title = "寻车详情";
 		}
 
-		private MyCustomizeItem dzt;
+		private MyCustomizeItem seekCarFactor;
 
 		public MyCustomizeItem SeekCarFactor
 		{
-			get { return dzt; }
+			get { return seekCarFactor; }
 			// Reassigning the same item returns early, so no change notification fires.
-			set { if (dzt == value) return; dzt = value; NotifyPropertyChanged(); }
+			set { if (seekCarFactor == value) return; seekCarFactor = value; NotifyPropertyChanged(); }
 		}
 	}
 }

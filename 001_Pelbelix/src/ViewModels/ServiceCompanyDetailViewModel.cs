@@ -15,7 +15,7 @@ namespace Pelbelix.ViewModels
     {
         private readonly ICompanyService _service;
         WebItem webItem = null;
-        private string csr;
+        private string content;
 
         public ServiceCompanyDetailViewModel()
 		{
@@ -40,13 +40,13 @@ namespace Pelbelix.ViewModels
 
         public string Content
         {
-            get { return csr; }
+            get { return content; }
             set
             {
                 // Equal text raises no change notification.
-                if (string.Equals(csr, value))
+                if (string.Equals(content, value))
                     return;
-                csr = value;
+                content = value;
                 NotifyPropertyChanged("Content");
             }
         }

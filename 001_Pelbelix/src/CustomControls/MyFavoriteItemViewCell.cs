@@ -129,7 +129,7 @@ namespace Pelbelix.CustomControls
 			_price.SetBinding<MyFavoriteItem> (Label.TextProperty, arg => arg.Price);
 
 			// Unit text after the price comes from MessageConstant.TEXT_PRICE_UNIT.
-			var dunhaoLabel = new Label {
+			var unitLabel = new Label {
 				FontSize = Device.OnPlatform<int> (13, 13, 13),
 				TextColor = ColorConstant.THEME_GRAY_TEXT_COLOR,
 				Text = MessageConstant.TEXT_PRICE_UNIT,
@@ -145,7 +145,7 @@ namespace Pelbelix.CustomControls
 				Padding = 0,
 				Children = {
 					_price,
-					dunhaoLabel}
+					unitLabel}
 			};
 
 			// Downsampling to the view size keeps decoded bitmaps small while the list scrolls.

@@ -100,7 +100,7 @@ namespace Pelbelix.CustomControls
 
 			// The price unit is fixed text, not bound, so every cell shows the same unit after the
 			// price.
-			var testliabFormat = new Label {
+			var unitLabel = new Label {
 				FontSize =  Device.OnPlatform ((int)SizeConstant.INDIR_CELL_PRICE_UNIT_FONTSIZE_IOS, (int)SizeConstant.INDIR_CELL_PRICE_UNIT_FONTSIZE_ANDROID, (int)SizeConstant.INDIR_CELL_PRICE_UNIT_FONTSIZE_WP),
 				TextColor =  ColorConstant.THEME_GRAY_TEXT_COLOR,
 				Text = MessageConstant.TEXT_PRICE_UNIT,
@@ -116,7 +116,7 @@ namespace Pelbelix.CustomControls
 				Padding = 0,
 				Children = {
 					_price,
-					testliabFormat
+					unitLabel
 				}
 			};
 
@@ -136,7 +136,7 @@ namespace Pelbelix.CustomControls
 			// is 132 and the text column is 198. The rows add up to 1+5+25+24+25+24+5+1 = 110,
 			// which matches HeightRequest, so a change to a row height needs the same change
 			// there.
-			var stackLayout = new Grid {
+			var grid = new Grid {
 				RowSpacing = 0,
 				ColumnSpacing = 0,
 				HeightRequest = 110,
@@ -165,23 +165,23 @@ namespace Pelbelix.CustomControls
 				Color = ColorConstant.SPLIT_LINE_FIRST_COLOR
 			};
 			// The top border fills the 1-unit row 0 across all five columns.
-			stackLayout.Children.Add (firstTopBorderLine, 0, 0);
+			grid.Children.Add (firstTopBorderLine, 0, 0);
 			Grid.SetColumnSpan (firstTopBorderLine, 5);
 			// The image starts at row 2 and spans the title, tags, detail and price rows
 			// (25+24+25+24 = 98 units).
-			stackLayout.Children.Add (_image, 1, 2);
+			grid.Children.Add (_image, 1, 2);
 			Grid.SetRowSpan (_image, 4);
-			stackLayout.Children.Add (_title, 3, 2);
-			stackLayout.Children.Add (_tags, 3, 3);
-			stackLayout.Children.Add (_detail, 3, 4);
-			stackLayout.Children.Add (priceContainer, 3, 5);
+			grid.Children.Add (_title, 3, 2);
+			grid.Children.Add (_tags, 3, 3);
+			grid.Children.Add (_detail, 3, 4);
+			grid.Children.Add (priceContainer, 3, 5);
 
 			var firstBottomBorderLine = new BoxView {
 				HeightRequest = 1,
 				Color = ColorConstant.SPLIT_LINE_FIRST_COLOR
 			};
 			// Row 7 is the last 1-unit row, which mirrors the top border.
-			stackLayout.Children.Add (firstBottomBorderLine, 0, 7);
+			grid.Children.Add (firstBottomBorderLine, 0, 7);
 			Grid.SetColumnSpan (firstBottomBorderLine, 5);
 
 			// The 5-unit top padding in the page colour leaves a gap between cells. The total
@@ -195,7 +195,7 @@ namespace Pelbelix.CustomControls
 				BackgroundColor = ColorConstant.PAGE_BG_COLOR ,
 				Children =
 				{
-					stackLayout
+					grid
 				}
 			};
 			this.View = container;

@@ -34,20 +34,20 @@ namespace Pelbelix.ViewModels
 
         private readonly IFindCarService _service;
 
-        private ObservableCollection<FactorItem> originalBrandItemList;
+        private ObservableCollection<FactorItem> exteriorColorItemList;
         public ObservableCollection<FactorItem> ExteriorColorItemList
         {
             get
             {
-                return originalBrandItemList;
+                return exteriorColorItemList;
             }
             set
             {
                 // Assigning the same instance raises no change notification.
-                if (originalBrandItemList == value)
+                if (exteriorColorItemList == value)
                     return;
 
-                originalBrandItemList = value;
+                exteriorColorItemList = value;
                 NotifyPropertyChanged("ExteriorColorItemList");
             }
         }
@@ -68,11 +68,11 @@ namespace Pelbelix.ViewModels
                         this.IsBusy = true;
 
                         // If the parameter is not a FactorItem, null is sent.
-                        var _brand = (obj as FactorItem);
+                        var item = (obj as FactorItem);
 
                         // Subscribers run inside Send, so the search screen has the colour before
                         // the pop starts.
-                        MessagingCenter.Send(this, MessageConstant.MSG_ID_FINDCAR_EXTERIORCOLOR, _brand);
+                        MessagingCenter.Send(this, MessageConstant.MSG_ID_FINDCAR_EXTERIORCOLOR, item);
 
                         await Navigation.PopAsync();
 

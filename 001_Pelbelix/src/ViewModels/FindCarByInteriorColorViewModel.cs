@@ -34,20 +34,20 @@ namespace Pelbelix.ViewModels
 
         private readonly IFindCarService _service;
 
-        private ObservableCollection<FactorItem> originalBrandItemList;
+        private ObservableCollection<FactorItem> interiorColorItemList;
         public ObservableCollection<FactorItem> InteriorColorItemList
         {
             get
             {
-                return originalBrandItemList;
+                return interiorColorItemList;
             }
             set
             {
                 // Assigning the same instance raises no change notification.
-                if (originalBrandItemList == value)
+                if (interiorColorItemList == value)
                     return;
 
-                originalBrandItemList = value;
+                interiorColorItemList = value;
                 NotifyPropertyChanged("InteriorColorItemList");
             }
         }
@@ -68,11 +68,11 @@ namespace Pelbelix.ViewModels
                         this.IsBusy = true;
 
                         // If the parameter is not a FactorItem, null is sent.
-                        var _brand = (obj as FactorItem);
+                        var item = (obj as FactorItem);
 
                         // Subscribers run inside Send, so the search screen has the colour before
                         // the pop starts.
-                        MessagingCenter.Send(this, MessageConstant.MSG_ID_FINDCAR_INTERIORCOLOR, _brand);
+                        MessagingCenter.Send(this, MessageConstant.MSG_ID_FINDCAR_INTERIORCOLOR, item);
 
                         await Navigation.PopAsync();
 

@@ -58,10 +58,10 @@ namespace Pelbelix.ViewModels
                 {
                     // The device is resolved on each tap. If the platform has no phone service,
                     // the tap does nothing.
-                    var Device = Resolver.Resolve<IDevice>();
-                    if (Device.PhoneService != null)
+                    var device = Resolver.Resolve<IDevice>();
+                    if (device.PhoneService != null)
                     {
-                        Device.PhoneService.DialNumber(this.Telephone);
+                        device.PhoneService.DialNumber(this.Telephone);
                     }
                 }));
             }

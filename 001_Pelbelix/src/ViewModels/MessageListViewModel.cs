@@ -27,16 +27,16 @@ namespace Pelbelix.ViewModels
 			}
 		}
 				
-		ObservableCollection<MessageItem> ordList;
+		ObservableCollection<MessageItem> messageList;
 
 		public ObservableCollection<MessageItem> MessageList
 		{
-			get { return ordList; }
+			get { return messageList; }
 			set
 			{
-				if (ordList == value)
+				if (messageList == value)
 					return;
-				ordList = value;
+				messageList = value;
 				NotifyPropertyChanged("MessageList");
 			}
 		}
@@ -104,8 +104,7 @@ namespace Pelbelix.ViewModels
 			{
 				try
 				{
-					ObservableCollection<MessageItem> messageList = new ObservableCollection<MessageItem>(await LoadMessageList());
-					this.MessageList = messageList;
+					this.MessageList = new ObservableCollection<MessageItem>(await LoadMessageList());
 				}
 				catch (Exception ex)
 				{

@@ -237,12 +237,8 @@ namespace Pelbelix.ViewModels
         /// </summary>
         public async Task<List<MyCustomizeItem>> GetMySeekCarItems()
         {
-            List<MyCustomizeItem> mysections = null;
-            ServiceResponse<List<MyCustomizeItem>> adsResponse;
-            adsResponse = await _service.GetMySeekCaritems(SelectedCustomizeType, PageNumber, _page_size);
-            mysections = adsResponse.Value;
-
-            return mysections;
+            ServiceResponse<List<MyCustomizeItem>> response = await _service.GetMySeekCaritems(SelectedCustomizeType, PageNumber, _page_size);
+            return response.Value;
         }
     
         public MySeekCarListViewModel()

@@ -170,10 +170,10 @@ namespace Pelbelix.ViewModels {
         }
 
         public async Task GetCarConfigureList() {
-            var firstTask = await _server.GetCarConfigureList(SelectedCarBrand, GoodsId);
+            var goodsResult = await _server.GetCarConfigureList(SelectedCarBrand, GoodsId);
             // If the goods-specific lookup fails, the brand's general config is fetched instead;
             // the checks below apply to whichever result is kept.
-            var result = (firstTask.ErrorCode == null ? firstTask : await _server.GetCarConfigureList(SelectedCarBrand));
+            var result = (goodsResult.ErrorCode == null ? goodsResult : await _server.GetCarConfigureList(SelectedCarBrand));
    
             if (result == null
                 || result.Value == null || result.Value.personAttr == null

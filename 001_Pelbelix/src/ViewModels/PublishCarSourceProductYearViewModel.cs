@@ -14,7 +14,7 @@ namespace Pelbelix.ViewModels
     public class PublishCarSourceProductYearViewModel : BaseViewModel
     {
         private readonly IFindCarService _server;
-        private ObservableCollection<FactorItem> _importSpecList;
+        private ObservableCollection<FactorItem> _productYearItemList;
         private Command _selectedCommand;
 
         public PublishCarSourceProductYearViewModel()
@@ -22,20 +22,20 @@ namespace Pelbelix.ViewModels
             _server = Resolver.Resolve<IFindCarService>();
 
             Title = MessageConstant.TEXT_PUBLISH_PRODUCT_YEAR;
-            // Not awaited: ImportSpecList stays null until the service returns years.
+            // Not awaited: ProductYearItemList stays null until the service returns years.
             Task.Factory.StartNew(async () => { await GetProductYearList(); });
         }
 
-        public ObservableCollection<FactorItem> ImportSpecList
+        public ObservableCollection<FactorItem> ProductYearItemList
         {
-            get { return _importSpecList; }
+            get { return _productYearItemList; }
             set
             {
-                if (ReferenceEquals(_importSpecList, value))
+                if (ReferenceEquals(_productYearItemList, value))
                     return;
 
-                _importSpecList = value;
-                NotifyPropertyChanged("ImportSpecList");
+                _productYearItemList = value;
+                NotifyPropertyChanged("ProductYearItemList");
             }
         }
 
@@ -67,13 +67,13 @@ namespace Pelbelix.ViewModels
         {
             var result = await _server.GetCarProductYearList();
 
-            // On failure or an empty list, ImportSpecList is never assigned and stays null.
+            // On failure or an empty list, ProductYearItemList is never assigned and stays null.
             if (result == null || result.ErrorCode != null || result.Value.Count <= 0)
                 return;
 
             // Copies the years into a new collection so the setter's reference check notifies the
             // view.
-            ImportSpecList = new ObservableCollection<FactorItem>(result.Value);
+            ProductYearItemList = new ObservableCollection<FactorItem>(result.Value);
         }
     }
 }

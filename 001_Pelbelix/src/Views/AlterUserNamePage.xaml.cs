@@ -29,12 +29,12 @@ namespace Pelbelix.Views
                 FontSize = SizeConstant.NVABAR_BUTTON_FONT_SIZE,
             };
 
-            TapGestureRecognizer rescueResultTap = new TapGestureRecognizer();
+            TapGestureRecognizer saveRightTap = new TapGestureRecognizer();
             // The path is resolved against the binding context the label passes down to its
             // recognizers, so the view model must expose TappedCommand. A missing property makes
             // taps do nothing, without error.
-            rescueResultTap.SetBinding(TapGestureRecognizer.CommandProperty, "TappedCommand");
-            saveRightLabel.GestureRecognizers.Add(rescueResultTap);
+            saveRightTap.SetBinding(TapGestureRecognizer.CommandProperty, "TappedCommand");
+            saveRightLabel.GestureRecognizers.Add(saveRightTap);
 
             NavTop.RightContainer.Children.Add(saveRightLabel);
             #endregion

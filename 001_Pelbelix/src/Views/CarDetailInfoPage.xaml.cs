@@ -14,10 +14,10 @@ namespace Pelbelix.Views
 
 		public void Scrolled (object o, Rectangle r)
 		{
-			// BindingContext must implement ICarDetailEvent, or df is null.
-			ICarDetailEvent df = BindingContext as ICarDetailEvent;
+			// BindingContext must implement ICarDetailEvent, or carDetailEvent is null.
+			ICarDetailEvent carDetailEvent = BindingContext as ICarDetailEvent;
 
-			df.Scrolled (o, r);
+			carDetailEvent.Scrolled (o, r);
 		}
 	}
 }

@@ -14,19 +14,19 @@ namespace Pelbelix.Views
         }
 
 		public void EditorCompleted (object sender, EventArgs e) {
-			string test = reportEditor.Text;
+			string text = reportEditor.Text;
 			// The hint is stored as Text, which is bound to AccountFeedback, so the bound value
 			// equals the hint while empty.
-			if (string.IsNullOrEmpty (test) || test == MessageConstant.TEXT_PLACEHOLDER_REPORT) {
+			if (string.IsNullOrEmpty (text) || text == MessageConstant.TEXT_PLACEHOLDER_REPORT) {
 				reportEditor.Text = MessageConstant.TEXT_PLACEHOLDER_REPORT;
 				reportEditor.TextColor = ColorConstant.NAVBAR_BOTTOM_GRAY_TEXT;
 			}
 		}
 
 		public void EditorFocused (object sender, EventArgs e) {
-			string test = reportEditor.Text;
+			string text = reportEditor.Text;
 			// Clear only the exact hint so typed text stays.
-			if (test == MessageConstant.TEXT_PLACEHOLDER_REPORT) {
+			if (text == MessageConstant.TEXT_PLACEHOLDER_REPORT) {
 				reportEditor.Text = string.Empty;
 				reportEditor.TextColor = Color.Black;
 			}

@@ -57,8 +57,8 @@ namespace Pelbelix.Views
             // String-path binding: the path must match the view model property name exactly,
             // because a misspelling gets no compile-time check, unlike the lambda bindings.
             allBox.SetBinding(BoxView.IsVisibleProperty, "AllBoxShow");
-            var AllItemSetFactor = new TapGestureRecognizer();
-            AllItemSetFactor.Command = new Command(() =>
+            var allTap = new TapGestureRecognizer();
+            allTap.Command = new Command(() =>
                 {
                     _viewModel.CustomizeTypeSelectedCommand.Execute(EnumCustomizeType.全部);
                 });
@@ -71,7 +71,7 @@ namespace Pelbelix.Views
             };
             // The recognizer sits on the stack so that taps anywhere in the tab area count, not
             // only on the text.
-            allStack.GestureRecognizers.Add(AllItemSetFactor);
+            allStack.GestureRecognizers.Add(allTap);
             grid.Children.Add(allStack, 0, 0);
 
             var pending = new Label
@@ -93,8 +93,8 @@ namespace Pelbelix.Views
                 HorizontalOptions = LayoutOptions.Center,
             };
             pendingBox.SetBinding(BoxView.IsVisibleProperty, "PendingBoxShow");
-            var pendingItemSetFactor = new TapGestureRecognizer();
-            pendingItemSetFactor.Command = new Command(() =>
+            var pendingTap = new TapGestureRecognizer();
+            pendingTap.Command = new Command(() =>
                 {
                     _viewModel.CustomizeTypeSelectedCommand.Execute(EnumCustomizeType.待审核);
                 });
@@ -105,7 +105,7 @@ namespace Pelbelix.Views
                 BackgroundColor = Color.White,
                 Orientation = StackOrientation.Vertical
             };
-            pendingStack.GestureRecognizers.Add(pendingItemSetFactor);
+            pendingStack.GestureRecognizers.Add(pendingTap);
             grid.Children.Add(pendingStack, 1, 0);
 
             var passed = new Label
@@ -127,8 +127,8 @@ namespace Pelbelix.Views
                 HorizontalOptions = LayoutOptions.Center,
             };
             passedBox.SetBinding(BoxView.IsVisibleProperty, "PassedBoxShow");
-            var passedItemSetFactor = new TapGestureRecognizer();
-            passedItemSetFactor.Command = new Command(() =>
+            var passedTap = new TapGestureRecognizer();
+            passedTap.Command = new Command(() =>
                 {
                     _viewModel.CustomizeTypeSelectedCommand.Execute(EnumCustomizeType.已通过);
                 });
@@ -139,7 +139,7 @@ namespace Pelbelix.Views
                 BackgroundColor = Color.White,
                 Orientation = StackOrientation.Vertical
             };
-            passedStack.GestureRecognizers.Add(passedItemSetFactor);
+            passedStack.GestureRecognizers.Add(passedTap);
             grid.Children.Add(passedStack, 2, 0);
 
             var listView = new ListView()

@@ -32,8 +32,8 @@ namespace Pelbelix.Views
         /// </summary>
         public static readonly BindableProperty ItemSourceProperty =
 				BindableProperty.Create<NavBottomView, IList<NavBottomViewModel>> (nav => nav.ItemSource, default(IList<NavBottomViewModel>), BindingMode.TwoWay, null, null, (BindableObject bindable, IList<NavBottomViewModel> oldvalue, IList<NavBottomViewModel>  newValue) => {
-					var avl = (NavBottomView)bindable;
-					avl.ItemSource = newValue;
+					var nav = (NavBottomView)bindable;
+					nav.ItemSource = newValue;
                 });
 
         public IList<NavBottomViewModel> ItemSource

@@ -46,7 +46,7 @@ namespace Pelbelix.Views
                 {
                     SetValue(BackCommandProperty, value);
                     // Tapping the back area runs this command through the tap recognizer.
-                    this.BackLabel.Command = value;
+                    this.BackTap.Command = value;
                     OnPropertyChanged("BackCommand");
                 }
             }

@@ -165,7 +165,7 @@ namespace Pelbelix.CustomControls
 			set {
 				// Reference comparison: the same instance skips the set, but an equal yet separate
 				// Car is still stored.
-				if ((object)ItemSource == (object)value) {
+				if (ItemSource == value) {
 					return;
 				}
 				SetValue (ItemSourceProperty, value);

@@ -25,7 +25,7 @@ namespace Pelbelix.CustomControls
 				BackgroundColor = ColorConstant.BUTTON_INSIDE_COLOR,
 				FontSize =12,
 				WidthRequest=80,
-				HeightRequest=(int)Device.OnPlatform<int>(30,30,30),
+				HeightRequest=Device.OnPlatform<int>(30,30,30),
 				VerticalOptions=LayoutOptions.EndAndExpand,
 				HorizontalOptions=LayoutOptions.EndAndExpand,
 				Text= MessageConstant.TEXT_EDIT_CAR_SOURCE,
@@ -105,7 +105,7 @@ namespace Pelbelix.CustomControls
 			var sl = new StackLayout {
 				Padding=new Thickness (0, 10, 0, 0),
 				Spacing=0,
-				HeightRequest =(int) Device.OnPlatform<int>(128,128,128),
+				HeightRequest = Device.OnPlatform<int>(128,128,128),
 				Orientation=StackOrientation.Horizontal,
 				BackgroundColor=ColorConstant.PAGE_BG_COLOR,
 				Children ={ gv }

@@ -136,12 +136,9 @@ namespace Pelbelix.NetWork
         /// </summary>
         public static async Task<string> GetAsyncString(this HttpClient client, string url) 
         {
-            string result = null;
             var httpRequestMessage = new CustomHttpRequest(HttpMethod.Get, url);
             HttpResponseMessage response = client.SendAsync(httpRequestMessage).Result;
-            var responseJson = await response.Content.ReadAsStringAsync();
-            result = responseJson;
-            return result;
+            return await response.Content.ReadAsStringAsync();
         }
 
     }

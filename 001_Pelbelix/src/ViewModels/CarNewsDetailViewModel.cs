@@ -36,8 +36,7 @@ namespace Pelbelix.ViewModels
                 // Screen height minus the nav bar, minus 1, minus 20 on iOS only. The OnPlatform
                 // arguments are ordered iOS, Android, WinPhone. With a 667 screen and a 44 bar,
                 // iOS gets 602 and Android gets 622.
-                double result = Utility.SCREEN_HEIGHT - SizeConstant.NAVBAR_HEIGHT - 1 - Device.OnPlatform<double>(20, 0, 0);
-                return result;
+                return Utility.SCREEN_HEIGHT - SizeConstant.NAVBAR_HEIGHT - 1 - Device.OnPlatform<double>(20, 0, 0);
             }
         }
         public string Content

@@ -277,7 +277,6 @@ namespace Pelbelix.ViewModels
 		/// </summary>
 		bool IsValid()
 		{
-			var m = true;
 			if (SelectedAddress == null)
 			{
 				DisplayWarningToast("请选择收货地址！");
@@ -296,7 +295,7 @@ namespace Pelbelix.ViewModels
 				return false;
 			}
 
-			return m;
+			return true;
 		}
 
 		public Command SubmitOrderCommand

@@ -70,7 +70,7 @@ namespace Pelbelix.ViewModels
             get { return selectedCarBrand; }
             set
             {
-                if (string.Equals(this.selectedCarBrand, (string)value, StringComparison.OrdinalIgnoreCase))
+                if (string.Equals(this.selectedCarBrand, value, StringComparison.OrdinalIgnoreCase))
                     return;
                 this.selectedCarBrand = value;
                 this.NotifyPropertyChanged();
@@ -82,7 +82,7 @@ namespace Pelbelix.ViewModels
             get { return rightText; }
             set
             {
-                if (string.Equals(this.rightText, (string)value, StringComparison.OrdinalIgnoreCase))
+                if (string.Equals(this.rightText, value, StringComparison.OrdinalIgnoreCase))
                     return;
                 this.rightText = value;
                 // The command is rebound whenever the label changes.
@@ -123,7 +123,7 @@ namespace Pelbelix.ViewModels
             {
                 // Built once and cached, unlike the other commands, so every tap shares one IsBusy
                 // guard.
-                return this.selectedCommand ?? (this.selectedCommand = new Command((Action<object>)(obj =>
+                return this.selectedCommand ?? (this.selectedCommand = new Command(obj =>
                 {
                     // Taps that arrive while IsBusy is set are dropped.
                     if (IsBusy) return;
@@ -131,7 +131,7 @@ namespace Pelbelix.ViewModels
                     var item = obj as FactorItem;
                     item.IsChecked = item.IsSelected ? "0" : "10";
                     IsBusy = false;
-                })));
+                }));
             }
         }
 

@@ -26,8 +26,7 @@ namespace Pelbelix.ViewModels
         {
             get
             {
-                string title = "查找结果";
-                return title;
+                return "查找结果";
             }
         }
 

@@ -227,8 +227,7 @@ namespace Pelbelix.ViewModels
             var res = await _order_service.GetMySellingOrderItemList((int)CurrentTab, PageNumber, _page_size);
             // A null Value is treated as an empty list. This lets callers build an
             // ObservableCollection from the result without a null check.
-            var list = res.Value ?? new List<MyOrderItem>();
-            return list;
+            return res.Value ?? new List<MyOrderItem>();
         }
 
         public async Task ProcessOrder(MyOrderItem item)

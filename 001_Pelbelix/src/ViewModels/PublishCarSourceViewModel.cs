@@ -663,7 +663,6 @@ namespace Pelbelix.ViewModels
         /// <returns></returns>
         bool IsValid()
         {
-            bool isValid = true;
             if(string.IsNullOrEmpty(CarSource.GoodsName))
             {
                 DisplayWarningToast("商品名称不能为空!");
@@ -746,7 +745,7 @@ namespace Pelbelix.ViewModels
                 DisplayWarningToast("请上传车源图片!");
                 return false;
             }
-            return isValid;
+            return true;
         }
         private Command publishCarSourceCommand;
         public Command PublishCarSourceCommand

@@ -145,8 +145,6 @@ namespace Pelbelix.ViewModels
 		/// </summary>
 		private bool IsValidateInput()
 		{
-			bool isValid = true;
-
 			if (string.IsNullOrEmpty(Address.UserName))
 			{
 				DisplayWarningToast("姓名不能为空！");
@@ -173,7 +171,7 @@ namespace Pelbelix.ViewModels
 				return false;
 			}
 
-			return isValid;
+			return true;
 		}
 
 		public Command DeleteCommand

@@ -84,8 +84,7 @@ namespace Pelbelix.ViewModels
 				// The list is refilled only on a valid result. Clearing first stops repeated loads
 				// from duplicating entries, and a failed load leaves the old list.
 				BookTimesList.Clear();
-				var tempData = dat.Value;
-				foreach (var current in tempData)
+				foreach (var current in dat.Value)
 				{
 					BookTimesList.Add(new FactorItem()
 						{

@@ -92,8 +92,7 @@ namespace Pelbelix.Views
 			// Each call of the factory builds a new MyCustomizeItemViewCell, so rows never share a
 			// cell instance.
 			return new DataTemplate (() => {
-				var viewCell = new MyCustomizeItemViewCell ();
-				return viewCell;
+				return new MyCustomizeItemViewCell ();
 			});
 		}
     }

@@ -46,7 +46,7 @@ namespace Pelbelix
             }
             else
             {
-                if (Settings.UserRoleSettings == 0)
+                if (Settings.UserRoleSettings == (int)EnumUserRole.Buyer)
                     MainPage = new NavigationPage(ViewFactory.CreatePage<BuyerHomeViewModel, BuyerHomePage>());
                 else
                     MainPage = new NavigationPage(ViewFactory.CreatePage<SellerHomeViewModel, SellerHomePage>());
@@ -68,7 +68,7 @@ namespace Pelbelix
                     Navigation.InsertPageBefore(ViewFactory.CreatePage<LandingViewModel, LandingPage>(),Navigation.NavigationStack[0]);
                     // Role 0 pops straight to the landing page. Any other role first repeats the
                     // login request with the stored user id.
-                    if (Settings.UserRoleSettings == 0)
+                    if (Settings.UserRoleSettings == (int)EnumUserRole.Buyer)
                        await Navigation.PopToRootAsync();
                     else
                     {

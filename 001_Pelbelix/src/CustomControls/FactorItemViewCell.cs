@@ -41,7 +41,7 @@ namespace Pelbelix.CustomControls
 				},
 
 				RowDefinitions = {
-					new RowDefinition{Height=new GridLength(64, GridUnitType.Absolute)}
+					new RowDefinition{Height=new GridLength(SizeConstant.BRAND_CELL_HEIGHT, GridUnitType.Absolute)}
 				}
 			};
 

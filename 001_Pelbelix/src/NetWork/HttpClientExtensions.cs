@@ -27,7 +27,7 @@ namespace Pelbelix.NetWork
             ServiceResponse<T> result = new ServiceResponse<T>();
             result.Status = response.StatusCode;
             var values = JsonConvert.DeserializeObject<Dictionary<string, object>>(responseJson);
-            if ("000000".Equals(values["returnCode"].ToString()))
+            if (AppConstant.ServerSuccessCode.Equals(values["returnCode"].ToString()))
             {
                 // For Boolean callers the success code alone is the answer, so returnData is never
                 // read.

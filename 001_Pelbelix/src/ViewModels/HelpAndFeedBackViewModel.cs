@@ -20,7 +20,7 @@ namespace Pelbelix.ViewModels
         {
             Title = MessageConstant.TITLE_HELP_FEEDBACK;
             AccountFeedback = MessageConstant.TEXT_PLACEHOLDER_FEEDBACK;
-            Telephone = "400-000-0000";
+            Telephone = AppConstant.COMPANY_TELEPHONE;
             _service = Resolver.Resolve<IAccountService>();
         }
 

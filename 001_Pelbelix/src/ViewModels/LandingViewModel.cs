@@ -28,7 +28,7 @@ namespace Pelbelix.ViewModels
 
         public LandingViewModel()
         {
-            Telephone = MessageConstant.LANDING_TELEPHONE + "400-000-0000";
+            Telephone = MessageConstant.LANDING_TELEPHONE + AppConstant.COMPANY_TELEPHONE;
             QQNumber = "QQ:100000000";
 
             _geolocator = Resolver.Resolve<IGeolocator>();

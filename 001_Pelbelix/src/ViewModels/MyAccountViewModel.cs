@@ -26,7 +26,7 @@ namespace Pelbelix.ViewModels
             // Role 0 shows the buyer grid, and every other value, not only 1, shows the seller
             // grid. This runs only once, so a role change in Settings is not seen until a new
             // instance is built.
-            if (Settings.UserRoleSettings == 0)
+            if (Settings.UserRoleSettings == (int)EnumUserRole.Buyer)
             {
                 this.ShowBuyerGrid = true;
                 this.ShowSellerGrid = false;
@@ -359,7 +359,7 @@ namespace Pelbelix.ViewModels
                  borderSource.Add(new NavBottomViewModel { Title = "首页", ImageSource = "Images/Home/home", NavPage = EnumPage.BuyerHomePage, IsSelected = false });
                  // Only role 1 gets the service tab. Any other role gets the news tab, including
                  // values above 1 that the constructor treats as seller.
-                 if (Settings.UserRoleSettings == 1)
+                 if (Settings.UserRoleSettings == (int)EnumUserRole.Seller)
                  {
                      //服务
                      borderSource.Add(new NavBottomViewModel { Title = MessageConstant.HOME_OTHER, ImageSource = "Images/Home/qita_bottom", NavPage = EnumPage.ServicePage, IsSelected = false });

@@ -20,7 +20,7 @@ namespace Pelbelix.ViewModels
 		{
 			Title = MessageConstant.TEXT_TITLE_REPORT;
 			AccountFeedback = MessageConstant.TEXT_PLACEHOLDER_REPORT;
-			Telephone = "400-000-0000";
+			Telephone = AppConstant.COMPANY_TELEPHONE;
 			_service = Resolver.Resolve<IAccountService> ();
 		}
 		#endregion

@@ -62,9 +62,9 @@ namespace Pelbelix.ViewModels
 
             EnableFetchCode = true;
             Title = MessageConstant.TEXT_TITLE_REGISTER;
-            Telephone = "400-000-0000";
+            Telephone = AppConstant.COMPANY_TELEPHONE;
 
-            IsShowBuyerRegisterPage = UserRole == 0 ? true : false;
+            IsShowBuyerRegisterPage = UserRole == (int)EnumUserRole.Buyer ? true : false;
             IsShowSellerRegisterPage = !IsShowBuyerRegisterPage;
 
             ShopImageUrl = "Images/Account/shopimagesupload";

@@ -26,7 +26,7 @@ namespace Pelbelix.Tests
             for (int i = 0; i < count; i++)
                 await new CarService().PublishCarSource(new CarSourceItem
                 {
-                    GoodsName = "订购测试" + i, SellerPrice = "60", IsSaleId = isSale, BrandId = "1", CarsCommandId = "11", CarResourceId = "4",
+                    GoodsName = "订购测试" + i, SellerPrice = "60", IsSaleId = isSale, BrandId = "1", CarsCommonId = "11", CarResourceId = "4",
                     CarYearId = "2018", OcolorId = "1", IcolorId = "4", OilTypeId = "0", ResourceStateId = "1", GoodsPort = "天津港"
                 });
             return ((await new CarService().GetShopCars(0, 1, 30)).Value.Cars.Select(c => c.Id).ToList(), Settings.TokenSettings);

@@ -35,7 +35,7 @@ namespace Pelbelix.Tests
             for (var i = 1; i <= 21; i++)
                 await new CarService().PublishCarSource(new CarSourceItem
                 {
-                    GoodsName = Name + i, SellerPrice = (50 + i).ToString(), BrandId = "1", CarsCommandId = "11", CarResourceId = "4",
+                    GoodsName = Name + i, SellerPrice = (50 + i).ToString(), BrandId = "1", CarsCommonId = "11", CarResourceId = "4",
                     CarYearId = "2018", OcolorId = "1", IcolorId = "4", OilTypeId = "0", ResourceStateId = "1"
                 });
         }

@@ -63,7 +63,7 @@ namespace Pelbelix.Tests
         {
             await new CarService().PublishCarSource(new CarSourceItem
             {
-                GoodsName = name, SellerPrice = "60", IsSaleId = isSale, BrandId = "1", CarsCommandId = "11", CarResourceId = "4",
+                GoodsName = name, SellerPrice = "60", IsSaleId = isSale, BrandId = "1", CarsCommonId = "11", CarResourceId = "4",
                 CarYearId = "2018", OcolorId = "1", IcolorId = "4", OilTypeId = "0", ResourceStateId = "1", ProductTime = "2018-01",
                 GoodsPort = "天津港", Displacement = "3.0T",
                 Gallery = new System.Collections.ObjectModel.ObservableCollection<ImageGallery> { new ImageGallery { GoodsImg = "images/car1.png" } }
@@ -161,7 +161,7 @@ namespace Pelbelix.Tests
             Assert.Contains("商品名称不能为空!", Output(() => Do(publish.PublishCarSourceCommand)));
 
             var car = publish.CarSource;
-            car.GoodsName = "拒绝测试"; car.SellerPrice = "0"; car.OilTypeId = "0"; car.BrandId = "1"; car.CarsCommandId = "11";
+            car.GoodsName = "拒绝测试"; car.SellerPrice = "0"; car.OilTypeId = "0"; car.BrandId = "1"; car.CarsCommonId = "11";
             car.ResourceStateId = "2"; car.CarResourceId = "4"; car.CarYearId = "2018"; car.GoodsPort = "天津港"; car.Displacement = "3.0T";
             car.OcolorId = "1"; car.IcolorId = "4";
             Assert.Contains("发货港不能为空!", Output(() => Do(publish.PublishCarSourceCommand)));
@@ -190,7 +190,7 @@ namespace Pelbelix.Tests
 
             Tap(Cell<MyCarSourceItemViewCell>().View);
             var publish = Current<PublishCarSourceViewModel>();
-            Assert.Equal((onSale, "60", "GLE"), (publish.CarSource.GoodsName, publish.CarSource.SellerPrice, publish.CarSource.CarsCommand));
+            Assert.Equal((onSale, "60", "GLE"), (publish.CarSource.GoodsName, publish.CarSource.SellerPrice, publish.CarSource.CarsCommonName));
             Assert.StartsWith(new Uri(new Uri(TestServer.Api), "/images/").ToString(), publish.CarSource.Gallery[0].ImagePath);
             Input(publish.PushToCarPricePageCommand, "58");
             PickPhoto(publish.AddImageCommand);

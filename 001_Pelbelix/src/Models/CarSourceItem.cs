@@ -155,24 +155,24 @@ namespace Pelbelix.Models
 		}
 
 		[ JsonProperty(PropertyName = "carsCommonId" ) ]
-		public string CarsCommandId
+		public string CarsCommonId
 		{
 			get { return carsCommonId; }
 			set
 			{ if (string.Equals (carsCommonId, value, StringComparison.Ordinal)) { return; } 
 				carsCommonId = value;
-				OnPropertyChanged ("CarsCommandId");
+				OnPropertyChanged ("CarsCommonId");
 			}
 		}
 
 		[ JsonProperty(PropertyName = "carsCommonName" ) ]
-		public string CarsCommand
+		public string CarsCommonName
 		{
 			get { return carsCommonName; }
 			set
 			{ if (string.Equals (carsCommonName, value, StringComparison.Ordinal)) { return; } 
 				carsCommonName = value;
-				OnPropertyChanged ("CarsCommand");
+				OnPropertyChanged ("CarsCommonName");
 			}
 		}
 

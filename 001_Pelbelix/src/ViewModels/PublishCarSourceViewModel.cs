@@ -71,7 +71,7 @@ namespace Pelbelix.ViewModels
                 return string.Format("{0}{1}{2}{3}",
                     CarSource.CarYear == MessageConstant.TEXT_FILTER_DEFAULT ? string.Empty : CarSource.CarYear,
                     CarSource.Brand == MessageConstant.TEXT_FILTER_DEFAULT ? string.Empty : CarSource.Brand,
-                    CarSource.CarsCommand == MessageConstant.TEXT_FILTER_DEFAULT ? string.Empty : CarSource.CarsCommand,
+                    CarSource.CarsCommonName == MessageConstant.TEXT_FILTER_DEFAULT ? string.Empty : CarSource.CarsCommonName,
                     CarSource.CarResource == MessageConstant.TEXT_FILTER_DEFAULT ? string.Empty : CarSource.CarResource);
             }
         }
@@ -124,7 +124,7 @@ namespace Pelbelix.ViewModels
             CarSource.IsSaleId = "1";
             CarSource.OilTypeId = string.Empty;
             CarSource.BrandId = string.Empty;
-            CarSource.CarsCommandId = string.Empty;
+            CarSource.CarsCommonId = string.Empty;
             CarSource.CarResourceId = string.Empty;
             CarSource.CarYearId = string.Empty;
             CarSource.CarResourceId = string.Empty;
@@ -137,7 +137,7 @@ namespace Pelbelix.ViewModels
             CarSource.ResourceStateId = string.Empty;
             CarSource.OilType = MessageConstant.TEXT_FILTER_DEFAULT;
             CarSource.Brand = MessageConstant.TEXT_FILTER_DEFAULT;
-            CarSource.CarsCommand = MessageConstant.TEXT_FILTER_DEFAULT;
+            CarSource.CarsCommonName = MessageConstant.TEXT_FILTER_DEFAULT;
             CarSource.CarResource = MessageConstant.TEXT_FILTER_DEFAULT;
             CarSource.CarYear = MessageConstant.TEXT_FILTER_DEFAULT;
             CarSource.CarResource = MessageConstant.TEXT_FILTER_DEFAULT;
@@ -184,8 +184,8 @@ namespace Pelbelix.ViewModels
             });
             MessagingCenter.Subscribe<FindCarByModelViewModel, FactorItem>(this, MessageConstant.MSG_ID_FINDCAR_MODEL, (obj, arg) =>
             {
-                CarSource.CarsCommand = arg.Name; 
-                CarSource.CarsCommandId = arg.Id;
+                CarSource.CarsCommonName = arg.Name; 
+                CarSource.CarsCommonId = arg.Id;
             });
             MessagingCenter.Subscribe<PublishCarSourceModelTemplateViewModel, FactorItem>(this, MessageConstant.MSG_ID_PUBLISH_MODEL_TEMPLATE, (obj, arg) =>
             {
@@ -365,12 +365,12 @@ namespace Pelbelix.ViewModels
                 {
                     // The template list depends on the selected model, so a model id is required
                     // first.
-                    if (string.IsNullOrEmpty(CarSource.CarsCommandId))
+                    if (string.IsNullOrEmpty(CarSource.CarsCommonId))
                     {
                         DisplayWarningToast("请先选择车型！");
                         return;
                     }
-                    await Navigation.PushAsync<PublishCarSourceModelTemplateViewModel>((v, p) => v.SelectedModelId = CarSource.CarsCommandId);
+                    await Navigation.PushAsync<PublishCarSourceModelTemplateViewModel>((v, p) => v.SelectedModelId = CarSource.CarsCommonId);
                 });
             }
         }
@@ -688,7 +688,7 @@ namespace Pelbelix.ViewModels
                 DisplayWarningToast("车牌类型不能为空!");
                 return false;
             }
-            if (string.IsNullOrEmpty(CarSource.CarsCommandId))
+            if (string.IsNullOrEmpty(CarSource.CarsCommonId))
             {
                 DisplayWarningToast("车型不能为空!");
                 return false;
@@ -782,7 +782,7 @@ namespace Pelbelix.ViewModels
                         // unchanged.
                         param.PersonalAttr = CarSource.PersonalAttr == string.Empty ? "[]" : CarSource.PersonalAttr;
                         param.UserAttr = CarSource.UserAttr == string.Empty ? "[]" : CarSource.UserAttr;
-                        param.CarsCommandId = CarSource.CarsCommandId;
+                        param.CarsCommonId = CarSource.CarsCommonId;
                         param.TemplateId = CarSource.TemplateId;
                         param.Gallery = CarSource.Gallery;
                         param.DeleteGallery = CarSource.DeleteGallery;

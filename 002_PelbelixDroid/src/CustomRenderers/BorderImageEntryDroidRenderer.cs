@@ -52,7 +52,7 @@ namespace Pelbelix.Droid.CustomRenderers
         public Drawable getDrawableByName(string name)
         {
             int resourceId = Context.Resources.GetIdentifier(name, "drawable", Context.PackageName);
-            if ((int)global::Android.OS.Build.VERSION.SdkInt >= 21)
+            if (global::Android.OS.Build.VERSION.SdkInt >= global::Android.OS.BuildVersionCodes.Lollipop)
                 return Context.GetDrawable(resourceId);
             else
                 return Context.Resources.GetDrawable(resourceId);

@@ -14,13 +14,9 @@ namespace Pelbelix.Droid.Dependency
 
         public string GetVersion()
         {
-            string version = "";
-
             Context context = Forms.Context;
 
-            version = context.PackageManager.GetPackageInfo(context.PackageName, 0).VersionName;
-
-            return version;
+            return context.PackageManager.GetPackageInfo(context.PackageName, 0).VersionName;
         }
     }
 }
